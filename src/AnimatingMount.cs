@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimatingMount : Mount
+{
+    public DataAnimatingMount Parameters()
+    {
+        return GetConvertedParameters<DataAnimatingMount>();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AnimationLayerEntity
+{
+    public Coroutine m_Coroutine;
+}

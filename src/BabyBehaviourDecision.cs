@@ -1,0 +1,7 @@
+public class BabyBehaviourDecision : PrimitiveCharacterBehaviourDecision
+{
+    public BabyBehaviourDecision()
+    {
+        this.Add(new BabyLeftHandDecisionType());
+    }
+}

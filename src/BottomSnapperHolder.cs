@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BottomSnapperHolder : SnapperHolder
+{
+    public override string GetSnapperHolderTransformName()
+    {
+        return "SHTransBottom";
+    }
+}

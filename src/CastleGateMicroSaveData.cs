@@ -1,0 +1,5 @@
+public class CastleGateMicroSaveData : StateMicroSaveData
+{
+    public float Offset;
+    public int Dir;
+}

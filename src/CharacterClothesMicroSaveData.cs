@@ -1,0 +1,4 @@
+public class CharacterClothesMicroSaveData : StateMicroSaveData
+{
+    public int ClothesId;
+}

@@ -1,0 +1,7 @@
+public class CharacterHarpy: Character
+{
+    protected override void Init()
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+public class CharacterNoGuiBase: CharacterBase
+{
+    public override void MoveCharacterToGui()
+    {
+    }
+
+    public override void MoveCharacterToGame()
+    {
+    }
+}

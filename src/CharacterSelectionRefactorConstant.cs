@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharacterSelectionRefactorConstant
+{
+    public const float PrePostWidth = 0.4f;
+}

@@ -1,0 +1,4 @@
+public class CharacterSnapperMicroSaveData : StateMicroSaveData
+{
+	public string Animation;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "String Data", menuName = "GamePlay/String Field", order = 1)]
+public class DataStringField : ScriptableObject
+{
+    public string                        m_String;
+}

@@ -1,0 +1,7 @@
+public class DiamondBehaviourModel : StandardDynamicBehaviourModel
+{
+    public DiamondBehaviourModel()
+    {
+        this.Add("Drop", typeof(ObjectDropPlacementModel));
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Class <c>DirtCleaner</c> Designated for cleaning up dirt on the scenes
+/// </summary>
+public class DirtCleaner : InteractableObject
+{
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class Drawer : InteractableObject
+{
+    public AudioClip m_OpenSound;
+    public AudioClip m_CloseSound;
+    AudioSource m_Source;
+    [HideInInspector]public bool m_IsOpened;
+    public Vector3 m_OpenPosition;
+    Vector3 m_StartPosition;
+    TweenLocalPosition m_DrawerTween;
+
+    public override void Start()
+    {
+        base.Start();
+        m_DrawerTween = GetComponent<TweenLocalPosition>();
+        m_StartPosition = transform.localPosition;
+        m_Source = GetComponent<AudioSource>();
+    }
+
+    public override void ActionClick(Vector3 mousePosition)
+    {
+        m_IsOpened = !m_IsOpened;
+        ToggleDrawer(m_IsOpened);
+        base.ActionClick(mousePosition);
+        m_Source.clip = m_IsOpened ? m_OpenSound : m_CloseSound;
+        m_Source.Play();
+    }
+
+    void ToggleDrawer(bool open)
+    {
+        m_DrawerTween.from = open ? m_StartPosition: m_OpenPosition;
+        m_DrawerTween.to = open ? m_OpenPosition : m_StartPosition;
+        if(!open)
+        {
+            m_DrawerTween.onFinished = () =>
+            {
+                transform.Find("HoldParent").gameObject.SetActive(false);
+                m_DrawerTween.onFinished = null;
+            };
+        }
+        else
+        {
+            transform.Find("HoldParent").gameObject.SetActive(true);
+        }
+        m_DrawerTween.Reset();
+        m_DrawerTween.enabled = true;
+    }
+}

@@ -1,0 +1,13 @@
+public class DrillToolUnmountPlacerModel : StandardForcedUnmountPlacementModel
+{
+    public override void Construct()
+    {
+        if (((DrillBehaviourModel)m_Parent).IsCharacterSnapped())
+        {
+            m_Parent.CreatePlacementModel("DrillGravity", string.Empty);
+            return;
+        }
+
+        base.Construct();
+    }
+}

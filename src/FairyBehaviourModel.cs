@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FairyBehaviourModel : LeviathandCharacterBehaviourModel {
+	public FairyBehaviourModel() : base() {
+		Add("ClockLeave", typeof(FairyClockLeavePlacementModel));
+	}
+
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using SVGImporter;
+using SVGImporter.Extras;
+
+public class FejaRaktoSH : SnapperHolder
+{
+    public SVGImporter.SVGRenderer m_FejaBody;
+    public SVGImporter.SVGAsset[] m_Fejos;
+    public Transform m_FejosAkisL,m_FejosAkisR,m_FejosBurna;
+
+    protected override bool CanSnap(Snapper snapper)
+    {
+        if (!GetComponent<Collider2D>().enabled) return false;
+        return base.CanSnap(snapper);
+    }
+
+    public override void OnSnapped(Snapper snapper)
+    {
+        base.OnSnapped(snapper);
+        m_FejaBody.vectorGraphics = m_Fejos[0];
+        MoveFace(true);
+    }
+    public override void OnReleased(Snapper snapper)
+    {
+        base.OnReleased(snapper);
+        m_FejaBody.vectorGraphics = m_Fejos[1];
+        MoveFace(false);
+    }
+
+    protected override Vector3 GetSnapRotation(Snapper snapper)
+    {
+        return new Vector3(0, 0, -45);
+    }
+    protected override Vector3 GetSnapPosition(Snapper snapper ,int freeSpot)
+    {
+        return snapper.GetOffset() - snapper.m_Bottom.m_Center + m_Parameters.m_Offsets[freeSpot];
+    }
+
+    void MoveFace(bool toHolding)
+    {
+        Vector3 nose = Vector3.zero;
+        Vector3 eyeL = Vector3.zero;
+        Vector3 eyeR = Vector3.zero;
+        if (toHolding)
+        {
+            nose = new Vector3(0.02f, 0.08f, -0.001f);
+            eyeL = new Vector3(-0.068f, 0.012f, 0);
+            eyeR = new Vector3(0.075f, -0.008f, 0);
+        }
+        else
+        {
+            nose = new Vector3(-0.01f, 0.14f, -0.001f);
+            eyeL = new Vector3(-0.11f, 0.06f, 0);
+            eyeR = new Vector3(0.035f, 0.065f, 0);
+        }
+        m_FejosBurna.transform.localPosition = nose;
+        m_FejosAkisL.transform.localPosition = eyeL;
+        m_FejosAkisR.transform.localPosition = eyeR;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GamePlayZone : MonoBehaviour
+{
+    public string zoneName;
+
+    private void Start()
+    {
+        AnalyticsScreenZonesManager.Instance.Register(this);
+    }
+}

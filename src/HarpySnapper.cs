@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HarpySnapper : CharacterSnapper
+{
+    [SerializeField] protected SnapperHolder m_CharacterSH;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HiddenCharacterSnapperHolder : SnapperHolderAnimation
+{
+    public override bool CanSnap(Snapper snapper)
+    {
+        return false;
+    }
+}

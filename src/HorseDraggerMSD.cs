@@ -1,0 +1,4 @@
+public class HorseDraggerMSD : StateMicroSaveData
+{
+    public bool Flip;
+}

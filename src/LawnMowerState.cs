@@ -1,0 +1,9 @@
+/// <summary>
+/// Lawn mower control states, Idle through PressedLawnMoving, valued 0 to 2.
+/// </summary>
+public enum LawnMowerState
+{
+    Idle,
+    Pressed,
+    PressedLawnMoving
+}

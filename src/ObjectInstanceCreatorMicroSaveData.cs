@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public sealed class ObjectInstanceCreatorMicroSaveData : StateMicroSaveData
+{
+    public int Index;
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback with a single float argument for two-state animation processing.
+/// </summary>
+public delegate void OptiTwoStateAnimationProcessDelegate(float f);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SculptTool : UniversalHitTool<SculptHitTarget>
+{
+
+}

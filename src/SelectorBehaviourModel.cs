@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SelectorBehaviourModel : BehaviourModelBase
+{
+	public SelectorBehaviourModel()
+	{
+		this.Add("InputDown", typeof(SelectorDraggingPlacementModel));
+	}
+}

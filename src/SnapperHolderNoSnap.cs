@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SnapperHolderNoSnap : SnapperHolder
+{
+    protected override bool CanSnapOnlyObjectTest(Snapper snapper)
+    {
+        return false;
+    }
+}

@@ -1,0 +1,9 @@
+public class SpearBehaviourModel : StandardDynamicBehaviourModel
+{
+	public SpearBehaviourModel()
+	{
+
+		Add("SpearFly", typeof(SpearFlyPlacementModel));
+
+	}
+}

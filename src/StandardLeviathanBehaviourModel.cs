@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StandardLeviathanBehaviourModel : StandardDynamicBehaviourModel
+{
+    public StandardLeviathanBehaviourModel() : base()
+    {
+        
+        Add("PostDrag", typeof(LeviathanPostDragPlacementModel), null);
+
+    }
+}

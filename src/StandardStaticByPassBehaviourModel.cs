@@ -1,0 +1,7 @@
+public class StandardStaticByPassBehaviourModel : StandardStaticBehaviourModel
+{
+    public StandardStaticByPassBehaviourModel()
+    {
+        Add("InputDown", typeof(StandardStaticByPassPlacementModel));
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StringConverter
+{
+	public static string ConvertFromURL(string str)
+	{
+		return WWW.UnEscapeURL (str);
+	}
+}

@@ -1,0 +1,7 @@
+public class TrashCan : SnapperHolderDestroy
+{    
+    protected override bool CanSnapOnlyObjectTest(Snapper snapper)
+    {
+        return ((DynamicObject)snapper.GetParentObject()).CanRecycle();
+    }
+}

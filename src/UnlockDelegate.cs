@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback type with no result, for unlock handling.
+/// </summary>
+public delegate void UnlockDelegate();
