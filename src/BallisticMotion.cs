@@ -21,16 +21,16 @@ public class BallisticMotion : InteractableObject
     private Vector3 m_BallisticStartPosition;
     private float m_time;
 
-    private GameObject m_HitSound;
+    private AudioElement m_HitSound;
 
     private List<AudioClip> m_HitSounds = new List<AudioClip>();
 
     void Start()
     {
-        m_HitSounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.HitGround1));
-        m_HitSounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.HitGround2));
-        m_HitSounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.HitGround3));
-        m_HitSounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.HitGround4));
+        m_HitSounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.HitGround1));
+        m_HitSounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.HitGround2));
+        m_HitSounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.HitGround3));
+        m_HitSounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.HitGround4));
     }
 
     void OnEnable()
@@ -87,14 +87,11 @@ public class BallisticMotion : InteractableObject
             return;
         }
 
-        // The sound object is parented to the camera and placed at the camera's x and y, so it
-        // outlives the projectile and stays with the view.
-        m_HitSound = SoundManager.CreateAudio(GetRandomSound(), false);
+        // The sound object is parented to the camera, so it outlives the projectile and stays with
+        // the view.
         Camera cam = Camera.main;
         var camTransform = cam.transform;
-        var camPos = camTransform.position;
-        m_HitSound.transform.SetParent(camTransform);
-        m_HitSound.transform.position = new Vector3(camPos.x, camPos.y);
+        m_HitSound = SoundManager.Instance.CreateAudio(GetRandomSound(), 0, false, camTransform);
         Destroy(gameObject);
 
     }

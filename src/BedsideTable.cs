@@ -28,7 +28,7 @@ public class BedsideTable : InteractableObject
         base.ActionDown(mousePosition, index);
         m_Opened = !m_Opened;
         SetVisual(m_Opened, false);
-        SoundManager.Instance.CreateAudio(m_Opened ? m_OpenSoundType.m_SoundEnum : m_CloseSoundType.m_SoundEnum, playOnAwake: false, parent: this.transform);
+        SoundManager.Instance.CreateAudio(m_Opened ? m_OpenSoundType.m_SoundEnum : m_CloseSoundType.m_SoundEnum, parent: this.transform);
     }
 
     protected void SetVisual(bool open, bool instant)

@@ -69,7 +69,7 @@ public class BehaviourModelBase : InteractableObject
 		}
 	}
 
-	public virtual PlacementModelBase CreatePlacementModel(string type, string session, PlacementModelBaseParams parameters = null)
+	public virtual PlacementModelBase CreatePlacementModel(string type = "PostDrag", string session = "", PlacementModelBaseParams parameters = null)
 	{
 		if(m_LockerString == session || m_LockerString == string.Empty)
 		{

@@ -27,7 +27,7 @@ public class BubbleMashine : ObjectInstanceCreator
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.GetComponent<InteractableObject>().RunChilds(delegate(PhysicsBody b)
 			{
-				b.EnableBy(on: false, GetHashCode().ToString());
+				b.EnableBy(false, GetHashCode().ToString());
 			});
 		}
 		if (key == "Release")
@@ -43,7 +43,7 @@ public class BubbleMashine : ObjectInstanceCreator
 			child.GetComponent<Cloud>().SaveOriginalZ(child.localPosition.z);
 			child.GetComponent<InteractableObject>().RunChilds<PhysicsBody>(delegate(PhysicsBody b)
 			{
-				b.EnableBy(on: true, GetHashCode().ToString());
+				b.EnableBy(true, GetHashCode().ToString());
 			});
 			child.GetComponent<BehaviourModelBase>().CreatePlacementModel("PostDrag", string.Empty);
 		}

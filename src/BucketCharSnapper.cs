@@ -7,9 +7,9 @@ using UnityEngine;
 
 public class BucketCharSnapper : SnapperHolderAnimation
 {
-    public override void OnSnapped(Snapper snapper)
+    protected override void SnapSilent(Snapper snapper)
     {
-        base.OnSnapped(snapper);
+        base.SnapSilent(snapper);
         if (IsOnWell())
         {
             ClearSittingCharacter();
@@ -17,9 +17,9 @@ public class BucketCharSnapper : SnapperHolderAnimation
         }
     }
 
-    public override void OnReleased(Snapper snapper)
+    public override void Release(Snapper snapper)
     {
-        base.OnReleased(snapper);
+        base.Release(snapper);
         if (IsOnWell())
         {
             EnableItemPicking(true, snapper);
@@ -29,32 +29,29 @@ public class BucketCharSnapper : SnapperHolderAnimation
     public void ClearSittingCharacter()
     {
         // Assumes at least one snapped object and treats the first one as the sitting character.
-        GameObject chara = m_SnappedObjects[0].gameObject;
+        GameObject chara = GetSnappedSnappers()[0].gameObject;
         if (chara != null)
         {
-            Character current_ch = chara.GetComponent<Character>();
+            CharacterScelet current_ch = chara.GetComponent<CharacterScelet>();
             if (current_ch != null)
             {
                 // If holding two hands
-                Mount m1 = current_ch.m_RightTrigger.GetMountByType(MountType.BothHands);
-                if (m1 != null)
+                Mount m1 = current_ch.m_RightTrigger.GetMounted();
+                if (m1 != null && m1.Parameters().m_Type == MountType.BothHands)
                 {
-                    current_ch.m_RightTrigger.UnMount(m1, false);
-                    current_ch.m_RightTrigger.TweenMountDown(m1, Vector3.zero);
+                    current_ch.m_RightTrigger.UnMountForcedAll();
                 }
                 // If holding two hands
-                Mount m2 = current_ch.m_LeftTrigger.GetMountByType(MountType.BothHands);
-                if (m2 != null)
+                Mount m2 = current_ch.m_LeftTrigger.GetMounted();
+                if (m2 != null && m2.Parameters().m_Type == MountType.BothHands)
                 {
-                    current_ch.m_LeftTrigger.UnMount(m2, false);
-                    current_ch.m_LeftTrigger.TweenMountDown(m2, Vector3.zero);
+                    current_ch.m_LeftTrigger.UnMountForcedAll();
                 }
                 // If holding something on left leg
-                Mount m3 = current_ch.m_LeftLegTrigger.GetMountByType(MountType.LeftLeg);
-                if (m3 != null)
+                Mount m3 = current_ch.m_LeftLegTrigger.GetMounted();
+                if (m3 != null && m3.Parameters().m_Type == MountType.LeftLeg)
                 {
-                    current_ch.m_LeftLegTrigger.UnMount(m3, false);
-                    current_ch.m_LeftLegTrigger.TweenMountDown(m3, Vector3.zero);
+                    current_ch.m_LeftLegTrigger.UnMountForcedAll();
                 }
             }
         }
@@ -63,22 +60,20 @@ public class BucketCharSnapper : SnapperHolderAnimation
     public void EnableItemPicking(bool state, Snapper snapper = null)
     {
         // With no snapper given, this falls back to m_SnappedCharacter, which is the path
-        // OnSnapped takes. OnReleased passes the released snapper, so the character leaving is the
+        // SnapSilent takes. Release passes the released snapper, so the character leaving is the
         // one whose triggers are re-enabled.
-        var sCh = snapper == null ? m_SnappedCharacter: snapper.GetComponent<CharacterStanding>();
-        sCh.m_LeftTrigger.GetComponent<BoxCollider2D>().enabled = state;
-        sCh.m_RightTrigger.GetComponent<BoxCollider2D>().enabled = state;
+        var sCh = (snapper == null ? (Component)m_SnappedCharacter : snapper).GetComponent<CharacterScelet>();
+        sCh.m_LeftTrigger.RunChilds<PhysicsBody>(b => b.EnableBy(state, GetHashCode().ToString()));
+        sCh.m_RightTrigger.RunChilds<PhysicsBody>(b => b.EnableBy(state, GetHashCode().ToString()));
 
-        // Both casts require the hand triggers to be CharacterTriggerHand; otherwise they throw
-        // InvalidCastException.
-        var leftTriggerHand = (CharacterTriggerHand)sCh.m_LeftTrigger;
-        var rightTriggerHand = (CharacterTriggerHand)sCh.m_RightTrigger;
-
-        // Layer weights are zeroed only when disabling. Enabling leaves them as they are.
+        // Arm layer weights are zeroed only when disabling. Enabling leaves them as they are.
         if (!state)
         {
-            leftTriggerHand.SetLayerWeight(0f);
-            rightTriggerHand.SetLayerWeight(0f);
+            sCh.Run<CharacterAnimator>(a =>
+            {
+                a.AddSecondAnimation("LeftArm", 0f);
+                a.AddSecondAnimation("RightArm", 0f);
+            });
         }
 
         sCh.m_LeftTrigger.enabled = state;

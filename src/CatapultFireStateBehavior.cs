@@ -13,14 +13,14 @@ public class CatapultFireStateBehavior : StateMachineBehaviour
             SnapperHolder holder = animator.GetComponentInChildren<SnapperHolder>();
             try
             {
-                for (int i = holder.m_SnappedObjects.Count - 1; i >= 0; i--)
+                for (int i = holder.GetSnappedSnappers().Count - 1; i >= 0; i--)
                 {
-                    if (holder.m_SnappedObjects[i] != null)
+                    if (holder.GetSnappedSnappers()[i] != null)
                     {
-                        Snapper projectile = holder.m_SnappedObjects[i];
+                        Snapper projectile = holder.GetSnappedSnappers()[i];
                         BlazingStone stone = projectile.GetComponent<BlazingStone>();
                         stone.SetBallistic();
-                        holder.ReleaseWrapper(projectile);
+                        holder.Release(projectile);
                     }
                 }
             }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class CatapultSnapperHolder : SnapperHolder
 {
-    GameObject m_FlySound;
+    AudioElement m_FlySound;
     float m_FireTime = -1;
     public float m_FireDelay = 1;
     public bool m_AutoFire = true;
@@ -13,21 +13,21 @@ public class CatapultSnapperHolder : SnapperHolder
     public override void Start()
     {
         base.Start();
-        m_FlySounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.RockFly1));
-        m_FlySounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.RockFly2));
-        m_FlySounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.RockFly3));
-        m_FlySounds.Add(SoundManager.m_Instance.m_Parameters.GetCustomSound(CastleSounds.Floor3.RockFly4));
+        m_FlySounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.RockFly1));
+        m_FlySounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.RockFly2));
+        m_FlySounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.RockFly3));
+        m_FlySounds.Add(SoundManager.Instance.GetClip(CastleSounds.Floor3.RockFly4));
     }
 
-    protected override bool CanSnap(Snapper snapper)
+    public override bool CanSnap(Snapper snapper)
     {
         AnimatorStateInfo stateInfo = m_Animator.GetCurrentAnimatorStateInfo(0);
         return base.CanSnap(snapper) && stateInfo.IsName("Idle") && stateInfo.normalizedTime >= 1f;
     }
 
-    public override void OnSnapped(Snapper snapper)
+    protected override void SnapSilent(Snapper snapper)
     {
-        base.OnSnapped(snapper);
+        base.SnapSilent(snapper);
         if (m_FireTime < 0)
         {
             m_FireTime = Time.time + m_FireDelay;
@@ -46,14 +46,14 @@ public class CatapultSnapperHolder : SnapperHolder
 
     public void PlaySounds()
     {
-        SoundManager.PlayAudio(CastleSounds.Floor3.CatapultFire);
+        SoundManager.Instance.CreateAudio(CastleSounds.Floor3.CatapultFire);
         m_FireTime = -1;
-        if (m_SnappedObjects[0] != null) m_FlySound = SoundManager.CreateAudio(GetRandomSound(), 0.2f, false, transform);
+        if (GetSnappedSnappers()[0] != null) m_FlySound = SoundManager.Instance.CreateAudio(GetRandomSound(), 0.2f, false, transform);
     }
 
     void OnDisable()
     {
-        Destroy(m_FlySound);
+        m_FlySound?.Stop();
     }
     void OnEnable()
     {

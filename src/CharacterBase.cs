@@ -8,12 +8,38 @@ using UnityEngine;
 
 public class CharacterBase : InteractableObjectWithParameters
 {
+    public enum ComponentType
+    {
+        Animator = 1,
+        EmotionPlayer = 20
+    }
+
     protected bool m_InGui;
     protected bool m_AutoGuiGameChange = true;
+
+    public CharacterEmotionsBase m_Emotions;
+    protected GameObject m_WetEffect;
+    protected Animator m_Animator { get { return Get<Animator>((int)ComponentType.Animator); } }
 
     protected override void Init()
     {
         base.Init();
+        if (m_Emotions == null)
+            m_Emotions = new CharacterEmotionsBase(this);
+    }
+
+    public override void InitComponents()
+    {
+        base.InitComponents();
+        m_Components[(int)ComponentType.Animator] = GetComponentInChildren<Animator>();
+    }
+
+    protected virtual void OnEnable()
+    {
+    }
+
+    protected virtual void CreateWetnessEffect()
+    {
     }
 
     public CharacterSize GetCharacterSizeType()

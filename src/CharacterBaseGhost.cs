@@ -11,10 +11,10 @@ public class CharacterBaseGhost : CharacterBase
         base.Start();
     }
 
-    public override void ActionDown(Vector3 mousePosition)
+    public override void ActionDown(Vector3 mousePosition, int index)
     {
         AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
-        base.ActionDown(mousePosition);
+        base.ActionDown(mousePosition, index);
     }
 
     public override void ActionStay(Vector3 mousePosition)

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class CharacterSnapPlacementModel : StandardSnapPlacementModel
 {
 	public override void Construct()

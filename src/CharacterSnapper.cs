@@ -53,7 +53,7 @@ public class CharacterSnapper : Snapper
 		BehaviourDecisionBase behaviourDecisionBase = GetParentObject().GetComponent<BehaviourDecisionBase>();
 		if (behaviourDecisionBase != null)
 		{
-			behaviourDecisionBase.Get<SnappedDecisionType>().SetOn();
+			behaviourDecisionBase.Get<SnappedDecisionType>().SetOn(true);
 		}
 	}
 
@@ -63,7 +63,7 @@ public class CharacterSnapper : Snapper
 		BehaviourDecisionBase behaviourDecisionBase = GetParentObject().GetComponent<BehaviourDecisionBase>();
 		if (behaviourDecisionBase != null)
 		{
-			behaviourDecisionBase.Get<SnappedDecisionType>().SetOn(on: false);
+			behaviourDecisionBase.Get<SnappedDecisionType>().SetOn(false);
 		}
 	}
 }

@@ -50,6 +50,12 @@ public class CharacterSound : InteractableObject
 		return 1f;
 	}
 
+	public bool IsPlayingSound()
+	{
+		CleanFinished();
+		return m_AudioElement.Count > 0;
+	}
+
 	protected void CleanFinished()
 	{
 		for (int num = m_AudioElement.Count - 1; num >= 0; num--)

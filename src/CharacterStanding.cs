@@ -29,15 +29,9 @@ public class CharacterStanding : CharacterInGUI {
 			StartCoroutine(m_Emotions.InitEyeBlinking());
 		
 		m_Animator.SetInteger("IdleIndex", m_IdleIndex);
-		m_Animator.SetInteger("DanceIndex", m_Parameters.m_DanceIndex);
 
 		if(m_InGUI)
 			EnableStaticIdle(true);
-	}
-
-	private void Awake()
-	{
-		GetComponentsInChildren<CharacterTrigger>().ToList().ForEach(x => x.m_Parent = this);
 	}
 
 	public override void Start()
@@ -52,15 +46,15 @@ public class CharacterStanding : CharacterInGUI {
 		base.Start();
 
 		m_Dragging = new CharacterDragging(this);
-		m_Emotions = new CharacterEmotions(this);
+		m_Emotions = new CharacterEmotionsBase(this);
 
 		if(m_InGUI)
 			EnableStaticIdle(true);
 	}
 
-	public override void ActionDown(Vector3 mousePosition)
+	public override void ActionDown(Vector3 mousePosition, int index)
 	{
-		base.ActionDown(mousePosition);
+		base.ActionDown(mousePosition, index);
 
 		if(!m_InGUI)
 		{
@@ -109,7 +103,7 @@ public class CharacterStanding : CharacterInGUI {
 	{
 		base.SetDance(instrument, value);
 
-		bool dancing = (m_Instruments.Count > 0 && m_LeftLegTrigger.m_MountedObjects.Values.Count == 0);
+		bool dancing = (m_Instruments.Count > 0 && m_LeftLegTrigger.GetMounted() == null);
 
 		m_Animator.SetInteger("IdleIndex", dancing ? -1 : m_IdleIndex);
 		m_Animator.SetBool("Dance", dancing);
@@ -274,6 +268,6 @@ public class CharacterStanding : CharacterInGUI {
 	/// <value>The M collider.</value>
 	public BoxCollider2D m_Collider { get { return Get<BoxCollider2D>(19); } }
 
-	public DataCharacter m_Parameters { get { return (DataCharacter)m_ParameterObject; } }
+	public DataCharacter m_Parameters { get { return GetConvertedParameters<DataCharacter>(); } }
 
 }

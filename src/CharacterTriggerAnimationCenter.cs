@@ -16,7 +16,7 @@ public class CharacterTriggerAnimationCenter : InteractableObject
 				ArrowElementType bowType = m_RightTrigger.GetMounted().GetComponent<BowType>().GetBowType();
 				if (bowType > ArrowElementType.Simple)
 				{
-					m_LeftTrigger.GetMounted().GetComponent<ArrowElement>().ChangeArrowVisual(bowType);
+					m_LeftTrigger.GetMounted().GetComponent<ArrowElement>().ChangeArrowVisual(bowType, true);
 				}
 				shoot = true;
 			}
@@ -25,7 +25,7 @@ public class CharacterTriggerAnimationCenter : InteractableObject
 				ArrowElementType bowType2 = m_LeftTrigger.GetMounted().GetComponent<BowType>().GetBowType();
 				if (bowType2 > ArrowElementType.Simple)
 				{
-					m_RightTrigger.GetMounted().GetComponent<ArrowElement>().ChangeArrowVisual(bowType2);
+					m_RightTrigger.GetMounted().GetComponent<ArrowElement>().ChangeArrowVisual(bowType2, true);
 				}
 				shoot = true;
 				direction = true;
@@ -34,8 +34,8 @@ public class CharacterTriggerAnimationCenter : InteractableObject
 			{
 				this.Run(delegate(CharacterAnimator a)
 				{
-					a.AddSecondAnimation("LeftArm");
-					a.AddSecondAnimation("RightArm");
+					a.AddSecondAnimation("LeftArm", 1f);
+					a.AddSecondAnimation("RightArm", 1f);
 				});
 				SoundManager.Instance.CreateAudio(MountainSounds.Floor3.ArrowPrepare, 0.6f, loop: false, base.transform, useSpatialPosition: true);
 			}
@@ -79,13 +79,13 @@ public class CharacterTriggerAnimationCenter : InteractableObject
 				mounted.GetParentObject().Run(delegate(BehaviourModelBase bm)
 				{
 					bm.UnLockForced();
-					bm.CreatePlacementModel("SpearFly");
+					bm.CreatePlacementModel("SpearFly", string.Empty);
 				});
 				SoundManager.Instance.CreateAudio(MountainSounds.Floor3.ArrowRelease, 0f, loop: false, base.transform, useSpatialPosition: true);
 			}
 			this.Run(delegate(BehaviourDecisionBase d)
 			{
-				d.Get<BowSpearDecisionType>()?.SetOn(on: false);
+				d.Get<BowSpearDecisionType>()?.SetOn(false);
 			});
 		}
 		Refresh();
@@ -138,8 +138,8 @@ public class CharacterTriggerAnimationCenter : InteractableObject
 					}
 					if ((m_BodyTrigger != null && m_BodyTrigger.GetMounted() != null) || flag)
 					{
-						a.AddSecondAnimation("LeftArm");
-						a.AddSecondAnimation("RightArm");
+						a.AddSecondAnimation("LeftArm", 1f);
+						a.AddSecondAnimation("RightArm", 1f);
 					}
 					else
 					{

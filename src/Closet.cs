@@ -64,7 +64,7 @@ public class Closet: InteractableObject
     {
         m_Scrolls.Clear();
         m_ScrollAnimate = false;
-        m_Audio.Pause();
+        m_Audio.Pause(true);
         m_CurscrollDirection = 0;
 
         Vector3 p1 = m_ScrollTransformLocalPosition;

@@ -40,7 +40,7 @@ public class Cloud : InteractableObject
 	public override void ActionDown(Vector3 mousePosition, int index)
 	{
 		base.ActionDown(mousePosition, index);
-		m_CloudAudio?.Pause(pause: false);
+		m_CloudAudio?.Pause(false);
 		m_Animation.Play(m_AnimationName);
 		if (m_DestroyCoroutine != null)
 		{
@@ -60,7 +60,7 @@ public class Cloud : InteractableObject
 			m_Animation.Play(m_AnimationIdleName);
 		}
 		m_DestroyCoroutine = StartCoroutine(DelayedDestroy());
-		m_CloudAudio?.Pause(pause: true);
+		m_CloudAudio?.Pause(true);
 	}
 
 	public override void PreSave()

@@ -3,4 +3,5 @@ using UnityEngine;
 
 public class DataObject : SerializedScriptableObject
 {
+    public bool m_CanOrder;
 }

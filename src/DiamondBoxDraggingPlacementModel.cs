@@ -6,7 +6,7 @@ public class DiamondBoxDraggingPlacementModel : StandardDraggingPlacementModel
 		object objectByKey = RegisterManager.Instance.GetComponent<SpecificKeyRegistrator>().GetObjectByKey(((DiamondBoxBehaviourModel)m_Parent).GetKey());
 		if (objectByKey is UnderBoxHiderCharacterSnapperHolder)
 		{
-			((UnderBoxHiderCharacterSnapperHolder)objectByKey).SetStand(on: true, instant: false);
+			((UnderBoxHiderCharacterSnapperHolder)objectByKey).SetStand(true, false);
 		}
 	}
 }

@@ -75,7 +75,7 @@ public class DiamondColorChanger : DiamondSnapperHolder
     public void SoundEffects()
     {
         if (GetAnySnappedSnapper() != null)
-            PlayDefaultSound();
+            PlayDefaultSound(GetAnySnappedSnapper().transform);
     }
 
     private IEnumerator ColorChangeRoutine()
@@ -108,7 +108,7 @@ public class DiamondColorChanger : DiamondSnapperHolder
 
     protected override GameObject PlayDefaultParticles(Transform snapper)
     {
-        if (Parameters().m_Effect != ParticleType.NONE)
+        if (Parameters().m_Effect != ParticleType.Null)
         {
             GameObject p = ParticleManager.CreateEffect(Parameters().m_Effect, snapper.position - Vector3.forward, 2f);
             AdvancedMonoBehaviour.StaticRunChilds<ParticleSystem>(p.transform, x =>

@@ -19,7 +19,7 @@ public class DiamondsSecretRoom : Simple2StateObjectWithActionDown
                 m_Time = on ? float.MinValue : 2;
                 m_Animation.SetAnimationEndMethod(OnAnimationFinished);
                 m_Animation.Play(on, silent);
-                m_HiddenObjects?.SetState(silent ? (on ? HideState.Visibled : HideState.Invisible) : HideState.NoPhysics);
+                m_HiddenObjects?.SetState(silent ? (on ? HideState.Normal : HideState.NoVisual) : HideState.NoPhysics);
 
                 if (!silent)
                 {
@@ -34,7 +34,7 @@ public class DiamondsSecretRoom : Simple2StateObjectWithActionDown
 
         protected void OnAnimationFinished(bool on)
         {
-                m_HiddenObjects?.SetState(on ? HideState.Visibled : HideState.Invisible);
+                m_HiddenObjects?.SetState(on ? HideState.Normal : HideState.NoVisual);
 
                 if (on)
                 {

@@ -37,7 +37,7 @@ public class Doors :Simple2StateObjectWithActionDown
         }
         else
         {
-            m_HiddenObjects?.SetState(on ? HideState.Primary : HideState.All);
+            m_HiddenObjects?.SetState(on ? HideState.Normal : HideState.NoVisual);
             gameObject.transform.localEulerAngles = new Vector3(0, on ? m_TargetAngle : m_InitAngle, 0);
             RefreshColliders();
         }
@@ -47,7 +47,7 @@ public class Doors :Simple2StateObjectWithActionDown
 		
 	protected virtual void RefreshColliders()
 	{
-        m_HiddenObjects?.SetState(m_On ? HideState.Primary : HideState.All);
+        m_HiddenObjects?.SetState(m_On ? HideState.Normal : HideState.NoVisual);
         m_ColliderOpened.EnableBy(m_On, GetHashCode().ToString());
 		m_ColliderClosed.EnableBy(!m_On, GetHashCode().ToString());
 

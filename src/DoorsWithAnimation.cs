@@ -42,7 +42,7 @@ public class DoorsWithAnimation : Simple2StateObjectWithActionDown
         }
         else
         {
-            m_HiddenObjects?.SetState(on ? HideState.Primary : HideState.All);
+            m_HiddenObjects?.SetState(on ? HideState.Normal : HideState.NoVisual);
             RefreshColliders();
         }
 
@@ -56,7 +56,7 @@ public class DoorsWithAnimation : Simple2StateObjectWithActionDown
 
     protected virtual void RefreshColliders()
 	{
-        m_HiddenObjects?.SetState(m_On ? HideState.Primary : HideState.All);
+        m_HiddenObjects?.SetState(m_On ? HideState.Normal : HideState.NoVisual);
         m_ColliderOpened.EnableBy(m_On, GetHashCode().ToString());
 		m_ColliderClosed.EnableBy(!m_On, GetHashCode().ToString());
 

@@ -66,9 +66,9 @@ public class Dragon : CharacterBase
 		}
 		Run(delegate(BehaviourDecisionBase b)
 		{
-			b.Get<DrinkDecisionType>().SetOn(on: false);
-			b.Get<EatDecisionType>().SetOn(on: false);
-			b.Get<EmoteDecisionType>().SetOn(on: false);
+			b.Get<DrinkDecisionType>().SetOn(false);
+			b.Get<EatDecisionType>().SetOn(false);
+			b.Get<EmoteDecisionType>().SetOn(false);
 		});
 		if (d)
 		{
@@ -124,12 +124,12 @@ public class Dragon : CharacterBase
 	{
 		if (m_Drag)
 		{
-			m_DragController.SetPositionTracking(value: true);
-			m_AnimationController.SetPositionTracking(value: false);
+			m_DragController.SetPositionTracking(true);
+			m_AnimationController.SetPositionTracking(false);
 			return;
 		}
-		m_DragController.SetPositionTracking(value: false);
-		m_AnimationController.SetPositionTracking(value: true);
+		m_DragController.SetPositionTracking(false);
+		m_AnimationController.SetPositionTracking(true);
 	}
 
 	protected void Update()

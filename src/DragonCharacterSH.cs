@@ -5,7 +5,7 @@ public class DragonCharacterSH : HorseSHA
 		base.SnapSilent(snapper);
 		m_Horse.Run(delegate(DragonBehaviourDecision d)
 		{
-			d.Get<FlyDecisionType>().SetOn(on: true);
+			d.Get<FlyDecisionType>().SetOn(true);
 		});
 	}
 
@@ -14,7 +14,7 @@ public class DragonCharacterSH : HorseSHA
 		base.Snap(snapper);
 		m_Horse.Run(delegate(DragonBehaviourDecision d)
 		{
-			d.Get<FlyDecisionType>().SetOn(on: true);
+			d.Get<FlyDecisionType>().SetOn(true);
 		});
 		m_Horse.Run(delegate(DragonBehaviourModel b)
 		{

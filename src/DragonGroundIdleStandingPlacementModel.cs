@@ -30,7 +30,7 @@ public class DragonGroundIdleStandingPlacementModel : CharacterIdleStandingPlace
 			PrepareTimeToGoSleep();
 			RefreshActionAnimation();
 		}
-		SetProcessing(process: true);
+		SetProcessing(true);
 	}
 
 	protected void PrepareTimeToGoSleep()
@@ -141,7 +141,7 @@ public class DragonGroundIdleStandingPlacementModel : CharacterIdleStandingPlace
 				});
 			}
 		}
-		SetProcessing(process: false);
+		SetProcessing(false);
 	}
 
 	public void StartDragging()

@@ -18,19 +18,19 @@ public class Drawer : InteractableObject
         m_Source = GetComponent<AudioSource>();
     }
 
-    public override void ActionClick(Vector3 mousePosition)
+    public override void ActionDown(Vector3 mousePosition, int index)
     {
         m_IsOpened = !m_IsOpened;
         ToggleDrawer(m_IsOpened);
-        base.ActionClick(mousePosition);
+        base.ActionDown(mousePosition, index);
         m_Source.clip = m_IsOpened ? m_OpenSound : m_CloseSound;
         m_Source.Play();
     }
 
     void ToggleDrawer(bool open)
     {
-        m_DrawerTween.from = open ? m_StartPosition: m_OpenPosition;
-        m_DrawerTween.to = open ? m_OpenPosition : m_StartPosition;
+        m_DrawerTween.m_From = open ? m_StartPosition: m_OpenPosition;
+        m_DrawerTween.m_To = open ? m_OpenPosition : m_StartPosition;
         if(!open)
         {
             m_DrawerTween.onFinished = () =>

@@ -12,11 +12,11 @@ public class ElevatorButton : InteractableObject
         base.Start();
 	}
 
-    public override void ActionDown(Vector3 mousePosition)
+    public override void ActionDown(Vector3 mousePosition, int index)
     {
-        base.ActionDown(mousePosition);
+        base.ActionDown(mousePosition, index);
         m_PressedButton.enabled = false;
-        SoundManager.CreateAudio(PickSounds.Plastic, 0, false, transform, true);
+        SoundManager.Instance.CreateAudio(PickSounds.Plastic, 0, false, transform, true);
         AnalyticsManager.Instance.guiLogEvent("Game_" + transform.name);
     }
 
@@ -27,18 +27,12 @@ public class ElevatorButton : InteractableObject
         SwitchFloor();
     }
 
-    public override void ActionClick(Vector3 mousePosition)
-    {
-        SwitchFloor();
-        base.ActionClick(mousePosition);
-    }
-
     void SwitchFloor()
     {
         if (m_FloorNumber != CameraControll.CallGetCurrentFloor())
         {
             CameraControll.CallElevatorSwitchFloor(m_FloorNumber, 0);
-            GameHUD.CallReactivateButtons();
+            GameButtonsAnimator.Instance.Refresh();
         }
     }
 }

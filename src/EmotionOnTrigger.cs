@@ -10,11 +10,12 @@ public class EmotionOnTrigger : MonoBehaviour {
         HatTrigger ht = c.GetComponent<HatTrigger>();
         if(ht!=null)
         {
-            if(!ht.m_Parent.IsPlayingSound())
-                ht.m_Parent.m_Emotions.PlayFacialExpressionFast(m_Emotion);
+            CharacterSound sound = ht.GetParentCharacter().GetComponent<CharacterSound>();
+            if(sound == null || !sound.IsPlayingSound())
+                ht.GetParentCharacter().m_Emotions.PlayFacialExpressionFast(m_Emotion);
             if (m_CloseEyes)
             {
-                ht.m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes").GetComponent<Animator>().SetBool("Close", true);
+                ht.GetParentCharacter().transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes").GetComponent<Animator>().SetBool("Close", true);
             }
         }
     }
@@ -26,7 +27,7 @@ public class EmotionOnTrigger : MonoBehaviour {
         {
             if (m_CloseEyes)
             {
-                ht.m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes").GetComponent<Animator>().SetBool("Close", false);
+                ht.GetParentCharacter().transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes").GetComponent<Animator>().SetBool("Close", false);
             }
         }
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SVGImporter;
-using SVGImporter.Extras;
 
 public class FejaRaktoSH : SnapperHolder
 {
@@ -8,32 +7,32 @@ public class FejaRaktoSH : SnapperHolder
     public SVGImporter.SVGAsset[] m_Fejos;
     public Transform m_FejosAkisL,m_FejosAkisR,m_FejosBurna;
 
-    protected override bool CanSnap(Snapper snapper)
+    public override bool CanSnap(Snapper snapper)
     {
         if (!GetComponent<Collider2D>().enabled) return false;
         return base.CanSnap(snapper);
     }
 
-    public override void OnSnapped(Snapper snapper)
+    protected override void SnapSilent(Snapper snapper)
     {
-        base.OnSnapped(snapper);
+        base.SnapSilent(snapper);
         m_FejaBody.vectorGraphics = m_Fejos[0];
         MoveFace(true);
     }
-    public override void OnReleased(Snapper snapper)
+    public override void Release(Snapper snapper)
     {
-        base.OnReleased(snapper);
+        base.Release(snapper);
         m_FejaBody.vectorGraphics = m_Fejos[1];
         MoveFace(false);
     }
 
-    protected override Vector3 GetSnapRotation(Snapper snapper)
+    public override Vector3 GetSnapRotation(Snapper snapper)
     {
         return new Vector3(0, 0, -45);
     }
-    protected override Vector3 GetSnapPosition(Snapper snapper ,int freeSpot)
+    public override Vector3 GetSnapPosition(Snapper snapper ,int freeSpot)
     {
-        return snapper.GetOffset() - snapper.m_Bottom.m_Center + m_Parameters.m_Offsets[freeSpot];
+        return base.GetSnapPosition(snapper, freeSpot);
     }
 
     void MoveFace(bool toHolding)

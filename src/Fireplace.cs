@@ -45,7 +45,7 @@ public class Fireplace : InteractableObject
                 {
                     d.Run<BehaviourModelBase>((BehaviourModelBase bModel) =>
                     {
-                        bModel.CreatePlacementModel("ShrinkDestroy", string.Empty, new StandardMoveShrinkDestroyPlacementModelParams(transform));
+                        bModel.CreatePlacementModel("ShrinkDestroy", string.Empty, new StandardMoveShrinkDestroyPlacementModelParams(transform, Vector3.zero, Vector3.zero, null));
                         ChangeFireLevel(m_FireLevel + 1);
                     });
                 }

@@ -48,13 +48,13 @@ public class FloorLocks : MonoBehaviour {
 			}
 			else
 			{
-				if(InitRemoteConfig.m_DataFetched)
+				if(InitRemoteConfig.Instance.m_DataFetched)
 				{
 					CheckCountryForAds(true);
 				}
 				else
-					InitRemoteConfig.m_OnDataFetched = (UnityAction<bool>)System.Delegate.
-					Combine(InitRemoteConfig.m_OnDataFetched, new UnityAction<bool>(CheckCountryForAds));
+					InitRemoteConfig.Instance.m_OnDataFetched = (UnityAction<bool>)System.Delegate.
+					Combine(InitRemoteConfig.Instance.m_OnDataFetched, new UnityAction<bool>(CheckCountryForAds));
 			}
 
 			InitButtons();
@@ -322,46 +322,46 @@ public class FloorLocks : MonoBehaviour {
 	{
 		for (int i = 0; i < m_FloorButtons.Length; i++) 
 		{
-			m_FloorButtons[i].m_CanInteract = value;
+			m_FloorButtons[i].RunChilds<PhysicsBody>(b => { b.EnableBy(value, "FloorLocks"); b.Refresh(); });
 		}
 
 		for (int i = 0; i < m_UnlockAllButtons.Length; i++) 
 		{
-			m_UnlockAllButtons[i].m_CanInteract = value;
+			m_UnlockAllButtons[i].RunChilds<PhysicsBody>(b => { b.EnableBy(value, "FloorLocks"); b.Refresh(); });
 		}
 
 		for (int i = 0; i < m_AdsButtons.Length; i++) 
 		{
-			m_AdsButtons[i].m_CanInteract = value;
+			m_AdsButtons[i].RunChilds<PhysicsBody>(b => { b.EnableBy(value, "FloorLocks"); b.Refresh(); });
 		}
 
 		for(int i = 0; i < m_IOSButtons.Length; i ++)
 		{
-			m_IOSButtons[i].m_CanInteract = value;
+			m_IOSButtons[i].RunChilds<PhysicsBody>(b => { b.EnableBy(value, "FloorLocks"); b.Refresh(); });
 		}
 	}
 
 	void ApplyButtonClickAction(ActionDelegate action, InteractableObject obj, ActionDelegate actionBefore = null)
 	{
-		obj.AddEvent(ActionType.Down, obj.gameObject, ()=> {
+		obj.GetComponent<MovingObject>().AddEvent(ActionType.Down, obj.gameObject, ()=> {
 			if (actionBefore != null)
 				actionBefore();
 
 			EnableButtons(false);
 
-			KidLock._Instance.SetAccessGrantedDelegate(()=> {
+			KidLock.Instance.SetAccessGrantedDelegate(()=> {
 				EnableButtons(true);
 
 				if(action != null)
 					action();
 			});
 
-			KidLock._Instance.SetAccessDeniedDelegate(()=> {
+			KidLock.Instance.SetAccessDeniedDelegate(()=> {
 				EnableButtons(true);
 			});
 
-			KidLock._Instance.InitLock();
-		}, 1f);
+			KidLock.Instance.InitLock();
+		}, 1);
 	}
 
 	void SetupButtonTweens(InteractableObject g, float pressed = 1.1f, float idle = 1f)
@@ -377,7 +377,7 @@ public class FloorLocks : MonoBehaviour {
 
 				g.transform.Find("TextNotAvailable").gameObject.SetActive(!canWatchVideo);
 
-				g.m_CanInteract = canWatchVideo;
+				g.RunChilds<PhysicsBody>(b => { b.EnableBy(canWatchVideo, "FloorLocks"); b.Refresh(); });
 				g.GetComponent<SpriteRenderer>().color = canWatchVideo ? Color.white : Color.grey;
 
 				return canWatchVideo;

@@ -53,20 +53,20 @@ public class GameButtonsAnimator : InteractableObject
     {
         if(silent)
         {
-            m_Selection.Begin().Stop();
+            TweenAdaptive.Begin(m_Selection).Stop();
             m_Selection.localPosition = new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f);
 
-            m_Up.Begin().Stop();
+            TweenAdaptive.Begin(m_Up).Stop();
             m_Up.localPosition = new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f);
 
-            m_Down.Begin().Stop();
+            TweenAdaptive.Begin(m_Down).Stop();
             m_Down.localPosition = new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f);
             return;
         }
 
-        m_Selection.Begin().Stop().DontUseAdaptivity().LocalPosition(new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f), 0.5f).Go();
-        m_Up.Begin().Stop().DontUseAdaptivity().LocalPosition(new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f), 0.5f).Go();
-        m_Down.Begin().Stop().DontUseAdaptivity().LocalPosition(new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f), 0.5f).Go();
+        TweenAdaptive.Begin(m_Selection).Stop().LocalPosition(new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f), 0.5f).Go();
+        TweenAdaptive.Begin(m_Up).Stop().LocalPosition(new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f), 0.5f).Go();
+        TweenAdaptive.Begin(m_Down).Stop().LocalPosition(new Vector3(0.0f, o ? 2.3f : 0.0f, 0.0f), 0.5f).Go();
     }
 
     public void Refresh()

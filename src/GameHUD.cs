@@ -8,6 +8,9 @@ public class GameHUD : GUIComponent {
     public static GameHUD m_Instance = null;
     public static bool m_IsInGame;
 
+    [SerializeField]
+    protected GameObject m_GUI;
+
     private GameObject m_UpButton;
     private GameObject m_DownButton;
     private Button m_HomeButton;
@@ -51,15 +54,14 @@ public class GameHUD : GUIComponent {
 
         m_MapButton.onClick.AddListener(() => {
             PressMap(false);
-            Intro.SetInIntro(true);
         });
 
-        SetUpButton("Home");
-        SetUpButtonShrinking("Down/Down");
-        SetUpButtonShrinking("Up/Up");
+        SetUpButton(m_GUI.transform.Find("Home"));
+        SetUpButton(m_GUI.transform.Find("Down/Down"));
+        SetUpButton(m_GUI.transform.Find("Up/Up"));
 
-        SetUpStageButton("Selection/Button");
-        SetUpStageButton("MapButton");
+        SetUpButton(m_GUI.transform.Find("Selection/Button"));
+        SetUpButton(m_GUI.transform.Find("MapButton"));
 
         ReactivateButtons();
         FadeToAlpha(null);
@@ -81,7 +83,6 @@ public class GameHUD : GUIComponent {
 
         if (m_IsInGame && Input.GetKeyDown(KeyCode.Escape))
         {
-            Intro.SetInIntro(true);
             PressMap(false);
         }
 
@@ -120,18 +121,17 @@ public class GameHUD : GUIComponent {
         AnalyticsManager.Instance.guiLogEvent("Game_back_to_map_button");
         m_IsInGame = false;
         PlayThemeAudio();
-        if (CharacterSelectionRefactor.IsOpened())
+        if (CharacterSelection.Instance.IsOpened())
         {
-            CharacterSelectionRefactor.CallTogglePanel();
+            CharacterSelection.Instance.TogglePanel();
         }
         FadeToBlack(() => {
-            IslandSelection.Enable(true, fromShip, false);
+            StateManager.Instance.SetState(new IslandState(new GamePlayState(World.Instance.GetWorld()), GameStateAnimationValue.StaticOn, fromShip));
             FadeToAlpha(null);
 
-            SoundManager.EnableGameSounds(false);
-            SoundManager.EnableMenuSounds(true);
+            IngameAudio.Instance.StopVolume();
 
-            InputProcess.EnableInputs(false);
+            InputProcess.Instance.EnableInputs(false);
         });
     }
 

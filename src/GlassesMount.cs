@@ -1,22 +1,20 @@
 /*
- * Parents the mount under the target's "Eyes" child, ignoring the character argument, and takes
- * its height from the sibling "EyesOpen". SetParent must therefore run before ApplyMountVisual.
+ * Parents the mount under the target's "Eyes" child and takes its height from the sibling
+ * "EyesOpen".
  */
 using UnityEngine;
 
 public class GlassesMount : Mount 
 {
-	public override void SetParent(Transform t, CharacterStanding character)
-	{
-		transform.SetParent (t.Find("Eyes"));
-	}
-
-    public override void ApplyMountVisual(CharacterTrigger ct)
+    public override void OnMounted(CharacterTrigger trigger)
     {
-        transform.localEulerAngles = m_Parameters.m_Rotation;
-        transform.localScale = m_Parameters.m_Scale;
-        transform.localPosition = new Vector3(m_Parameters.m_Position.x, transform.parent.Find("EyesOpen").localPosition.y , m_Parameters.m_Position.z);
+        OnMountedSilent(trigger);
 
-        EnableColliders(false);
+        Transform eyes = trigger.transform.Find("Eyes");
+        Vector3 position = new Vector3(Parameters().m_Position.x, eyes.Find("EyesOpen").localPosition.y, Parameters().m_Position.z);
+        Run<BehaviourModelBase>(c => c.CreatePlacementModel("MountSnap", "", new StandardMountSnapPlacementModelParams(eyes, position, Parameters().m_Rotation, Vector3.one, () => {
+            PlayEffects(trigger);
+            trigger.PlayEffects(this);
+        })));
     }
 }

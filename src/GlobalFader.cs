@@ -42,7 +42,7 @@ public class GlobalFader : AdvancedMonoBehaviour
         m_Fader.gameObject.SetActive(a > 0.0001f);
     }
 
-    public virtual void FadeIn(UITweener.OnFinished action, bool logo)
+    public virtual void FadeIn(UITweener.OnFinished action, bool logo = false)
     {
         m_Direction = 1;
         m_Wait = 2;
@@ -53,7 +53,7 @@ public class GlobalFader : AdvancedMonoBehaviour
         }
     }
 
-    public virtual void FadeOut(UITweener.OnFinished action)
+    public virtual void FadeOut(UITweener.OnFinished action = null)
     {
         m_Direction = -1;
         m_Wait = 2;

@@ -65,12 +65,12 @@ public class GravityObject : MovingObject {
     }
 
     public virtual void PickSound() {
-        SoundManager.CreateAudio(m_Parameters.m_PickedSound.m_SoundEnum, 0, false, transform);
+        SoundManager.Instance.CreateAudio(m_Parameters.m_PickedSound.m_SoundEnum, 0, false, transform);
     }
 
     public virtual void DropSound()
     {
-        SoundManager.CreateAudio(m_Parameters.m_DropedSound.m_SoundEnum, 0, false, transform);
+        SoundManager.Instance.CreateAudio(m_Parameters.m_DropedSound.m_SoundEnum, 0, false, transform);
     }
 
     public override void OnActionDownReceived()

@@ -58,7 +58,7 @@ public class GrownUps : AdvancedMonoBehaviour
             m_Subscriber = new MailSubscriber(m_SubscribeButton.transform);
         }
 
-        m_Subscriber.Subscribe(m_MailInput.text);
+        m_Subscriber.Subscribe(m_MailInput.text, false);
     }
 
     public void Close()

@@ -36,6 +36,6 @@ public class GrownUpsIcon : AdvancedMonoBehaviour
 
     public void ShowButton(bool value)
     {
-        m_Animation.Play(value);
+        m_Animation.Play(value, false);
     }
 }

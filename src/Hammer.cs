@@ -117,7 +117,7 @@ public class Hammer : ObjectInstanceCreator
         TweenAdaptive.Begin(m_OffsetTransform.gameObject)
             .LocalPosition(Vector3.zero, 0.2f)
             .Go();
-        CreateObjectInstance (m_Target.transform.position);
+        CreateObjectInstance (m_Target.transform.position, -1);
 
 		Transform target = m_Target; 
 		StopAction (false);

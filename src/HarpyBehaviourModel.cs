@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class HarpyBehaviourModel : CharacterBehaviourModel
 {
     public HarpyBehaviourModel()

@@ -117,6 +117,14 @@ public class HatchingHen : InteractableObject
         }
     }
     
+    public void FreeCurrentEggReference()
+    {
+        if (m_ActiveEgg != null)
+        {
+            m_Egg.Remove(m_ActiveEgg);
+        }
+    }
+
     public void RollDownEgg()
     {
         m_Animator.SetBool("EggOverHen", false);

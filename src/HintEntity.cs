@@ -29,7 +29,7 @@ public class HintEntity : TrackingManagerEntityBase
         m_Object.transform.localScale = Vector3.zero;
         TweenAdaptive.Begin(m_Object).LocalScale(m_Scale * Vector3.one, 0.3f, true).Go();
         m_AnimationLength = 2;
-        StaticRunChilds<Animation>(m_Object.transform, a =>
+        AdvancedMonoBehaviour.StaticRunChilds<Animation>(m_Object.transform, a =>
         {
             m_AnimationLength = a[a.clip.name].length;
             m_AnimationTransform = a.transform;

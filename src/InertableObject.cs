@@ -134,7 +134,7 @@ public class InertableObject : GravityObject
         }
 
         if(playDefaultGravity)
-            SoundManager.PlayAudio(m_Parameters.m_DropedSound.m_SoundEnum);
+            SoundManager.Instance.CreateAudio(m_Parameters.m_DropedSound.m_SoundEnum);
     }
 
     public override void ActionDown(Vector3 mousePosition)

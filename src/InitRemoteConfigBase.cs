@@ -28,8 +28,8 @@ public class InitRemoteConfigBase : AdvancedMonoBehaviour {
     public const string DefualtVersion = "0";
     public const int DefaultRetries = 1;
 
-    protected UnityAction<bool> m_OnDataFetched;
-    protected bool m_DataFetched;
+    public UnityAction<bool> m_OnDataFetched;
+    public bool m_DataFetched;
 
 
     protected void Awake()

@@ -45,7 +45,7 @@ public class InputCharacterDraggingPlacementModel : StandardDraggingPlacementMod
 			{
 				c.CreatePlacementModel("Selector");
 			});
-			CharacterSelection.Instance.RefreshGuiCharacterPositions();
+			CharacterSelection.Instance.RefreshGuiCharacterPositions(false);
 		}
 	}
 
@@ -57,12 +57,12 @@ public class InputCharacterDraggingPlacementModel : StandardDraggingPlacementMod
 			if (vector.x > 0.85f)
 			{
 				float num = (vector.x - 0.85f) / 0.14999998f;
-				CharacterSelection.Instance.WindowDisplace(CharacterSelection.Instance.GetWindowPosition() + num * 4f * Time.deltaTime);
+				CharacterSelection.Instance.WindowDisplace(CharacterSelection.Instance.GetWindowPosition() + num * 4f * Time.deltaTime, true);
 			}
 			else if (vector.x < 0.15f)
 			{
 				float num2 = (0.15f - vector.x) / 0.15f;
-				CharacterSelection.Instance.WindowDisplace(CharacterSelection.Instance.GetWindowPosition() - num2 * 4f * Time.deltaTime);
+				CharacterSelection.Instance.WindowDisplace(CharacterSelection.Instance.GetWindowPosition() - num2 * 4f * Time.deltaTime, true);
 			}
 		}
 		else

@@ -11,7 +11,7 @@ public class InstantSpriteToMeshOptimization : SpriteToMeshOptimization
 		{
 			if (r.GetComponent<InstantSpriteToMeshSkip>() == null)
 			{
-				Optimize(r.transform, refSpriteName: true, m_Type);
+				Optimize(r.transform, true, m_Type);
 			}
 		});
 		GameObjectHelper.Destroy(this);

@@ -5,7 +5,7 @@ using UnityEngine.Playables;
 using UnityStandardAssets.CrossPlatformInput;
 using Object = System.Object;
  
-public class InteractableObject : AdvancedMonoBehaviourWithInit
+public class InteractableObject : AdvancedMonoBehaviourWithInit, IDataLoader
 {
     /* Interactable object is an object, that physical body can interact with.
      * Who and how interacts, is controlled by the inheritors.

@@ -57,10 +57,10 @@ public class Intro : GUIComponent
 		Offset(base.transform.parent, m_Intro.transform);
 		if (m_Audio == null)
 		{
-			m_Audio = SoundManager.Instance.CreateAudioLoop(m_IntroAudio, base.transform, loop: false, new PauseStopTime(1.5f));
+			m_Audio = SoundManager.Instance.CreateAudioLoop(m_IntroAudio, base.transform, false, new PauseStopTime(1.5f));
 			return;
 		}
-		m_Audio.Pause(pause: false);
+		m_Audio.Pause(false);
 	}
 
 	public void Disable(bool instant)
@@ -74,7 +74,7 @@ public class Intro : GUIComponent
 		{
 			m_TimeToDisable = 1f;
 		}
-		m_Audio?.Pause(pause: true);
+		m_Audio?.Pause(true);
 	}
 
 	protected void Update()
@@ -93,7 +93,7 @@ public class Intro : GUIComponent
 	{
 		m_Animator.Play("IntroEnd");
 		EnableButtonsActivity(value: false);
-		StateManager.Instance.SetState(new IslandState(new IntroState(GameStateAnimationValue.BackInAnimation), GameStateAnimationValue.StartInAnimation));
+		StateManager.Instance.SetState(new IslandState(new IntroState(GameStateAnimationValue.BackInAnimation), GameStateAnimationValue.StartInAnimation, false));
 	}
 
 	protected override void EnableButtonsActivity(bool value)

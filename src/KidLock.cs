@@ -8,8 +8,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void UnlockDelegate();
-
 public class KidLock : AdvancedMonoBehaviour
 {
     public static KidLock Instance;
@@ -34,7 +32,7 @@ public class KidLock : AdvancedMonoBehaviour
     int m_QuestionID;
     
     string m_CurrentAnswer;
-    protected bool m_Opened;
+    public bool m_Opened;
 
     public override void Start()
     {

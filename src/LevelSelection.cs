@@ -93,16 +93,16 @@ public class LevelSelection : GUIComponent
 		Offset(base.transform.parent, m_LevelSelect.transform);
 		if (m_Ocean == null)
 		{
-			m_Ocean = SoundManager.Instance.CreateAudioLoop(m_OceanAudio, base.transform, loop: false, new PauseStopTime(0.75f));
+			m_Ocean = SoundManager.Instance.CreateAudioLoop(m_OceanAudio, base.transform, false, new PauseStopTime(0.75f));
 			return;
 		}
-		m_Ocean.Pause(pause: false);
+		m_Ocean.Pause(false);
 	}
 
 	public void Disable()
 	{
 		m_LevelSelect.SetActive(false);
-		m_Ocean?.Pause(pause: true);
+		m_Ocean?.Pause(true);
 	}
 
 	private IEnumerator AnimationRoutines()
@@ -126,9 +126,9 @@ public class LevelSelection : GUIComponent
 		EnableButtonsActivity(value: false);
 		Fader.Instance.FadeIn(delegate
 		{
-			StateManager.Instance.SetState(new GamePlayState(m_World, index, side));
+			StateManager.Instance.SetState(new GamePlayState(m_World, index, side, false));
 		});
-		m_Ocean?.Pause(pause: true);
+		m_Ocean?.Pause(true);
 	}
 
 	private void OnBack()
@@ -139,7 +139,7 @@ public class LevelSelection : GUIComponent
 			Fader.Instance.FadeOut();
 			Disable();
 			EnableButtonsActivity(value: false);
-		}, destroyMe: false);
+		}, false);
 	}
 
 	public int GetShipFloor()

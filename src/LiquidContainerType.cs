@@ -1,5 +1,5 @@
 /// <summary>
-/// Kinds of liquid holder, mouths and three food container sizes, valued 0 to 4.
+/// Kinds of liquid holder, mouths, three food container sizes and the cauldron, valued 0 to 5.
 /// </summary>
 public enum LiquidContainerType
 {
@@ -7,5 +7,6 @@ public enum LiquidContainerType
     FoodSmallContainer,
     FoodBigContainer,
     FoodSourceContainer,
-	AnimalMouth
+	AnimalMouth,
+	Cauldron
 }

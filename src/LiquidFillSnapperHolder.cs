@@ -35,7 +35,7 @@ public class LiquidFillSnapperHolder : SnapperHolder {
         yield return new WaitForSeconds(0.5f);
         m_FillAnimation.Play();
         yield return new WaitForSeconds(0.2f);
-        m_LiquidParticles.EnableEmission();
+        m_LiquidParticles.EnableEmission(true);
         m_Audio = SoundManager.Instance.CreateAudio(CastleSounds.WaterLoop, 0, false, transform, true);
         var snappers = GetSnappedSnappers();
         LiquidContainer destinationLC = null;
@@ -58,7 +58,7 @@ public class LiquidFillSnapperHolder : SnapperHolder {
     }
     IEnumerator ShortSpillOnClick() {
         yield return new WaitForSeconds(0.2f);
-        m_LiquidParticles.EnableEmission();
+        m_LiquidParticles.EnableEmission(true);
         m_Audio = SoundManager.Instance.CreateAudio(CastleSounds.WaterLoop, 0, false, transform, true);
         yield return new WaitForSeconds(0.5f);
         m_Audio?.Stop();

@@ -49,7 +49,7 @@ public class MailSubscriber : MonoBehaviour
     {
         if (m_Transform != null)
         {
-            for (SubscribeState _i = SubscribeState.NoInternet; _i <= SubscribeState.AlreadySubscribed; _i++)
+            for (SubscribeState _i = SubscribeState.NoInternet; _i <= SubscribeState.Done; _i++)
             {
                 Transform l_Child = m_Transform.Find("Text" + _i);
                 if (l_Child != null)

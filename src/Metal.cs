@@ -11,7 +11,7 @@ public class Metal : Snapper {
 	[SerializeField]
 	protected Renderer m_Renderer;
 
-	protected bool m_IsRed;
+	public bool m_IsRed;
 
 	public override void OnSnappedSilent(SnapperHolder snapperHolder) {
 		base.OnSnappedSilent(snapperHolder);

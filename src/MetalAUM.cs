@@ -4,7 +4,7 @@ public class MetalAUM : ArmsUpMount
 {
     Metal m_MetalSnapper { get { return Get<Metal>(1); } }
 
-    public override bool CanMount(CharacterTrigger ct)
+    public override bool CanBeMounted(CharacterTrigger ct)
     {
         return !m_MetalSnapper.m_IsRed;
     }

@@ -35,6 +35,8 @@ public class MoreAppsIOS : MoreApps
     private MoreAppsInfo m_MoreAppsInfo;
 
     public GameObject m_ObjectToHide;
+    public Button m_Button;
+    public Image m_Sprite;
 
     private string m_DataUrl = "https://moreapps.example/MoreApps";
 
@@ -61,14 +63,14 @@ public class MoreAppsIOS : MoreApps
         backButton.onClick.AddListener( () => 
         {
             ShowDialog( false );
-            SoundManager.CreateAudio( PickSounds.Plastic, 0.0f, false, GameHUD.CallGetGUI().transform );
+            SoundManager.Instance.CreateAudio( PickSounds.Plastic, 0.0f, false, GameHUD.CallGetGUI().transform );
         } );
 
         m_SubscribeButton.onClick.AddListener( Subscribe );
 
         ApplyScaleAnimation( m_Dialog.transform.Find( "Back" ).gameObject, 0.6f, 0.5f);
 
-        InitRemoteConfig.m_OnDataFetched += Init;
+        InitRemoteConfig.Instance.m_OnDataFetched += Init;
     }
 
     private void Init( bool newRemoteConfigValues )
@@ -77,14 +79,14 @@ public class MoreAppsIOS : MoreApps
 
         bool useLocal = GetCachedVersion() == val && !newRemoteConfigValues;
 
-        App._Instance.StartCoroutine( StartLoadingMoreApps( useLocal ) );
+        App.Instance.StartCoroutine( StartLoadingMoreApps( useLocal ) );
     }
 
     private IEnumerator StartLoadingMoreApps( bool useLocal )
     {
         if( useLocal )
         {
-            if( GetJSON() != string.Empty )
+            if( PlayerPrefs.GetString( m_PrefsKey, string.Empty ) != string.Empty )
             {
                 LoadLocalBanner();
             }
@@ -111,7 +113,7 @@ public class MoreAppsIOS : MoreApps
 
         SetupTextAndScrollRect();
 
-        SaveJSON( m_JSONData );
+        PlayerPrefs.SetString( m_PrefsKey, m_JSONData );
         SetCachedVersion( FirebaseRemoteConfig.GetValue( "MoreAppsVersion" ).StringValue );
 
     }
@@ -206,8 +208,7 @@ public class MoreAppsIOS : MoreApps
 
     private void LoadLocalBanner()
     {
-        string json = GetJSON();
-        m_MoreAppsInfo = JsonUtility.FromJson<MoreAppsInfo>( GetJSON() );
+        m_MoreAppsInfo = JsonUtility.FromJson<MoreAppsInfo>( PlayerPrefs.GetString( m_PrefsKey, string.Empty ) );
 
         LoadLocalImage( "Icon", t =>
         {
@@ -231,14 +232,14 @@ public class MoreAppsIOS : MoreApps
     public void OpenStore()
     {
         AnalyticsManager.Instance.comLogEvent( "More_apps_open_store" );
-        SoundManager.CreateAudio( PickSounds.Plastic, 0.0f, false, GameHUD.CallGetGUI().transform );
+        SoundManager.Instance.CreateAudio( PickSounds.Plastic, 0.0f, false, GameHUD.CallGetGUI().transform );
         ShowDialog( true );
         HideSubscribeCallbackText();
     }
 
     void Update()
     {
-        if( m_IsOpened && !KidLock._Instance.m_Opened && Input.GetKeyDown(KeyCode.Escape))
+        if( m_IsOpened && !KidLock.Instance.m_Opened && Input.GetKeyDown(KeyCode.Escape))
         {
             ShowDialog( false );
         }
@@ -299,7 +300,7 @@ public class MoreAppsIOS : MoreApps
         Button button   = g.GetComponent<Button>();
         button.onClick.AddListener( () =>
         {
-            KidLock._Instance.SetAccessGrantedDelegate( () =>
+            KidLock.Instance.SetAccessGrantedDelegate( () =>
             {
                 AnalyticsManager.Instance.comLogEvent( "More_apps_click",
                 new Parameter[]
@@ -308,7 +309,7 @@ public class MoreAppsIOS : MoreApps
                 } );
                 Application.OpenURL( ClickUrl ); 
             } );
-            KidLock._Instance.InitLock();
+            KidLock.Instance.InitLock();
         } );
         g.SetActive( true );
         return g;
@@ -391,7 +392,7 @@ public class MoreAppsIOS : MoreApps
 
     private void Subscribe()
     {
-        KidLock._Instance.SetAccessGrantedDelegate( () => 
+        KidLock.Instance.SetAccessGrantedDelegate( () => 
         {
             HideSubscribeCallbackText();
 
@@ -415,7 +416,7 @@ public class MoreAppsIOS : MoreApps
             m_SubscribeButton.transform.Find( "TextSending" ).gameObject.SetActive( true );
         } );
 
-        KidLock._Instance.InitLock();
+        KidLock.Instance.InitLock();
     }
 
     private void SubscribeCallback( bool error )

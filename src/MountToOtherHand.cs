@@ -1,7 +1,6 @@
 /*
- * When a mount is dropped on a trigger of the other hand, it moves to the configured hand, found
- * by a fixed hierarchy path from the trigger's m_Parent. A trigger of the matching hand uses the
- * base parenting.
+ * When a mount is dropped on a trigger of the other hand, it moves to the configured hand of the
+ * character's skeleton. A trigger of the matching hand uses the base placement.
  */
 using System;
 
@@ -19,37 +18,27 @@ public class MountToOtherHand : AnimatingMount
     private CharacterTrigger m_OtherHand;
     public HandType m_HandType;
     /// <summary>
-    /// With HandType.Both neither branch runs, and the parent is left unchanged.
+    /// With HandType.Both the mount stays on the trigger it was dropped on.
     /// </summary>
-    public override void SetParent(Transform t, CharacterStanding character)
+    public override void OnMounted(CharacterTrigger t)
     {
-        if(m_HandType == HandType.Left)
+        CharacterTrigger hand = null;
+        t.GetParentCharacter().Run<CharacterScelet>(s =>
         {
-            if (!t.name.Contains("Left"))
-            {
-				// The path must match the character hierarchy exactly; Find returns null for a
-				// missing node.
-				m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/LefttArm1 1/LeftArm2 1/LeftArm3 1").GetComponent<CharacterTrigger>();
+            if (m_HandType == HandType.Left)
+                hand = s.m_LeftTrigger;
+            else if (m_HandType == HandType.Right)
+                hand = s.m_RightTrigger;
+        });
 
-                transform.SetParent(m_OtherHand.transform);
-            }
-            else
-            {
-                base.SetParent(t, character);
-            }
-        }
-        else if (m_HandType == HandType.Right)
+        if (hand != null && hand != t)
         {
-            if (!t.name.Contains("Right"))
-            {
-				m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/RightArm1 1/RightArm2 1/RightArm3 1").GetComponent<CharacterTrigger>();
-
-				transform.SetParent(m_OtherHand.transform);
-            }
-            else
-            {
-                base.SetParent(t, character);
-            }
+            m_OtherHand = hand;
+            t.UnMount(this);
+            hand.Mount(this);
+            return;
         }
+
+        base.OnMounted(t);
     }
 }

@@ -43,7 +43,7 @@ public class MouseHole : InteractableObject
         m_PeakedOut = show;
         m_Animator.Play(show, silent);
 
-        m_EaterTransform.StaticRunChilds((PhysicsBody b) => b.EnableBy(show, GetHashCode().ToString()), false);
+        m_EaterTransform.transform.StaticRunChilds((PhysicsBody b) => b.EnableBy(show, GetHashCode().ToString()), false);
     }
 
     protected void EnableAutoMouseShowOut(bool on)

@@ -26,7 +26,7 @@ public class ObjectInstanceCreator : InteractableObject
 
         if (fingerIndex >= 0)
         {
-            InputProcess.Instance.ForceObjectDown(obj, mousePosition, fingerIndex);
+            InputProcess.Instance.ForceObjectDown(obj, mousePosition, fingerIndex, false);
         }
         else
         {

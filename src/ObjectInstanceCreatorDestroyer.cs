@@ -13,20 +13,7 @@ public class ObjectInstanceCreatorDestroyer : ObjectInstanceCreator
 
     public List<GameObject> m_ObjectsCreated = new List<GameObject>();
 
-    /// <summary>
-    /// Both layer overrides are empty, so press and idle change no layer on this object.
-    /// </summary>
-    protected override void SetPressedLayer()
-    {
-
-    }
-
-    protected override void SetIdleLayer()
-    {
-
-    }
-
-    public override GameObject CreateObject(GameObject g)
+    protected override GameObject CreateObject(GameObject g)
     {
         GameObject go = base.CreateObject(g);
         m_ObjectsCreated.Add(go);
@@ -46,7 +33,7 @@ public class ObjectInstanceCreatorDestroyer : ObjectInstanceCreator
                 TweenScale.Begin(g.gameObject, 0.4f, Vector3.one * 0.75f);
                 TweenPosition.Begin(g.gameObject, 0.4f, transform.position, g.transform.position,() => 
                 {
-                    SoundManager.PlayAudio(m_DropSound.m_SoundEnum);
+                    SoundManager.Instance.CreateAudio(m_DropSound.m_SoundEnum);
                     // The object leaves the list before it is destroyed, so the list never keeps a
                     // destroyed reference.
                     m_ObjectsCreated.Remove(g.gameObject);

@@ -121,7 +121,7 @@ public class OrderedObject : MonoBehaviour {
         {
             Debug.Log(name);
         }
-        v += m_Bottom.m_Center;
+        v += m_Bottom.GetOffset();
 
         var positionOfScreen = new Vector2((v.x - vs[0].x) / (vs[1].x - vs[0].x), (v.y - vs[0].y) / (vs[1].y - vs[0].y));
         positionOfScreen = new Vector2(positionOfScreen.x, 1 - positionOfScreen.y);

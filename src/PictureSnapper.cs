@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class PictureSnapper : Snapper
 {
-    public override void ActionDown(Vector3 mousePosition)
+    public override void ActionDown(Vector3 mousePosition, int index)
     {
-        base.ActionDown(mousePosition);
+        base.ActionDown(mousePosition, index);
         AnalyticsManager.Instance.SingleTimeObject("Picture_revealed");
     }
 }

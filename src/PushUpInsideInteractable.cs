@@ -60,7 +60,7 @@ public class PushUpInsideInteractable : InteractableObject
         bool inside = false;
         RunChilds((PhysicsBody b) =>
         {
-            if (b.GetBodyType() == PhysicsBodyType.Box && b.Collides(mousePosition))
+            if (b.GetBodyType() == PhysicsBodyType.Click && b.Collides(mousePosition))
             {
                 inside = true;
             }

@@ -9,24 +9,24 @@ using UnityEngine.EventSystems;
 
 public class ReleasableSnapperHolder : SnapperHolder
 {
-    protected override bool CanSnap(Snapper snapper)
+    public override bool CanSnap(Snapper snapper)
     {
         if (snapper == null)
         {
             return false;
         }
 
-        if (snapper.m_Pressed == false)
+        if (snapper.IsPressed() == false)
         {
             return false;
         }
 
-        if (!m_Parameters.m_SnapTags.Contains(snapper.tag) && !m_Parameters.m_SnapNames.Contains(snapper.name))
+        if (!Parameters().m_SnapTags.Contains(snapper.tag) && !Parameters().m_SnapNames.Contains(snapper.name))
         {
             return false;
         }
 
-        if (HasChild(snapper.transform))
+        if (snapper.transform.IsChildOf(transform))
         {
             return false;
         }
@@ -36,8 +36,7 @@ public class ReleasableSnapperHolder : SnapperHolder
             return false;
         }
 
-        // Prevents a second release handler being registered for the same holder.
-        if (snapper.m_ExtraUpEvent.ContainsKey(gameObject))
+        if (snapper.GetSnapperHolder() == this)
         {
             return false;
         }
@@ -45,39 +44,15 @@ public class ReleasableSnapperHolder : SnapperHolder
         return true;
     }
 
-    protected override void AddSnapDelegate(Snapper snapper)
+    public override void Snap(Snapper snapper)
     {
-        m_SnapTargets.Add(snapper);
-        snapper.AddEvent(ActionType.Up, gameObject, () =>
+        //release the snapped object, make it be dropped.
+        Snapper tempSnap = GetSnappedSnappers()[0];
+        if (tempSnap != null)
         {
-            //release the snapped object, make it be dropped.
-			if (m_SnappedObjects[0] != null)
-			{
-				Snapper tempSnap = m_SnappedObjects [0];
-                Vector3 oldPos = transform.position;
-				// The ejected object lands at the holder's x. Its height is that of its m_Parent's
-				// parent plus that parent's ObjectBottom centre, and its z is 0.1 lower than the
-				// holder's.
-				Vector3 startPos = tempSnap.m_Parent.transform.parent.transform.position;
-				startPos.x = transform.position.x;
-				startPos.y = startPos.y + tempSnap.m_Parent.transform.parent.GetComponent<ObjectBottom>().m_Center.y;
-				startPos.z = transform.position.z - 0.1f;
-                oldPos.z = oldPos.z - 0.1f;
-				tempSnap.RemoveEvent (ActionType.Down, tempSnap.gameObject);
-                Release(tempSnap);
-                // Running the trigger entry again lets the ejected object be registered as a snap
-                // target later.
-                OnTriggerEnter2D(tempSnap.GetComponent<Collider2D>());
-				TweenPosition.Begin(tempSnap.gameObject, 0.5f, startPos, oldPos, () =>
-				{
-					// Gravity is applied only after the half-second tween has finished.
-					tempSnap.GetComponent<GravityObject>().ApplyGravity();
-				},UITweener.Method.EaseIn);
-			}
-            
-            Snap(snapper);
-            OnSnapped(snapper);
+            ForcedRelease(tempSnap);
+        }
 
-        }, m_Parameters.m_MinimumDistanceToSnap);
+        base.Snap(snapper);
     }
 }

@@ -34,7 +34,7 @@ public class RockMasterSwitch : Simple2StateObjectWithActionDown
 		m_Animation.Play(on, silent);
 		if (!silent)
 		{
-			m_MoveAudioLoop?.Pause(pause: false);
+			m_MoveAudioLoop?.Pause(false);
 		}
 		m_WheelsAnimation.SetAnimationEndMethod(WheelsAnimationFinish);
 		m_WheelsAnimation.SetAnimationProcessMethod(WheelsAnimationProcess);
@@ -43,7 +43,7 @@ public class RockMasterSwitch : Simple2StateObjectWithActionDown
 
 	protected void WheelsAnimationFinish(bool on)
 	{
-		m_MoveAudioLoop?.Pause(pause: true);
+		m_MoveAudioLoop?.Pause(true);
 		if (!on)
 		{
 			CreateSculpt();
@@ -80,6 +80,6 @@ public class RockMasterSwitch : Simple2StateObjectWithActionDown
 
 	private void OnDisable()
 	{
-		m_MoveAudioLoop?.Pause(pause: true);
+		m_MoveAudioLoop?.Pause(true);
 	}
 }

@@ -15,9 +15,9 @@ public class RotateOnGround : InteractableObject
         GravityObject gravity = GetComponent<GravityObject>();
         gravity.m_HitGroundDelegate = () => { Rotate(); };
     }
-    public override void ActionDown(Vector3 mousePosition)
+    public override void ActionDown(Vector3 mousePosition, int index)
     {
-        base.ActionDown(mousePosition);
+        base.ActionDown(mousePosition, index);
         RotateBack();
         m_DontRotate = false;
     }

@@ -1,7 +1,7 @@
 /*
  * Snap holder that draws itself and its snapped object with either a cut-out (masked) material or
- * a standard one. It starts in cut mode. OnSnapped gives the new snapper the current mode's
- * material, OnReleased sets it back to standard, and SetCutOff switches both this renderer and the
+ * a standard one. It starts in cut mode. SnapSilent gives the new snapper the current mode's
+ * material, Release sets it back to standard, and SetCutOff switches both this renderer and the
  * held snapper. If either material is unassigned, the code instead sets "_UseMask" (and "_Rect"
  * when m_UseCustomRect is on) on the snapper's material instances.
  */
@@ -39,7 +39,7 @@ public class ScrollingSH : SnapperHolder
         ApplyMaterialInput(m_CutOutMaterial);
     }
 
-    override public void OnSnapped(Snapper snapper)
+    protected override void SnapSilent(Snapper snapper)
     {
         m_Snapped = snapper;
         if (m_Cut)
@@ -71,12 +71,12 @@ public class ScrollingSH : SnapperHolder
             }
         }
 
-        base.OnSnapped(snapper);
+        base.SnapSilent(snapper);
     }
 
-    override public void OnReleased(Snapper snapper)
+    public override void Release(Snapper snapper)
     {
-        base.OnReleased(snapper);
+        base.Release(snapper);
         m_Snapped = null;
         ApplyMaterialSnapper(snapper, m_StandardMaterial);
         // Special material check

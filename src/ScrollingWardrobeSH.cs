@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ScrollingWardrobeSH : ScrollingSH
 {
-    protected override bool CanSnap(Snapper snapper)
+    public override bool CanSnap(Snapper snapper)
     {
         var baseCanSnap = base.CanSnap(snapper);
         RaycastHit2D[] hits = Physics2D.GetRayIntersectionAll(new Ray(transform.position, Vector3.back));

@@ -36,7 +36,7 @@ public class SelectorDraggingPlacementModel : StandardDynamicPlacementModel
 
 		this.Run<BehaviourModelBase>(delegate(BehaviourModelBase c)
 		{
-			c.CreatePlacementModel("IdleGround");
+			c.CreatePlacementModel("IdleGround", string.Empty);
 		});
 	}
 

@@ -1,9 +1,9 @@
 /*
  * Moves a pair of shoe transforms, the children named "Left" and "Right", from this pickup onto a
  * character's leg bones when worn, and back again when removed. Init records each shoe's resting
- * local pose once. ApplyMountVisual reparents the shoes to the ShoeTrigger legs and gives them the
- * inspector poses. ResetVisual puts them back under this object with the recorded poses. Start and
- * ApplyMountVisual each run Init if it has not run yet, so a shoe can be worn before its Start.
+ * local pose once. OnMountedSilent reparents the shoes to the ShoeTrigger legs and gives them the
+ * inspector poses. OnUnMounted puts them back under this object with the recorded poses. Start and
+ * OnMountedSilent each run Init if it has not run yet, so a shoe can be worn before its Start.
  */
 using UnityEngine;
 using Debug = UnityEngine.Debug;
@@ -58,9 +58,7 @@ public class ShoeMount : Mount
 	public void Init()
 	{
 		// Start scale is fixed at 3.92 on every axis rather than read from the children, so
-		// ResetVisual always returns the shoes to that size.
-		this.m_InitScale = Vector3.one * 3.92f;
-
+		// OnUnMounted always returns the shoes to that size.
 		this.m_LeftShoe = transform.Find("Left");
 		this.m_RightShoe = transform.Find("Right");
 
@@ -75,9 +73,9 @@ public class ShoeMount : Mount
 		this.m_Initialized = true;
 	}
 
-	public override void ApplyMountVisual(CharacterTrigger ct)
+	public override void OnMountedSilent(CharacterTrigger ct)
 	{
-		base.ApplyMountVisual (ct);
+		base.OnMountedSilent (ct);
 		ShoeTrigger shoeTr = ct.GetComponent<ShoeTrigger>();
 
 		if (!this.m_Initialized)
@@ -86,9 +84,9 @@ public class ShoeMount : Mount
 		}
 
 		// Replaces whatever clip the wearer's audio source held with this shoe's slide sound.
-		ct.m_Parent.GetComponent<AudioSource>().clip = m_SlideSound;
+		ct.GetParentCharacter().GetComponent<AudioSource>().clip = m_SlideSound;
 
-		EnableColliders(false);
+		GetComponent<Collider2D>().enabled = false;
 		this.m_LeftShoe.SetParent(shoeTr.m_LeftLeg);
 		this.m_RightShoe.SetParent(shoeTr.m_RightLeg);
 
@@ -109,7 +107,7 @@ public class ShoeMount : Mount
 		// plays the snap sound and the effect.
 		if (this.m_EnableParticles)
 		{
-			SoundManager.PlayAudio(CastleSounds.Snap);
+			SoundManager.Instance.CreateAudio(CastleSounds.Snap);
 			// small correction to the effect's point of origin
 			ParticleManager.CreateEffect(ParticleType.ClothesWear,
 			                             transform.position + new Vector3(0, -0.4f, -1),
@@ -123,9 +121,10 @@ public class ShoeMount : Mount
 		shoeTr.m_CurrentShoe = this;
 	}
 
-	public override void ResetVisual(CharacterTrigger ct)
+	public override void OnUnMounted(CharacterTrigger ct)
 	{
-		// Makes the pickup grabbable again after ApplyMountVisual turned its colliders off.
+		base.OnUnMounted(ct);
+		// Makes the pickup grabbable again after OnMountedSilent turned its colliders off.
 		GetComponent<Collider2D>().enabled = true;
 		
 		m_LeftShoe.SetParent(transform);

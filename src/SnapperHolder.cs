@@ -204,6 +204,16 @@ public class SnapperHolder : InteractableObjectWithParameters
         return false;
     }
 
+    public virtual Vector3 GetSnapPosition(Snapper snapper, int freeSpot)
+    {
+        return snapper.GetPositionOffset(this);
+    }
+
+    public virtual Vector3 GetSnapRotation(Snapper snapper)
+    {
+        return snapper.GetRotationOffset(this);
+    }
+
     public void SetSnapTransformName(string n)
     {
         m_SnapTransformName = n;

@@ -9,7 +9,7 @@ public class SnapperHolderAnimationWithZet : SnapperHolderAnimation
 {
 	protected Snapper m_Zeted = null;
 
-	protected override void Release(Snapper snapper)
+	public override void Release(Snapper snapper)
 	{
 		base.Release(snapper);
 		if(m_Zeted != null)
@@ -22,7 +22,7 @@ public class SnapperHolderAnimationWithZet : SnapperHolderAnimation
 		}
 	}
 
-	protected override void Snap(Snapper snapper,bool animate = true, bool useEffects = true)
+	public override void Snap(Snapper snapper)
 	{
 		m_Zeted = snapper;
 		Vector3 sc = snapper.transform.localScale;
@@ -30,6 +30,6 @@ public class SnapperHolderAnimationWithZet : SnapperHolderAnimation
 		snapper.transform.localScale = sc;
 		// The snapped object must carry a CharacterStanding.
 		snapper.GetComponent<CharacterStanding> ().LockZet (true);
-		base.Snap (snapper,animate, useEffects );
+		base.Snap (snapper);
 	}
 }

@@ -13,7 +13,7 @@ public class SnapperHolderCustomRotation : SnapperHolder
 
     public List<SnappedObject> m_SnappedObjectsData = new List<SnappedObject>();
 
-    protected override Vector3 GetSnapPosition(Snapper snapper, int freeSpot)
+    public override Vector3 GetSnapPosition(Snapper snapper, int freeSpot)
     {
         foreach(SnappedObject t in m_SnappedObjectsData)
         {
@@ -24,7 +24,7 @@ public class SnapperHolderCustomRotation : SnapperHolder
         }
         return base.GetSnapPosition(snapper, freeSpot);
     }
-    protected override Vector3 GetSnapRotation(Snapper snapper)
+    public override Vector3 GetSnapRotation(Snapper snapper)
     {
         foreach (SnappedObject t in m_SnappedObjectsData)
         {
@@ -33,6 +33,6 @@ public class SnapperHolderCustomRotation : SnapperHolder
                 return t.rotation;
             }
         }
-        return snapper.GetRotationOffset();
+        return snapper.GetRotationOffset(this);
     }
 }

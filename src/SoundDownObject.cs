@@ -7,9 +7,9 @@ public class SoundDownObject : InteractableObject
 {
     public SoundType m_Sound;
 
-    public override void ActionDown(Vector3 mousePosition)
+    public override void ActionDown(Vector3 mousePosition, int index)
     {              
-        SoundManager.PlayAudio(m_Sound.m_SoundEnum);
-        base.ActionDown(mousePosition);
+        SoundManager.Instance.CreateAudio(m_Sound.m_SoundEnum);
+        base.ActionDown(mousePosition, index);
     }
 }

@@ -23,51 +23,51 @@ public class SoundManager : AdvancedMonoBehaviour
     return m_Parameters.GetCustomSound(type);
   }
 
-  public AudioElement CreateAudioLoop(SoundType type, Transform trans, bool inGame, AudioParameter[] prm = null)
+  public AudioElement CreateAudioLoop(SoundType type, Transform trans, bool mixerMusic = false, params AudioParameter[] prm)
   {
-    return CreateAudioLoop(type.m_SoundEnum, trans, inGame, prm);
+    return CreateAudioLoop(type.m_SoundEnum, trans, mixerMusic, prm);
   }
 
-  public AudioElement CreateAudioLoop(string type, Transform trans, bool inGame, AudioParameter[] prm = null)
+  public AudioElement CreateAudioLoop(string type, Transform trans, bool mixerMusic = false, params AudioParameter[] prm)
   {
     if (type == "P_Null")
     {
       return null;
     }
     AudioElement res = new AudioElement();
-    res.SetParameters(m_AudioShot, trans, type, null, 0, true, inGame, prm);
+    res.SetParameters(m_AudioShot, trans, type, null, 0, true, mixerMusic, prm);
     return res;
   }
 
-  public AudioElement CreateAudioLoop(AudioClip clip, Transform trans, bool inGame, AudioParameter[] prm = null)
+  public AudioElement CreateAudioLoop(AudioClip clip, Transform trans, bool mixerMusic = false, params AudioParameter[] prm)
   {
     AudioElement res = new AudioElement();
-    res.SetParameters(m_AudioShot, trans, string.Empty, clip, 0, true, inGame, prm);
+    res.SetParameters(m_AudioShot, trans, string.Empty, clip, 0, true, mixerMusic, prm);
     res.Create();
     return res;
   }
 
-  public AudioElement CreateAudio(SoundType type, float delay, bool loop, Transform trans, bool inGame, AudioParameter[] prm = null)
+  public AudioElement CreateAudio(SoundType type, float delay = 0, bool loop = false, Transform parent = null, bool useSpatialPosition = false, params AudioParameter[] prm)
   {
-    return CreateAudio(type.m_SoundEnum, delay, loop, trans, inGame, prm);
+    return CreateAudio(type.m_SoundEnum, delay, loop, parent, useSpatialPosition, prm);
   }
 
-  public AudioElement CreateAudio(string type, float delay, bool loop, Transform trans, bool inGame, AudioParameter[] prm = null)
+  public AudioElement CreateAudio(string type, float delay = 0, bool loop = false, Transform parent = null, bool useSpatialPosition = false, params AudioParameter[] prm)
   {
     if (type == "P_Null")
     {
       return null;
     }
     AudioElement res = new AudioElement();
-    res.SetParameters(m_AudioShot, trans, type, null, delay, loop, inGame, prm);
+    res.SetParameters(m_AudioShot, parent, type, null, delay, loop, useSpatialPosition, prm);
     res.Create();
     return res;
   }
 
-  public AudioElement CreateAudio(AudioClip clip, float delay, bool loop, Transform trans, bool inGame, AudioParameter[] prm = null)
+  public AudioElement CreateAudio(AudioClip clip, float delay = 0, bool loop = false, Transform parent = null, bool useSpatialPosition = false, params AudioParameter[] prm)
   {
     AudioElement res = new AudioElement();
-    res.SetParameters(m_AudioShot, trans, string.Empty, clip, delay, loop, inGame, prm);
+    res.SetParameters(m_AudioShot, parent, string.Empty, clip, delay, loop, useSpatialPosition, prm);
     res.Create();
     return res;
   }

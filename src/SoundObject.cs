@@ -15,9 +15,9 @@ public class SoundObject : InteractableObject
 		m_Source = GetComponent<AudioSource> ();	
 	}
 	
-	public override void ActionClick (Vector3 mousePosition) 
+	public override void ActionDown (Vector3 mousePosition, int index) 
 	{
-		base.ActionClick(mousePosition);
+		base.ActionDown(mousePosition, index);
 		m_Source.Play ();
 	}
 }

@@ -16,9 +16,9 @@ public class SoundOnClick : InteractableObject
         m_Audio = GetComponent<AudioSource>();
     }
 
-    public override void ActionDown(Vector3 mousePosition)
+    public override void ActionDown(Vector3 mousePosition, int index)
     {
-        base.ActionDown(mousePosition);
+        base.ActionDown(mousePosition, index);
 
         // The integer overload excludes its upper bound, so three clips give index 0, 1 or 2.
         int soundNum = Random.Range (0, m_Sounds.Length);

@@ -14,49 +14,49 @@ public class SpynaMiegamojo : SnapperHolder
     public ParticleSystem m_TopParticles;
     public ParticleSystem m_BotParticles;
     public bool m_DoorClosed = true;
-    private AudioSource m_Audio;
+    private AudioElement m_Audio;
     public Collider2D m_ChamberFloor;
 
-    protected override void Snap(Snapper snapper, bool animate = true, bool useEffects = true)
+    public override void Snap(Snapper snapper)
     {
         // Turned off before the base snap so the object can't be grabbed mid-snap. PlayEffects
         // turns it back on when the nudge ends.
         snapper.GetComponent<Collider2D>().enabled = false;
-        base.Snap(snapper, animate, useEffects);
+        base.Snap(snapper);
     }
 
-    public override void OnSnapped(Snapper snapper)
+    protected override void SnapSilent(Snapper snapper)
     {
-        base.OnSnapped(snapper);
+        base.SnapSilent(snapper);
 
         // Cleared at once on snap, although the door only starts rising after the nudge.
         m_DoorClosed = false;
 
-        m_SnappedObjects[0].GetComponent<Collider2D>().enabled = false;
+        GetSnappedSnappers()[0].GetComponent<Collider2D>().enabled = false;
         m_ChamberFloor.enabled = true;
         ToggleColliders(true);
     }
 
-    public override void OnReleased(Snapper snapper)
+    public override void Release(Snapper snapper)
     {
-        base.OnReleased(snapper);
+        base.Release(snapper);
 
         ToggleDoor(false);
         m_ChamberFloor.enabled = false;
         ToggleColliders(false);
     }
 
-    protected override void PlayEffects(Snapper snapper)
+    public override void PlayEffects(Snapper snapper)
     {
         base.PlayEffects(snapper);
 
-        var initPos = m_SnappedObjects[0].transform.position;
+        var initPos = GetSnappedSnappers()[0].transform.position;
         var dest = initPos;
         dest.x = initPos.x + 0.2f;
 
         // Moves the snapped object from 0.2 units right of its position back to that position over
         // 0.6 s. The door opens only when this finishes.
-        TweenPosition.Begin(m_SnappedObjects[0].gameObject, 0.6f, dest, initPos, onFinished: () =>
+        TweenPosition.Begin(GetSnappedSnappers()[0].gameObject, 0.6f, dest, initPos, onFinished: () =>
         {
             ToggleDoor(true);
             snapper.GetComponent<Collider2D>().enabled = true;
@@ -73,7 +73,7 @@ public class SpynaMiegamojo : SnapperHolder
         // A looping gate sound is created for a move and destroyed when the move completes.
         if (m_Audio == null)
         {
-            m_Audio = SoundManager.CreateAudioSource(CastleSounds.GateLoop, true, transform);
+            m_Audio = SoundManager.Instance.CreateAudio(CastleSounds.GateLoop, 0, true, transform);
         }
         if (open)
         {
@@ -87,17 +87,19 @@ public class SpynaMiegamojo : SnapperHolder
     private void OnDoorsClosed()
     {
         m_DoorClosed = true;
-        SoundManager.PlayAudio(CastleSounds.GateClose);
+        SoundManager.Instance.CreateAudio(CastleSounds.GateClose);
         m_BotParticles.Play();
-        Destroy(m_Audio);
+        m_Audio?.Stop();
+        m_Audio = null;
     }
     private void OnDoorsOpened()
     {
         AnalyticsManager.Instance.SingleTimeObject("Fairy_doors_opened");
-        SoundManager.PlayAudio(CastleSounds.GateClose);
-        m_SnappedObjects[0].GetComponent<Collider2D>().enabled = true;
+        SoundManager.Instance.CreateAudio(CastleSounds.GateClose);
+        GetSnappedSnappers()[0].GetComponent<Collider2D>().enabled = true;
         m_TopParticles.Play();
-        Destroy(m_Audio);
+        m_Audio?.Stop();
+        m_Audio = null;
     }
     private void ToggleColliders(bool enable)
     {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateMicroSaveDataTypes;
 using Sirenix.OdinInspector;
 
 public class ToothBrush : LoopSoundWhileDragging

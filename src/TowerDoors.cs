@@ -19,7 +19,7 @@ public class TowerDoors : Doors
 
         if (silent)
         {
-            m_ShowingObjects?.SetState(on ? HideState.Show : HideState.Hide);
+            m_ShowingObjects?.SetState(on ? HideState.Normal : HideState.NoVisual);
         }
         else
         {
@@ -32,6 +32,6 @@ public class TowerDoors : Doors
     {
         base.RefreshColliders();
 
-        m_ShowingObjects?.SetState(m_On ? HideState.Show : HideState.Hide);
+        m_ShowingObjects?.SetState(m_On ? HideState.Normal : HideState.NoVisual);
     }
 }

@@ -106,7 +106,7 @@ public class UnlimitedSnapperHolder : SnapperHolder
         {
             if (m_ScaleOuts[i].transform.localScale.magnitude < 0.05f)
             {
-                foreach (var t in m_ScaleOuts[i].GetChildTransforms())
+                foreach (var t in m_ScaleOuts[i].transform.GetChildTransforms())
                 {
                     // The children keep zero scale while they sit directly under the stack.
                     // RestoreObjectFromStack later tweens them back to one.

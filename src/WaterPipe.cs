@@ -25,12 +25,12 @@ public class WaterPipe : WaterStream
         if (key == "Enable")
         {
             m_IsOpen = true;
-            SetPouring(true);
+            SetPouring(true, false);
         }
         if (key == "Disable")
         {
             m_IsOpen = false;
-            SetPouring(false);
+            SetPouring(false, false);
         }
     }
 

@@ -29,7 +29,7 @@ public class WetEffect : Simple2StatesObject
 
         RunChilds<PhysicsBody>((PhysicsBody b) =>
             {
-                if (b.GetBodyType() == PhysicsBodyType.Default)
+                if (b.GetBodyType() == PhysicsBodyType.Click)
                 {
                     if (b as PhysicsSingleCircle || b as PhysicsCapsule)
                     {

@@ -30,7 +30,7 @@ namespace UnityEngine
 
             GetTransform().parent = p.Parent;
 
-            Utility.TweenAdaptive.Begin(GetTransform()).
+            TweenAdaptive.Begin(GetTransform()).
                 Stop().
                 LocalPosition(GameObjectHelper.SetZ(p.LocalPosition, GetTransform().localPosition.z), 0.3f).
                 LocalRotation(p.LocalRotation, 0.3f).
@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public override void InstantFinalization()
         {
-            Utility.TweenAdaptive.Begin(GetTransform()).Stop();
+            TweenAdaptive.Begin(GetTransform()).Stop();
             var p = (StandardMountSnapPlacementModelParams) m_Parameters;
             GetTransform().localPosition = p.LocalPosition;
             GetTransform().localEulerAngles = p.LocalRotation;

@@ -29,7 +29,7 @@ namespace UnityEngine
 
             p.m_Position.z = GetTransform().localPosition.z;
             
-            Utility.TweenAdaptive.Begin(GetTransform()).
+            TweenAdaptive.Begin(GetTransform()).
                 Stop().
                 LocalPosition(p.m_Position, 0.3f).
                 LocalRotation(p.m_Rotation, 0.3f).

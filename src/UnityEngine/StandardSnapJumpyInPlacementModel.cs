@@ -20,7 +20,7 @@ namespace UnityEngine
             
             var p = (StandardSnapPlacementModelParams) m_Parameters;
             
-            Utility.TweenAdaptive.Begin(GetTransform()).
+            TweenAdaptive.Begin(GetTransform()).
                 Stop().
                 LocalRotation(p.LocalRotation, 0.3f).
                 LocalScale(GameObjectHelper.MulVector(p.LocalScale, Vector3.one), 0.3f, true).
@@ -35,7 +35,7 @@ namespace UnityEngine
 
         public override void InstantFinalization()
         {
-            Utility.TweenAdaptive.Begin(GetTransform()).Stop();
+            TweenAdaptive.Begin(GetTransform()).Stop();
             var p = (StandardSnapPlacementModelParams) m_Parameters;
             GetTransform().localPosition = p.LocalPosition;
             GetTransform().localEulerAngles = p.LocalRotation;

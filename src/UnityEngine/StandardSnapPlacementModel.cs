@@ -30,7 +30,7 @@ namespace UnityEngine
 
             GetTransform().parent = p.Parent;
 
-            Utility.TweenAdaptive.Begin(GetTransform()).
+            TweenAdaptive.Begin(GetTransform()).
                 Stop().
                 LocalPosition(GameObjectHelper.SetZ(p.LocalPosition, GetTransform().localPosition.z), 0.3f).
                 LocalRotation(p.LocalRotation, 0.3f).
@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             try
             {
-                Utility.TweenAdaptive.Begin(GetTransform()).Stop();
+                TweenAdaptive.Begin(GetTransform()).Stop();
                 var p = (StandardSnapPlacementModelParams)m_Parameters;
                 GetTransform().localPosition = p.LocalPosition;
                 GetTransform().localEulerAngles = p.LocalRotation;

@@ -51,7 +51,7 @@ namespace UnityEngine
             var newTime = Mathf.Max(Vector2.Distance(GetTransform().position, m_Position) / 10f, 0.1f);
 
 
-            Utility.TweenAdaptive.Begin(GetTransform()).
+            TweenAdaptive.Begin(GetTransform()).
                 Stop().
                 Position(m_Position, newTime, dp).
                 PositionVelocity(2).
@@ -95,7 +95,7 @@ namespace UnityEngine
         
         public override void InstantFinalization()
         {
-            Utility.TweenAdaptive.Begin(GetTransform()).Stop(); 
+            TweenAdaptive.Begin(GetTransform()).Stop(); 
             var finalPosition =
                 GetTransform().GetComponent<DynamicObject>();
             

@@ -1,0 +1,6 @@
+public enum BowMountType
+{
+    None,
+    Bow,
+    Spear
+}

@@ -1,0 +1,4 @@
+public class CharacterEmotionsEggCreatures : CharacterEmotionsBase
+{
+    public CharacterEmotionsEggCreatures(CharacterBase c) : base(c) { }
+}

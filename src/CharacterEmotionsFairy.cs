@@ -1,0 +1,4 @@
+public class CharacterEmotionsFairy : CharacterEmotionsBase
+{
+    public CharacterEmotionsFairy(CharacterBase c) : base(c) { }
+}

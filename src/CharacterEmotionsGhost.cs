@@ -1,0 +1,4 @@
+public class CharacterEmotionsGhost : CharacterEmotionsBase
+{
+    public CharacterEmotionsGhost(CharacterBase c) : base(c) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DepartMarker : MonoBehaviour
+{
+    public string Name;
+}

@@ -1,0 +1,5 @@
+public enum DragonEarsType
+{
+    Idle,
+    Back
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EmotionHub : MonoBehaviour
+{
+    public ExpressionType m_Emotion;
+}

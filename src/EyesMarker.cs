@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EyesMarker : MonoBehaviour
+{
+    public EyesMarkerType Name;
+}

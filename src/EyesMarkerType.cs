@@ -1,0 +1,6 @@
+public enum EyesMarkerType
+{
+    Left,
+    Right,
+    SingleEye
+}

@@ -1,0 +1,7 @@
+public enum HorseSnapDirection
+{
+    Neutral,
+    Left,
+    Right,
+    Undefined
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Kaitlente : SnapperHolder
+{
+    [SerializeField] protected bool m_Hot;
+
+    public virtual bool IsHot()
+    {
+        return m_Hot;
+    }
+}

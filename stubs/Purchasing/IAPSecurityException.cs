@@ -1,0 +1,12 @@
+// Stand-in for Unity IAP's IAPSecurityException (UnityEngine.Purchasing.Security): thrown when a receipt does not validate.
+using System;
+
+namespace UnityEngine.Purchasing.Security
+{
+  public class IAPSecurityException : Exception
+  {
+    public IAPSecurityException(string message) : base(message)
+    {
+    }
+  }
+}

@@ -1,0 +1,25 @@
+// Stand-in for Unity's CustomYieldInstruction (UnityEngine): a coroutine waits while keepWaiting is true
+// (checked once a frame, as a nested IEnumerator).
+using System.Collections;
+
+namespace UnityEngine
+{
+  public abstract class CustomYieldInstruction : IEnumerator
+  {
+    public abstract bool keepWaiting { get; }
+
+    public object Current
+    {
+      get { return null; }
+    }
+
+    public bool MoveNext()
+    {
+      return keepWaiting;
+    }
+
+    public virtual void Reset()
+    {
+    }
+  }
+}

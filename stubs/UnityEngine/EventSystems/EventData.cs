@@ -1,0 +1,17 @@
+// Stand-in for Unity's BaseEventData and PointerEventData (UnityEngine.EventSystems): what a UI event carries.
+namespace UnityEngine.EventSystems
+{
+  public class BaseEventData
+  {
+    public BaseEventData(EventSystem eventSystem)
+    {
+    }
+  }
+
+  public class PointerEventData : BaseEventData
+  {
+    public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+    {
+    }
+  }
+}

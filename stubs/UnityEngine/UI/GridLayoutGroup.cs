@@ -1,0 +1,16 @@
+// Stand-in for Unity's GridLayoutGroup (UnityEngine.UI): keeps the cell size of the grid.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+  public class GridLayoutGroup : UIBehaviour
+  {
+    [SerializeField] private Vector2 m_CellSize = new Vector2(100f, 100f);
+
+    public Vector2 cellSize
+    {
+      get { return m_CellSize; }
+      set { m_CellSize = value; }
+    }
+  }
+}
