@@ -4,6 +4,7 @@ using UnityEngine;
 public class CharacterEmotions : InteractableObject
 {
     [SerializeField] protected Animation m_Animation;
+    [SerializeField] protected Transform m_Mouth;
 
     protected ExpressionType m_DefaultExpression = ExpressionType.Default;
     protected ExpressionType m_CurrentExpression = ExpressionType.Default;
@@ -37,11 +38,7 @@ public class CharacterEmotions : InteractableObject
 
     protected virtual float Play(ExpressionType type, bool loop, bool silent, float time = 1.0f)
     {
-        if (m_Animation != null)
-        {
-            ExpressionType shown = type == ExpressionType.Default ? m_DefaultExpression : type;
-            m_Animation.CrossFade(shown.ToString(), 0.3f);
-        }
+        ShowMouth(type == ExpressionType.Default ? m_DefaultExpression : type);
 
         float length = time;
         if (!silent)
@@ -63,6 +60,24 @@ public class CharacterEmotions : InteractableObject
         }
 
         return length;
+    }
+
+    protected void ShowMouth(ExpressionType type)
+    {
+        CharacterBase character = GetComponent<CharacterBase>();
+        if (m_Mouth == null || character == null || character.Parameters() == null)
+            return;
+
+        DataCharacterBase data = character.Parameters();
+        int index = (int)type;
+
+        SpriteRenderer sprite = m_Mouth.GetComponent<SpriteRenderer>();
+        if (sprite != null && data.m_MouthSprites != null && index < data.m_MouthSprites.Length && data.m_MouthSprites[index] != null)
+            sprite.sprite = data.m_MouthSprites[index];
+
+        SVGImporter.SVGRenderer svg = m_Mouth.GetComponent<SVGImporter.SVGRenderer>();
+        if (svg != null && data.m_MouthSVG != null && index < data.m_MouthSVG.Length && data.m_MouthSVG[index] != null)
+            svg.vectorGraphics = data.m_MouthSVG[index];
     }
 
     protected IEnumerator ResetExpressionToDefaultMethod(float time)

@@ -17,6 +17,8 @@ public class CharacterSelectorPlacementModel : StandardDynamicPlacementModel
     public override void Construct()
     {
         base.Construct();
+        if (CharacterSelection.Instance != null && !GetTransform().IsChildOf(CharacterSelection.Instance.transform))
+            GetTransform().parent = CharacterSelection.Instance.transform;
         m_Position = GetTransform().localPosition;
         GetTransform().localScale = GetScaleInGui(GetTransform());
         this.Run(delegate(CharacterAnimator c)

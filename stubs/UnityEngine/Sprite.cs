@@ -11,18 +11,13 @@ namespace UnityEngine
     private float m_PixelsPerUnit = 100f;
     private bool m_Packed;
 
+    // The pivot is given as a fraction of the rectangle; 100 pixels make one world unit.
     public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-    {
-      return Create(texture, rect, pivot, 100f);
-    }
-
-    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
     {
       Sprite sprite = new Sprite();
       sprite.m_Texture = texture;
       sprite.m_Rect = rect;
       sprite.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-      sprite.m_PixelsPerUnit = pixelsPerUnit;
       sprite.name = string.Empty;
       return sprite;
     }
