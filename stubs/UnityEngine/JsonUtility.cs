@@ -75,7 +75,7 @@ namespace UnityEngine
         {
           return type.IsValueType;
         }
-        return (type.Attributes & TypeAttributes.Serializable) != 0 && !type.IsGenericTypeDefinition && !typeof(System.Collections.IDictionary).IsAssignableFrom(type);
+        return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsGenericTypeDefinition && !typeof(System.Collections.IDictionary).IsAssignableFrom(type);
       }
     }
 

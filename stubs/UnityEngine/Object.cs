@@ -373,7 +373,7 @@ namespace UnityEngine
 
     internal static bool IsSerializedField(FieldInfo field)
     {
-      if (field.IsStatic || field.IsInitOnly || field.IsLiteral || (field.Attributes & FieldAttributes.NotSerialized) != 0)
+      if (field.IsStatic || field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false))
       {
         return false;
       }
@@ -454,7 +454,7 @@ namespace UnityEngine
         copy = target;
         return true;
       }
-      if (((type.Attributes & TypeAttributes.Serializable) != 0 || engineType && type.Assembly == s_StubAssembly) && !(value is IDictionary))
+      if ((type.IsDefined(typeof(SerializableAttribute), false) || engineType && type.Assembly == s_StubAssembly) && !(value is IDictionary))
       {
         object target;
         try

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,12 @@ public abstract class GameTestBase : IDisposable
     EngineLoop.Errors.Clear();
     m_DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
     EngineLoop.DataPath = m_DataPath;
+    EngineLoop.ResourcesPath = ResourcesFolder();
+  }
+
+  static string ResourcesFolder([CallerFilePath] string here = "")
+  {
+    return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Resources"));
   }
 
   // Quits the running game and starts the engine again on the same data, as a second start does.

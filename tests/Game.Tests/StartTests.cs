@@ -12,7 +12,7 @@ public class StartTests : GameTestBase
     Assert.True(StartManager.Instance.IsFirstTime());
     Assert.IsType<GamePlayState>(StateManager.Instance.GetState());
     Assert.Equal(App.Instance.DefaultWorld, World.Instance.GetWorld());
-    Assert.Empty(EngineLoop.Errors);
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
 
     Restart();
     BootScene.Build();
@@ -27,6 +27,7 @@ public class StartTests : GameTestBase
       BootScene.Build();
       EngineLoop.Step(10);
       Assert.True(StartManager.Instance.IsNewVersion());
+      Assert.Empty(EngineLoop.Errors);
     }
     finally
     {

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+public class LocksTests : GameTestBase
+{
+  const string Key = "unlock_all_floors";
+
+  public override void Dispose()
+  {
+    StandardPurchasingModule.TestPaidProducts.Clear();
+    base.Dispose();
+  }
+
+  [Fact]
+  public void ALockedFloorStaysLockedWhenUnpaidAndOpensForGoodOncePaid()
+  {
+    FloorLockType floor = BuildLocks();
+    Assert.True(floor.IsLocked());
+
+    floor.OnCommand("BuyLocal");
+    Answer("1", "2");
+    Assert.True(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked(Key));
+    Assert.False(GlobalLocksManager.Instance.GetBusy());
+
+    StandardPurchasingModule.TestPaidProducts.Add(Key);
+    floor.OnCommand("BuyLocal");
+    Answer("1", "2");
+    Assert.False(floor.IsLocked());
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+
+    Restart();
+    StandardPurchasingModule.TestPaidProducts.Clear();
+    floor = BuildLocks();
+    Assert.False(floor.IsLocked());
+    Assert.True(GlobalLocksManager.Instance.IsTypeUnlocked(Key));
+  }
+
+  [Fact]
+  public void TheGrownUpsGateOpensOnlyOnTheRightAnswer()
+  {
+    FloorLockType floor = BuildLocks();
+    StandardPurchasingModule.TestPaidProducts.Add(Key);
+
+    // A wrong two-digit answer clears the entry and keeps the gate shut.
+    floor.OnCommand("BuyLocal");
+    Assert.True(KidLock.Instance.m_Opened);
+    Answer("2", "1");
+    Assert.Equal(string.Empty, KidLock.Instance.transform.Find("Panel/AnswerText").GetComponent<Text>().text);
+    Assert.True(KidLock.Instance.m_Opened);
+    Assert.True(floor.IsLocked());
+
+    // Back closes it and the attempt ends unbought.
+    Press("Back");
+    Assert.False(KidLock.Instance.m_Opened);
+    Assert.True(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.GetBusy());
+
+    // The right answer lets the purchase through.
+    floor.OnCommand("BuyLocal");
+    Answer("1", "2");
+    Assert.False(KidLock.Instance.m_Opened);
+    Assert.False(floor.IsLocked());
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+  }
+
+  [Fact]
+  public void ATimedUnlockHoldsUntilItsTimeThenLocksAgain()
+  {
+    int now = EpochTime.GetTime();
+    PlayerPrefs.SetString("LocksJson", JsonUtility.ToJson(new LocksSaveData()
+    {
+      m_TempLocks = new[] { Key, "far", "past" },
+      m_TempLocksTime = new[] { now + 2, now + 60 * 30, now - 5 }
+    }));
+    PlayerPrefs.Save();
+
+    FloorLockType floor = BuildLocks();
+    Assert.False(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked("far"));
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked("past"));
+
+    DateTime end = DateTime.UtcNow.AddSeconds(3.5);
+    while (DateTime.UtcNow < end && !floor.IsLocked())
+    {
+      EngineLoop.Step();
+      System.Threading.Thread.Sleep(20);
+    }
+    Assert.True(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked(Key));
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+  }
+
+  static void Answer(params string[] digits)
+  {
+    foreach (string d in digits)
+    {
+      Press(d);
+    }
+    EngineLoop.Step(2);
+  }
+
+  static void Press(string button)
+  {
+    KidLock.Instance.transform.Find("Panel/" + button).GetComponent<Button>().onClick.Invoke();
+  }
+
+  // The boot scene with the locks' managers, the grown-ups gate and one floor lock loaded by its loader.
+  static FloorLockType BuildLocks()
+  {
+    BootScene.Build();
+    GameObject prefabs = new GameObject("Prefabs");
+    prefabs.SetActive(false);
+
+    GameObject services = new GameObject("Locks");
+    services.AddComponent<GlobalLocksManager>();
+    services.AddComponent<LocksManager>();
+    GameObject purchaser = Child(prefabs, "AndroidPurchaser");
+    purchaser.AddComponent<UnityPurchasingModule>();
+    Set(services.AddComponent<PurchasingManager>(), "m_AndroidPurchaser", purchaser);
+
+    GameObject gate = new GameObject("KidLockRoot");
+    Child(gate, "Camera").AddComponent<Camera>();
+    KidLock kidLock = Child(gate, "KidLock").AddComponent<KidLock>();
+    GameObject panel = Child(kidLock.gameObject, "Panel");
+    panel.AddComponent<RectTransform>();
+    panel.AddComponent<TweenAnchorPosition>();
+    foreach (string name in new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "BackgroundBack", "Back" })
+    {
+      Child(panel, name).AddComponent<Button>();
+    }
+    Child(panel, "QuestionText").AddComponent<Text>();
+    Child(panel, "AnswerText").AddComponent<Text>();
+    Set(kidLock, "m_Questions", new[] { "3 x 4" });
+    Set(kidLock, "m_Answers", new[] { "12" });
+    Set(kidLock, "m_DeniedAnimation", panel.AddComponent<Animation>());
+
+    GameObject lockPrefab = Child(prefabs, "FloorLock");
+    FloorLockType floor = lockPrefab.AddComponent<FloorLockType>();
+    Set(floor, "m_Background", Child(lockPrefab, "Background").AddComponent<SpriteRenderer>());
+    Set(floor, "m_Blockers", new PhysicsBody[0]);
+    Set(floor, "m_DialogBodies", new PhysicsBody[0]);
+    Set(floor, "m_Dialog", Child(lockPrefab, "Dialog").transform);
+    Set(floor, "m_PriceMesh", Child(lockPrefab, "Price").AddComponent<TextMesh>());
+    Set(floor, "m_PriceLabel", Child(lockPrefab, "PriceLabel"));
+    Set(floor, "m_NormalObjects", new[] { Child(lockPrefab, "Buttons") });
+    Set(floor, "m_NoPurchaseObject", Child(lockPrefab, "NoPurchase"));
+
+    LockLoader loader = new GameObject("FloorLockLoader").AddComponent<LockLoader>();
+    Set(loader, "m_MainKey", Key);
+    Set(loader, "m_OtherKeys", new List<string>());
+    Set(loader, "m_PrefabNormal", lockPrefab);
+    Set(loader, "m_PrefabNoAds", lockPrefab);
+    EngineLoop.Step(5);
+    return loader.GetComponentInChildren<FloorLockType>();
+  }
+
+  static GameObject Child(GameObject parent, string name)
+  {
+    GameObject go = new GameObject(name);
+    go.transform.SetParent(parent.transform, false);
+    return go;
+  }
+
+  static void Set(object target, string field, object value)
+  {
+    for (Type t = target.GetType(); t != null; t = t.BaseType)
+    {
+      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+      if (f != null)
+      {
+        f.SetValue(target, value);
+        return;
+      }
+    }
+    throw new MissingFieldException(target.GetType().Name, field);
+  }
+}
