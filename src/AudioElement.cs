@@ -46,7 +46,7 @@ public class AudioElement
         if (m_Audio == null)
         {
             Create();
-            m_Audio.InitialPause(true);
+            m_Audio?.InitialPause(true);
         }
     }
 

@@ -14,8 +14,6 @@ public class CameraControll : AdvancedMonoBehaviour
     [SerializeField]
     protected Rect[] m_Floors = new Rect[0];
     [SerializeField]
-    protected Rect m_SelectorViewportArea = new Rect(0f, 0f, 0.15f, 1f);
-    [SerializeField]
     protected float m_EdgeViewportWidth = 0.1f;
     [SerializeField]
     protected float m_EdgeSpeed = 6f;
@@ -119,12 +117,19 @@ public class CameraControll : AdvancedMonoBehaviour
     }
 
     /// <summary>
-    /// Whether the world point lies over the character selector, at the side of the screen.
+    /// Whether the world point lies over the opened character selector panel (its bodies).
     /// </summary>
     public bool IsInSelectorArea(Vector3 worldPosition)
     {
-        Vector3 viewport = m_Camera.WorldToViewportPoint(worldPosition);
-        return m_SelectorViewportArea.Contains(new Vector2(viewport.x, viewport.y));
+        CharacterSelection selection = CharacterSelection.Instance;
+        if (selection == null || !selection.IsOpened())
+            return false;
+        foreach (PhysicsBody b in selection.GetComponents<PhysicsBody>())
+        {
+            if (b.IsEnabled() && b.Collides(worldPosition))
+                return true;
+        }
+        return false;
     }
 
     protected float HalfWidth()

@@ -1,4 +1,5 @@
-// Stand-in for the IronSource ads SDK's IronSource entry point (global namespace): no ad network here, so no rewarded video is ever available.
+// Stand-in for the IronSource ads SDK's IronSource entry point (global namespace): no ad network here, so no rewarded video is
+// available, unless test code sets TestVideoAvailable; such a video is then watched to its end at once.
 public class IronSource
 {
   private static IronSource s_Agent;
@@ -15,13 +16,20 @@ public class IronSource
     }
   }
 
+  // For test code only; the game never writes to it.
+  public static bool TestVideoAvailable;
+
   public bool isRewardedVideoAvailable()
   {
-    return false;
+    return TestVideoAvailable;
   }
 
-  // Nothing is loaded, so there is nothing to show and no event follows.
+  // With nothing loaded there is nothing to show and no event follows.
   public void showRewardedVideo(string placementName)
   {
+    if (TestVideoAvailable)
+    {
+      IronSourceEvents.VideoWatched(new IronSourcePlacement());
+    }
   }
 }

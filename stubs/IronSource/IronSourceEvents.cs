@@ -1,4 +1,4 @@
-// Stand-in for the IronSource ads SDK's IronSourceEvents (global namespace): the SDK's callbacks; none fire here since no ad is shown.
+// Stand-in for the IronSource ads SDK's IronSourceEvents (global namespace): the SDK's callbacks; they fire only for a video that test code made available.
 using System;
 using UnityEngine;
 
@@ -6,4 +6,11 @@ public class IronSourceEvents : MonoBehaviour
 {
   public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
   public static event Action onRewardedVideoAdClosedEvent;
+
+  // A video watched to its end: rewarded, then closed.
+  internal static void VideoWatched(IronSourcePlacement placement)
+  {
+    onRewardedVideoAdRewardedEvent?.Invoke(placement);
+    onRewardedVideoAdClosedEvent?.Invoke();
+  }
 }

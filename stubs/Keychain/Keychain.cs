@@ -34,7 +34,7 @@ namespace FSG.iOSKeychain
       {
         return value;
       }
-      return null;
+      return string.Empty;
     }
 
     public static void DeleteValue(string key, string service)
