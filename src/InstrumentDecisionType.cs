@@ -13,7 +13,7 @@ public class InstrumentDecisionType : BoolDecisionType
         base.SetOn(e);
 
         CentralBehaviourDecisionTypeBase central = m_Parent.Get<CentralBehaviourDecisionTypeBase>();
-        if (central.IsOn())
+        if (central != null)
         {
             central.SetOn(true);
         }

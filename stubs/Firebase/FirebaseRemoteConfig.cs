@@ -1,4 +1,5 @@
-// Stand-in for Firebase Remote Config's FirebaseRemoteConfig (Firebase.RemoteConfig): no server; every value answers the default the game set.
+// Stand-in for Firebase Remote Config's FirebaseRemoteConfig (Firebase.RemoteConfig): no server; every value answers the default the game set,
+// unless test code has published a value for its key in TestValues.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -17,10 +18,16 @@ namespace Firebase.RemoteConfig
       }
     }
 
+    // For test code only: values published on the console; empty by default, and the game never writes to it.
+    public static readonly Dictionary<string, object> TestValues = new Dictionary<string, object>();
+
     public static ConfigValue GetValue(string key)
     {
       object value;
-      s_Defaults.TryGetValue(key, out value);
+      if (!TestValues.TryGetValue(key, out value))
+      {
+        s_Defaults.TryGetValue(key, out value);
+      }
       return new ConfigValue(value);
     }
 

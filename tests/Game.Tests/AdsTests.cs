@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using Firebase.Analytics;
+using Firebase.RemoteConfig;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class AdsTests : GameTestBase
+{
+  HttpListener m_Server;
+  int m_Requests;
+
+  public AdsTests()
+  {
+    FirebaseRemoteConfig.SetDefaults(new Dictionary<string, object>());
+    FirebaseRemoteConfig.TestValues.Clear();
+    FirebaseAnalytics.LoggedEvents.Clear();
+  }
+
+  public override void Dispose()
+  {
+    IronSource.TestVideoAvailable = false;
+    FirebaseRemoteConfig.TestValues.Clear();
+    WWW.BaseUrlOverride = null;
+    EngineLoop.InternetReachability = NetworkReachability.NotReachable;
+    if (m_Server != null)
+      m_Server.Close();
+    base.Dispose();
+  }
+
+  [Fact]
+  public void RemoteConfigAnswersTheGameDefaultsOnceFetched()
+  {
+    BootScene.Build();
+    Services();
+    Fetch();
+
+    Assert.True(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CAN_WATCH_ADS).BooleanValue);
+    Assert.Equal(15, FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CROSS_PROMO_UNLOCK_TIME).LongValue);
+    Assert.Equal("0", FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.SIDE_BANNER_VERSION).StringValue);
+    // The fetched values reach their users: the ads rotation is stored and the ads unlock lasts 15 minutes.
+    Assert.Equal(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.ADS_PRIORITY).StringValue, PlayerPrefs.GetString("AdPriority"));
+    AdsController.m_Instance.SetTimeWatched();
+    Assert.StartsWith("14:", AdsController.m_Instance.GetTimeleftString());
+    Assert.Empty(EngineLoop.Errors);
+  }
+
+  [Fact]
+  public void TheAdsManagerShowsAnAdFromTheFirstServiceThatHasOneAndNoneWhileAdsAreOff()
+  {
+    FloorLockType floor = LocksTests.BuildLocks();
+    Services();
+    Fetch();
+    EngineLoop.StepSeconds(3);
+
+    // No network has an ad: the sequence ends unwatched and the rotation stays where it was.
+    List<LockEffectType> results = new List<LockEffectType>();
+    AdsInitialize.Instance.WatchAd(r => results.Add(r));
+    EngineLoop.Step(3);
+    Assert.Equal(new[] { LockEffectType.UnlockUnsucc }, results);
+    Assert.Equal(0, PlayerPrefs.GetInt("AdIndex"));
+
+    // The lock's watch button goes through the grown-ups gate to the first network of the rotation.
+    IronSource.TestVideoAvailable = true;
+    floor.OnCommand("WatchAds");
+    LocksTests.Answer();
+    EngineLoop.Step(3);
+    Assert.Equal(1, PlayerPrefs.GetInt("AdIndex"));
+    Assert.False(GlobalLocksManager.Instance.GetBusy());
+    Assert.False(GlobalDestinationManager.Instance.m_GuiCamera.enabled);
+
+    // Ads switched off: the watch button does nothing.
+    App.Instance.DisableAds = true;
+    floor.OnCommand("WatchAds");
+    Assert.False(KidLock.Instance.m_Opened);
+    Assert.Empty(EngineLoop.Errors);
+
+    // All free: no lock is made at all.
+    Restart();
+    Assert.Null(LocksTests.BuildLocks(a => a.AllFree = true));
+  }
+
+  [Fact]
+  public void TheSideBannerShowsTheServersAppsAndNothingWhenTheServerIsSilent()
+  {
+    BootScene.Build();
+    Services();
+    SideBanner banner = SideBannerScene();
+    Fetch();
+    Assert.True(banner.m_IsCreated);
+    Assert.Empty(banner.m_Components);
+    Assert.Equal(0, banner.transform.Find("Layout").childCount);
+
+    Restart();
+    Serve();
+    BootScene.Build();
+    Services();
+    banner = SideBannerScene();
+    Fetch();
+    Assert.True(banner.m_IsCreated);
+    BannerComponents app = Assert.Single(banner.m_Components);
+    Assert.Equal(2, app.m_ScreenShots.Count);
+    Transform shown = banner.transform.Find("Layout").GetChild(0);
+    Assert.Equal("Farm", shown.Find("Outline/AppName").GetComponent<Text>().text);
+    banner.ShowBanners();
+
+    shown.Find("Outline/Button").GetComponent<Button>().onClick.Invoke();
+    Assert.Empty(EngineLoop.OpenedUrls);
+    LocksTests.Answer();
+    Assert.Contains("https://store.example/farm", EngineLoop.OpenedUrls);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
+  [Fact]
+  public void TheMoreAppsScreenShowsTheServersAppsOnceANewListIsPublished()
+  {
+    // Nothing published (version 0): no list is asked for and none is shown.
+    Serve();
+    Transform content = OpenMoreApps();
+    Assert.Equal(0, m_Requests);
+    Assert.Equal(2, content.childCount);
+
+    // A new version whose server is silent: still nothing, and no error.
+    Restart();
+    m_Server.Close();
+    FirebaseRemoteConfig.TestValues[InitRemoteConfigBase.MORE_APPS_VERSION] = 1;
+    content = OpenMoreApps();
+    Assert.Equal(2, content.childCount);
+    Assert.True(MoreApps.Instance.transform.Find("UI/Panel/Preloader").gameObject.activeSelf);
+    Assert.Empty(EngineLoop.Errors);
+
+    Restart();
+    Serve();
+    content = OpenMoreApps();
+    Assert.Equal("Castle", content.Find("MainBanner/Name").GetComponent<Text>().text);
+    Transform farm = content.Find("Farm");
+    Assert.Equal("Farm", farm.Find("AppName").GetComponent<Text>().text);
+    Assert.False(MoreApps.Instance.transform.Find("UI/Panel/Preloader").gameObject.activeSelf);
+    farm.Find("Open").GetComponent<Button>().onClick.Invoke();
+    LocksTests.Answer();
+    Assert.Equal(new[] { "https://store.example/farm" }, EngineLoop.OpenedUrls);
+    Assert.Contains("MoreApps_Click", FirebaseAnalytics.LoggedEvents);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
+  static Transform OpenMoreApps()
+  {
+    StartIntro();
+    MoreApps.Instance.OpenStore();
+    EngineLoop.StepSeconds(8);
+    Assert.True(MoreApps.Instance.transform.Find("UI/Panel").gameObject.activeSelf);
+    return MoreApps.Instance.transform.Find("UI/Panel/Scroll View/Content");
+  }
+
+  [Fact]
+  public void TheGrownUpsScreenOpensBehindTheGateAndOpensItsLinks()
+  {
+    GrownUps grownUps = StartIntro();
+
+    grownUps.Open();
+    LocksTests.Press("Back");
+    EngineLoop.StepSeconds(1.5f);
+    Assert.False(grownUps.transform.Find("UI/Panel").gameObject.activeSelf);
+
+    grownUps.Open();
+    LocksTests.Answer();
+    EngineLoop.StepSeconds(1.5f);
+    Assert.True(grownUps.transform.Find("UI/Panel").gameObject.activeSelf);
+    Press(grownUps, "Facebook/ButtonFacebook");
+    Press(grownUps, "Instagram/ButtonInstagram");
+    Press(grownUps, "Footer/Footer");
+    Assert.Equal(new[] { "http://links.example/facebook", "http://links.example/instagram", "https://www.kidsgames.example" }, EngineLoop.OpenedUrls);
+    Assert.Equal(new[] { "Grown_ups_reading_opened", "Grown_ups_facebook_liked", "Grown_ups_instagram_pressed", "Grown_ups_web_page_opened" }, FirebaseAnalytics.LoggedEvents);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
+  [Fact]
+  public void AnalyticsEventsAreLoggedOnceFirebaseIsUpAndSingleTimeEventsOnlyOnce()
+  {
+    BootScene.Build(a => a.Services = false);
+    Services();
+    EngineLoop.Step(3);
+    AnalyticsManager.Instance.guiLogEvent("Game_button");
+    AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
+    Assert.Empty(FirebaseAnalytics.LoggedEvents);
+
+    Restart();
+    BootScene.Build();
+    Services();
+    EngineLoop.Step(3);
+    AnalyticsManager.Instance.guiLogEvent("Game_button");
+    AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
+    AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
+    Restart();
+    BootScene.Build();
+    Services();
+    EngineLoop.Step(3);
+    AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
+    Assert.Equal(new[] { "Game_button", "Ghost_released" }, FirebaseAnalytics.LoggedEvents);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
+  [Fact]
+  public void TheMailSubscriptionSendsAnAddressAndRefusesAnEmptyOne()
+  {
+    GrownUps grownUps = StartIntro();
+    Transform button = grownUps.transform.Find("UI/Panel/Scroll View/SlideContent/Subscribe/ButtonSubscribe");
+    InputField input = grownUps.transform.Find("UI/Panel/Scroll View/SlideContent/Subscribe/InputSubscribe").GetComponent<InputField>();
+
+    input.text = "parent@mail.example";
+    Press(grownUps, "Subscribe/ButtonSubscribe");
+    Assert.True(button.Find("TextNoInternet").gameObject.activeSelf);
+
+    EngineLoop.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+    input.text = "";
+    Press(grownUps, "Subscribe/ButtonSubscribe");
+    Assert.True(button.Find("TextBadEmail").gameObject.activeSelf);
+    Assert.False(button.Find("TextNoInternet").gameObject.activeSelf);
+
+    input.text = Guid.NewGuid().ToString("N") + "@mail.example";
+    Press(grownUps, "Subscribe/ButtonSubscribe");
+    Assert.True(button.Find("TextDone").gameObject.activeSelf);
+    Assert.False(button.Find("TextBadEmail").gameObject.activeSelf);
+    Press(grownUps, "Subscribe/ButtonSubscribe");
+    Assert.True(button.Find("TextSubscribed").gameObject.activeSelf);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
+  static void Press(GrownUps grownUps, string path)
+  {
+    grownUps.transform.Find("UI/Panel/Scroll View/SlideContent/" + path).GetComponent<Button>().onClick.Invoke();
+  }
+
+  // The game started with its intro, where the grown-ups screen is loaded.
+  static GrownUps StartIntro()
+  {
+    BootScene.Build(a => a.Intro = true);
+    Services();
+    Fetch();
+    EngineLoop.StepSeconds(3);
+    Assert.NotNull(GrownUps.Instance);
+    return GrownUps.Instance;
+  }
+
+  // Steps the loop past the remote config fetch, whose end comes from another thread.
+  internal static void Fetch()
+  {
+    EngineLoop.Step(2);
+    SpinWait.SpinUntil(() => InitRemoteConfigBase.Instance.m_DataFetched, 2000);
+    EngineLoop.Step(6);
+  }
+
+  // The services of the boot scene: remote config, analytics, ads and the loader.
+  static void Services()
+  {
+    GameObject services = new GameObject("Services");
+    services.AddComponent<InitRemoteConfig>();
+    services.AddComponent<AnalyticsManagerUserInitialization>();
+    services.AddComponent<AdsInitialize>();
+    services.AddComponent<AdsController>();
+    services.AddComponent<CrossPromoteVideo>();
+    LocksTests.Set(services.AddComponent<Loader>(), "m_Root", new GameObject("Loading"));
+  }
+
+  static SideBanner SideBannerScene()
+  {
+    GameObject prefabs = new GameObject("Prefabs");
+    prefabs.SetActive(false);
+    GameObject reference = Child(prefabs, "Banner");
+    GameObject outline = Child(reference, "Outline");
+    outline.AddComponent<RectTransform>();
+    Child(outline, "AppName").AddComponent<Text>();
+    Child(outline, "Icon").AddComponent<Image>();
+    Child(outline, "Button").AddComponent<Button>();
+    Child(reference, "Mask");
+
+    GameObject go = new GameObject("SideBanner");
+    go.SetActive(false);
+    go.AddComponent<RectTransform>().sizeDelta = new Vector2(0, 300);
+    Child(go, "Layout").AddComponent<GridLayoutGroup>();
+    SideBanner banner = go.AddComponent<SideBanner>();
+    banner.m_BannerReference = reference;
+    banner.m_Info = new AppInfo() { AppName = "Game", Platform = "Android", Version = "1.0" };
+    go.SetActive(true);
+    return banner;
+  }
+
+  // The advert server on this machine: the side banner and more apps lists and their images.
+  void Serve()
+  {
+    byte[] png = new Texture2D(40, 30).EncodeToPNG();
+    string list = "[{\"AppName\":\"Farm\",\"Link\":\"https://store.example/farm\",\"IconURL\":\"https://img.example/farm/icon.png\"," +
+      "\"ImageURL\":[\"https://img.example/farm/0.png\",\"https://img.example/farm/1.png\"]}]";
+    string apps = "{\"MainBannerImageUrl\":\"https://img.example/castle/main.png\",\"MainBannerIconUrl\":\"https://img.example/castle/icon.png\"," +
+      "\"MainBannerClickUrl\":\"https://store.example/castle\",\"MainBannerAppName\":\"Castle\"," +
+      "\"AppList\":[{\"Name\":\"Farm\",\"IconUrl\":\"https://img.example/farm/icon.png\",\"ClickUrl\":\"https://store.example/farm\"}]}";
+    System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+    probe.Start();
+    int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+    probe.Stop();
+    m_Server = new HttpListener();
+    m_Server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+    m_Server.Start();
+    WWW.BaseUrlOverride = "http://127.0.0.1:" + port;
+    HttpListener server = m_Server;
+    new Thread(() =>
+    {
+      try
+      {
+        while (true)
+        {
+          HttpListenerContext c = server.GetContext();
+          Interlocked.Increment(ref m_Requests);
+          string path = c.Request.Url.AbsolutePath;
+          byte[] body = path == "/SideAdds" ? System.Text.Encoding.UTF8.GetBytes(list) : path == "/MoreAppsV2" ? System.Text.Encoding.UTF8.GetBytes(apps) : png;
+          c.Response.OutputStream.Write(body, 0, body.Length);
+          c.Response.Close();
+        }
+      }
+      catch (Exception)
+      {
+      }
+    }) { IsBackground = true }.Start();
+  }
+
+  static GameObject Child(GameObject parent, string name)
+  {
+    GameObject go = new GameObject(name);
+    go.transform.SetParent(parent.transform, false);
+    return go;
+  }
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+public class LocksTests : GameTestBase
+{
+  const string Key = "unlock_all_floors";
+
+  public override void Dispose()
+  {
+    StandardPurchasingModule.TestPaidProducts.Clear();
+    base.Dispose();
+  }
+
+  [Fact]
+  public void ALockedFloorStaysLockedWhenUnpaidAndOpensForGoodOncePaid()
+  {
+    FloorLockType floor = BuildLocks();
+    Assert.True(floor.IsLocked());
+
+    floor.OnCommand("BuyLocal");
+    Answer();
+    Assert.True(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked(Key));
+    Assert.False(GlobalLocksManager.Instance.GetBusy());
+
+    StandardPurchasingModule.TestPaidProducts.Add(Key);
+    floor.OnCommand("BuyLocal");
+    Answer();
+    Assert.False(floor.IsLocked());
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+
+    Restart();
+    StandardPurchasingModule.TestPaidProducts.Clear();
+    floor = BuildLocks();
+    Assert.False(floor.IsLocked());
+    Assert.True(GlobalLocksManager.Instance.IsTypeUnlocked(Key));
+  }
+
+  [Fact]
+  public void TheGrownUpsGateOpensOnlyOnTheRightAnswer()
+  {
+    FloorLockType floor = BuildLocks();
+    StandardPurchasingModule.TestPaidProducts.Add(Key);
+
+    // A wrong two-digit answer clears the entry and keeps the gate shut.
+    floor.OnCommand("BuyLocal");
+    Assert.True(KidLock.Instance.m_Opened);
+    Answer(false);
+    Assert.Equal(string.Empty, KidLock.Instance.transform.Find("Panel/AnswerText").GetComponent<Text>().text);
+    Assert.True(KidLock.Instance.m_Opened);
+    Assert.True(floor.IsLocked());
+
+    // Back closes it and the attempt ends unbought.
+    Press("Back");
+    Assert.False(KidLock.Instance.m_Opened);
+    Assert.True(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.GetBusy());
+
+    // The right answer lets the purchase through.
+    floor.OnCommand("BuyLocal");
+    Answer();
+    Assert.False(KidLock.Instance.m_Opened);
+    Assert.False(floor.IsLocked());
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+  }
+
+  [Fact]
+  public void ATimedUnlockHoldsUntilItsTimeThenLocksAgain()
+  {
+    int now = EpochTime.GetTime();
+    PlayerPrefs.SetString("LocksJson", JsonUtility.ToJson(new LocksSaveData()
+    {
+      m_TempLocks = new[] { Key, "far", "past" },
+      m_TempLocksTime = new[] { now + 2, now + 60 * 30, now - 5 }
+    }));
+    PlayerPrefs.Save();
+
+    FloorLockType floor = BuildLocks();
+    Assert.False(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked("far"));
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked("past"));
+
+    DateTime end = DateTime.UtcNow.AddSeconds(3.5);
+    while (DateTime.UtcNow < end && !floor.IsLocked())
+    {
+      EngineLoop.Step();
+      System.Threading.Thread.Sleep(20);
+    }
+    Assert.True(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked(Key));
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+  }
+
+  // Answers the question shown by the grown-ups gate ("a + b"), or a wrong number.
+  internal static void Answer(bool right = true)
+  {
+    string[] parts = KidLock.Instance.transform.Find("Panel/QuestionText").GetComponent<Text>().text.Split('+');
+    int answer = int.Parse(parts[0]) + int.Parse(parts[1]) + (right ? 0 : 1);
+    foreach (char d in answer.ToString())
+    {
+      Press(d.ToString());
+    }
+    EngineLoop.Step(2);
+  }
+
+  internal static void Press(string button)
+  {
+    KidLock.Instance.transform.Find("Panel/" + button).GetComponent<Button>().onClick.Invoke();
+  }
+
+  // The boot scene with the locks' managers, the grown-ups gate and one floor lock loaded by its loader.
+  internal static FloorLockType BuildLocks(Action<App> settings = null)
+  {
+    BootScene.Build(settings);
+    GameObject prefabs = new GameObject("Prefabs");
+    prefabs.SetActive(false);
+
+    GameObject services = new GameObject("Locks");
+    services.AddComponent<GlobalLocksManager>();
+    services.AddComponent<LocksManager>();
+    GameObject purchaser = Child(prefabs, "AndroidPurchaser");
+    purchaser.AddComponent<UnityPurchasingModule>();
+    Set(services.AddComponent<PurchasingManager>(), "m_AndroidPurchaser", purchaser);
+
+    GameObject lockPrefab = Child(prefabs, "FloorLock");
+    FloorLockType floor = lockPrefab.AddComponent<FloorLockType>();
+    Set(floor, "m_Background", Child(lockPrefab, "Background").AddComponent<SpriteRenderer>());
+    Set(floor, "m_Blockers", new PhysicsBody[0]);
+    Set(floor, "m_DialogBodies", new PhysicsBody[0]);
+    Set(floor, "m_Dialog", Child(lockPrefab, "Dialog").transform);
+    Set(floor, "m_PriceMesh", Child(lockPrefab, "Price").AddComponent<TextMesh>());
+    Set(floor, "m_PriceLabel", Child(lockPrefab, "PriceLabel"));
+    Set(floor, "m_NormalObjects", new[] { Child(lockPrefab, "Buttons") });
+    Set(floor, "m_NoPurchaseObject", Child(lockPrefab, "NoPurchase"));
+
+    LockLoader loader = new GameObject("FloorLockLoader").AddComponent<LockLoader>();
+    Set(loader, "m_MainKey", Key);
+    Set(loader, "m_OtherKeys", new List<string>());
+    Set(loader, "m_PrefabNormal", lockPrefab);
+    Set(loader, "m_PrefabNoAds", lockPrefab);
+    EngineLoop.Step(5);
+    return loader.transform.childCount > 0 ? loader.GetComponentInChildren<FloorLockType>() : null;
+  }
+
+  static GameObject Child(GameObject parent, string name)
+  {
+    GameObject go = new GameObject(name);
+    go.transform.SetParent(parent.transform, false);
+    return go;
+  }
+
+  internal static void Set(object target, string field, object value)
+  {
+    for (Type t = target.GetType(); t != null; t = t.BaseType)
+    {
+      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+      if (f != null)
+      {
+        f.SetValue(target, value);
+        return;
+      }
+    }
+    throw new MissingFieldException(target.GetType().Name, field);
+  }
+}
