@@ -50,10 +50,7 @@ public class BathtubSH : SnapperHolder
     public override void Release(Snapper snapper)
     {
         base.Release(snapper);
-        if (m_SetWet)
-        {
-            snapper.GetParentObject().Run((WetEffect w) => w.SetContinuesOn(false));
-        }
+        snapper.GetParentObject().Run((WetEffect w) => w.SetContinuesOn(false));
         m_SnappedObject = GetAnySnappedSnapper();
     }
 

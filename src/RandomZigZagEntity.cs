@@ -111,8 +111,9 @@ public class RandomZigZagEntity : InteractableObject
 
 			if (m_Pow > 0.0001f)
 			{
-				Vector3 pa = m_Body.GetA().transform.position;
-				Vector3 pb = m_Body.GetB().transform.position;
+				Vector2[] ends = m_Body.GetWorldPoints();
+				Vector3 pa = ends[0];
+				Vector3 pb = ends[1];
 				float radius = m_Body.GetRadius();
 				Geometry.PointSegmentDistanceResult result = Geometry.PointDistanceToSegment(pa, pb, m_OPosition);
 				float distRate = result.Distance / radius;

@@ -255,7 +255,7 @@ public class AdsTests : GameTestBase
   }
 
   // The services of the boot scene: remote config, analytics, ads and the loader.
-  static void Services()
+  internal static void Services()
   {
     GameObject services = new GameObject("Services");
     services.AddComponent<InitRemoteConfig>();

@@ -385,8 +385,11 @@ public class LiquidTests : GameTestBase
     Rub(towelObject.transform.position, kid.transform.position);
     Assert.True(wet.IsOn());
 
+    // the shower turned off first, the child taken out stays wet until dried
+    Tap(new Vector3(-4, 3, 0));
     Pour(kid.transform.position, new Vector3(0, 0, 0), 0.2f);
     EngineLoop.StepSeconds(2);
+    Assert.True(wet.IsOn());
     Assert.False(wet.IsContinuesOn());
     Rub(towelObject.transform.position, kid.transform.position);
     Assert.False(wet.IsOn());
@@ -594,6 +597,58 @@ public class LiquidTests : GameTestBase
     Assert.Equal(40, other.GetLiquidFillRate());
     Color restored = other.GetColor();
     Assert.True(Mathf.Abs(restored.r - 0.2f) < 0.01f && Mathf.Abs(restored.g - 0.4f) < 0.01f && Mathf.Abs(restored.b - 0.6f) < 0.01f && restored.a > 0.99f, restored.ToString());
+    NoErrors();
+  }
+
+  [Fact]
+  public void TheBubbleMachineBlowsABubbleThatFloatsAboutAndFliesOffAfterTenSeconds()
+  {
+    Boot();
+    // the bubble prefab, kept out of reach
+    GameObject bubble = Inactive("Bubble", new Vector3(50, 50, 0));
+    bubble.AddComponent<DynamicObject>().SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
+    bubble.AddComponent<CloudBehaviourModel>();
+    Cloud cloud = bubble.AddComponent<Cloud>();
+    Set(cloud, "m_Animation", bubble.AddComponent<Animation>());
+    Set(cloud, "m_Collider", Make<PhysicsSingleCircle>("Body", Vector3.zero, bubble.transform));
+    Set(cloud, "m_CloudSound", new SoundType(null));
+    bubble.SetActive(true);
+    Transform floor = Make<Transform>("Floor", Vector3.zero, DestinationManager.Instance.m_GameWorldRoot);
+    DestinationManager.Instance.m_FloorDynamicObjects = new[] { floor, floor, floor };
+
+    GameObject machineObject = Inactive("BubbleMachine", new Vector3(4, 0, 0));
+    BubbleMashine machine = machineObject.AddComponent<BubbleMashine>();
+    Make<PhysicsSingleCircle>("Button", Vector3.zero, machineObject.transform);
+    Animation blow = machineObject.AddComponent<Animation>();
+    blow.m_Animations = new[] { new AnimationClip { name = "BubbleMachineProcess", m_Length = 2f }, new AnimationClip { name = "BubbleMachineIdle" } };
+    machineObject.AddComponent<AnimationKeyFramePass>();
+    Transform nozzle = Make<Transform>("Nozzle", new Vector3(0, 1, 0), machineObject.transform);
+    Set(machine, "m_Animation", blow);
+    Set(machine, "m_CloudParent", nozzle);
+    machine.SetPossibleObjects(new List<GameObject> { bubble });
+    machineObject.SetActive(true);
+    EngineLoop.Step(2);
+
+    Tap(new Vector3(4, 0, 0));
+    Assert.True(blow.IsPlaying("BubbleMachineProcess"));
+    machineObject.SendMessage("KeyFrame", "Create");
+    Assert.Equal(1, nozzle.childCount);
+    Transform blown = nozzle.GetChild(0);
+    machineObject.SendMessage("KeyFrame", "Release");
+    Assert.Equal(floor, blown.parent);
+    Assert.True(blow.IsPlaying("BubbleMachineIdle"));
+    Assert.IsType<StandardZigZagPlacementModel>(blown.GetComponent<BehaviourModelBase>().GetCurModel());
+
+    Vector3 start = blown.position;
+    EngineLoop.StepSeconds(3);
+    Assert.NotEqual(start, blown.position);
+    NoErrors();
+    EngineLoop.StepSeconds(8);
+    float y = blown.position.y;
+    EngineLoop.StepSeconds(2);
+    Assert.True(blown.position.y > y + 0.2f);
+    EngineLoop.StepSeconds(30);
+    Assert.True(blown == null);
     NoErrors();
   }
 }

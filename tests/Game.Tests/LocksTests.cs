@@ -96,6 +96,38 @@ public class LocksTests : GameTestBase
     Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
   }
 
+  [Fact]
+  public void TheFloorStoreKeepsFloorsLockedUntilPaidAndTheSecondFloorIsAlwaysOpen()
+  {
+    BootScene.Build();
+    AdsTests.Services();
+    IAP iap = new GameObject("IAP").AddComponent<IAP>();
+    EngineLoop.Step(3);
+    Assert.True(iap.IsInitialized());
+    Assert.True(iap.IsFloorLocked("unlock_1_floor"));
+    Assert.False(iap.IsFloorLocked("unlock_2_floor"));
+
+    // As a floor's buy button does: the purchase is tried, and only a paid one unlocks and keeps the key.
+    int unlocked = 0;
+    iap.AddSuccessEvent(() => { unlocked++; iap.SaveKey("unlock_1_floor"); });
+    iap.BuyProductID("unlock_1_floor");
+    Assert.Equal(0, unlocked);
+    Assert.True(iap.IsFloorLocked("unlock_1_floor"));
+
+    StandardPurchasingModule.TestPaidProducts.Add("unlock_1_floor");
+    iap.BuyProductID("unlock_1_floor");
+    Assert.Equal(1, unlocked);
+    Restart();
+    StandardPurchasingModule.TestPaidProducts.Clear();
+    BootScene.Build();
+    AdsTests.Services();
+    iap = new GameObject("IAP").AddComponent<IAP>();
+    EngineLoop.Step(3);
+    Assert.False(iap.IsFloorLocked("unlock_1_floor"));
+    Assert.True(iap.IsFloorLocked("unlock_3_floor"));
+    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+  }
+
   // Answers the question shown by the grown-ups gate ("a + b"), or a wrong number.
   internal static void Answer(bool right = true)
   {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -182,9 +183,11 @@ public class MachinesTests : GameTestBase
   }
 
   // A draggable object with a click body and a body of the given type.
-  private static DynamicObject MakeDynamic(string name, Vector3 position, PhysicsBodyType type, bool active = true)
+  private static DynamicObject MakeDynamic(string name, Vector3 position, PhysicsBodyType type, bool active = true, Type first = null)
   {
     GameObject go = Inactive(name, position);
+    if (first != null)
+      go.AddComponent(first);
     DynamicObject d = go.AddComponent<DynamicObject>();
     d.gameObject.AddComponent<StandardDynamicBehaviourModel>();
     d.gameObject.AddComponent<DynamicPosition>();
@@ -239,7 +242,7 @@ public class MachinesTests : GameTestBase
     Set(laser, "m_LaserBeam", beam);
     Set(laser, "m_Particles", Make<ParticleSystem>("Particles", Vector3.zero, laser.transform));
     DiamondSnapperHolder table = Make<DiamondSnapperHolder>("Table", new Vector3(0, -3, 0));
-    Set(table, "m_SnapTransforms", new System.Collections.Generic.List<Transform> { Make<Transform>("Place", Vector3.zero, table.transform) });
+    Set(table, "m_SnapTransforms", new List<Transform> { Make<Transform>("Place", Vector3.zero, table.transform) });
     Set(laser, "m_Table", table);
     Set(laser, "m_Animation", laserObject.AddComponent<Animation>());
     laserObject.SetActive(true);
@@ -271,7 +274,7 @@ public class MachinesTests : GameTestBase
     CloudsMover mover = sky.AddComponent<CloudsMover>();
     SpriteRenderer cloud = Make<SpriteRenderer>("Cloud", new Vector3(-4, 2, 0), sky.transform);
     Set(mover, "m_Speed", 2f);
-    Set(mover, "m_Renderers", new System.Collections.Generic.List<Renderer> { cloud });
+    Set(mover, "m_Renderers", new List<Renderer> { cloud });
     Set(mover, "m_L", Make<Transform>("L", new Vector3(-5, 0, 0), sky.transform));
     Set(mover, "m_R", Make<Transform>("R", new Vector3(5, 0, 0), sky.transform));
     sky.SetActive(true);
@@ -472,7 +475,7 @@ public class MachinesTests : GameTestBase
     DataSnapperHolder holderData = ScriptableObject.CreateInstance<DataSnapperHolder>();
     holderData.m_SnapNames.Add("Stone");
     holder.SetParameters(holderData);
-    holder.SetSnapTransforms(new System.Collections.Generic.List<Transform> { Make<Transform>("Place", Vector3.zero, bucket.transform) });
+    holder.SetSnapTransforms(new List<Transform> { Make<Transform>("Place", Vector3.zero, bucket.transform) });
     Set(holder, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
     catapult.SetActive(true);
 
@@ -515,7 +518,7 @@ public class MachinesTests : GameTestBase
     DataSnapperHolderAnimation data = ScriptableObject.CreateInstance<DataSnapperHolderAnimation>();
     data.m_SnapNames.Add("Kid");
     seat.SetParameters(data);
-    seat.SetSnapTransforms(new System.Collections.Generic.List<Transform> { Make<Transform>("Seat", Vector3.zero, go.transform) });
+    seat.SetSnapTransforms(new List<Transform> { Make<Transform>("Seat", Vector3.zero, go.transform) });
     Set(seat, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
     Set(seat, "m_SnapParticles", new ParticleSystem[0]);
     return seat;
@@ -582,7 +585,7 @@ public class MachinesTests : GameTestBase
     Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0));
     EngineLoop.StepSeconds(1f);
     Assert.NotNull(trampoline.GetAnySnappedSnapper());
-    Assert.InRange(Get<System.Collections.Generic.Dictionary<string, int>>(body, "m_Integers")["TrampolineIndex"], 0, 2);
+    Assert.InRange(Get<Dictionary<string, int>>(body, "m_Integers")["TrampolineIndex"], 0, 2);
     net.Stop();
     trampoline.ActionDown(new Vector3(4, 0, 0), 0);
     Assert.False(net.isPlaying);
@@ -612,6 +615,59 @@ public class MachinesTests : GameTestBase
     held = animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
     EngineLoop.Step(40);
     Assert.Equal(held, animator.GetCurrentAnimatorStateInfo(0).normalizedTime);
+    NoErrors();
+  }
+
+  [Fact]
+  public void ACannonReadiesForABallBroughtNearFiresItOnceLoadedAndIsReadyAgain()
+  {
+    Boot();
+    GameObject root = Inactive("Cannon", new Vector3(4, 0, 0));
+    root.AddComponent<StaticObject>();
+    Cannon cannon = root.AddComponent<Cannon>();
+    CannonAnimator gun = root.AddComponent<CannonAnimator>();
+    Animator animator = root.AddComponent<Animator>();
+    Set(Make<PhysicsSingleCircle>("Mouth", Vector3.zero, root.transform), "m_Type", PhysicsBodyType.DynamicInteraction);
+    CannonSnapperHolder holder = Make<CannonSnapperHolder>("Barrel", Vector3.zero, root.transform);
+    Set(Make<PhysicsSingleCircle>("Body", Vector3.zero, holder.transform), "m_Type", PhysicsBodyType.SnapperHolder);
+    DataSnapperHolder data = ScriptableObject.CreateInstance<DataSnapperHolder>();
+    data.m_SnapNames.Add("Ball");
+    holder.SetParameters(data);
+    holder.SetSnapTransforms(new List<Transform> { Make<Transform>("Place", Vector3.zero, holder.transform) });
+    Set(holder, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
+    Set(holder, "m_Animator", gun);
+    Set(cannon, "m_Animator", gun);
+    Set(cannon, "m_SnapperHolder", holder);
+    Set(cannon, "m_ProjectilesNames", new List<string> { "Ball" });
+    Set(gun, "m_Animator", animator);
+    Set(gun, "m_SnapperHolder", holder);
+    Set(gun, "m_Cannon", cannon);
+    Set(gun, "m_Particles", new List<Transform>());
+    foreach (string sound in new[] { "m_EnterSound", "m_CancelSound", "m_ShootSound", "m_SnapSound" })
+      Set(gun, sound, new SoundType(null));
+    root.SetActive(true);
+    // the ball's snapper looks for the barrel before the ball leaves the cannon's reach on release
+    DynamicObject ball = MakeDynamic("Ball", new Vector3(0, 0, 0), PhysicsBodyType.Snapper, false, typeof(Snapper));
+    ball.GetComponent<Snapper>().SetParameters(ScriptableObject.CreateInstance<DataSnapper>());
+    Set(Make<PhysicsSingleCircle>("Near", Vector3.zero, ball.transform), "m_Type", PhysicsBodyType.DynamicInteraction);
+    ball.gameObject.SetActive(true);
+    EngineLoop.Step(2);
+    Assert.False(gun.IsReadyToFire());
+
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+    EngineLoop.StepSeconds(0.5f);
+    Assert.Equal(holder, ball.GetComponent<Snapper>().GetSnapperHolder());
+    Assert.True(gun.IsBusy());
+    Assert.True(animator.GetBool("Fire"));
+
+    // the firing clip's events
+    root.SendMessage("Anim_Shoot");
+    root.SendMessage("Anim_End");
+    EngineLoop.Step();
+    Assert.True(ball == null);
+    Assert.False(gun.IsBusy());
+    Assert.False(animator.GetBool("Fire"));
+    Assert.False(gun.IsReadyToFire());
     NoErrors();
   }
 }

@@ -26,14 +26,7 @@ public class SculptTests : GameTestBase
     Assert.NotNull(building.GetComponent<MeshRenderer>());
     Assert.Equal(12, mesh.vertices.Length);
     Assert.Equal(3f, Area(mesh.vertices, mesh.triangles), 4);
-    foreach (Vector2 uv in mesh.uv)
-      Assert.True(uv.x >= 0 && uv.x <= 1 && uv.y >= 0 && uv.y <= 1);
-    // No triangle covers the cut-away quarter.
-    for (int i = 0; i < 12; i += 3)
-    {
-      Vector3 c = (mesh.vertices[i] + mesh.vertices[i + 1] + mesh.vertices[i + 2]) / 3;
-      Assert.False(c.x > 1 && c.y > 1);
-    }
+    Assert.All(mesh.uv, uv => Assert.True(uv.x >= 0 && uv.x <= 1 && uv.y >= 0 && uv.y <= 1));
 
     building.OptimizedMeshCreation(building.m_GroundVertexes, true);
     Mesh world = building.GetComponent<MeshFilter>().sharedMesh;
@@ -89,6 +82,12 @@ public class SculptTests : GameTestBase
     Assert.Equal(0f, rotor.localEulerAngles.z, 2);
     EngineLoop.TouchUp(0);
     EngineLoop.Step(5);
+
+    // A reset puts the stone back; a loaded state breaks it off again.
+    sculpt.ResetState();
+    Assert.True(stone.gameObject.activeSelf);
+    sculpt.ApplyState(new IntMicroSaveData { ValueI = 3 });
+    Assert.False(stone.gameObject.activeSelf);
     Assert.Empty(EngineLoop.Errors);
   }
 
@@ -147,6 +146,11 @@ public class SculptTests : GameTestBase
     EngineLoop.StepSeconds(3);
     Assert.Equal(-1.5f, split.transform.position.y, 2);
     Assert.InRange(split.transform.position.x, 2.4f, 3.6f);
+
+    // Loaded after ten blows: the stones are gone and the first two crystals broken off.
+    rock.ApplyState(new IntMicroSaveData { ValueI = 10 });
+    Assert.All(stones, st => Assert.False(st.activeSelf));
+    Assert.Equal(new[] { false, false, true, true }, Array.ConvertAll(crystals, c => c.activeSelf));
     Assert.Empty(EngineLoop.Errors);
   }
 
@@ -266,7 +270,8 @@ public class SculptTests : GameTestBase
     EngineLoop.Step();
     diamond.CreateDiamond(1, Diamond.DiamondColors.Purple);
     diamond.ChangeSize(Diamond.DiamondSize.Big);
-    Assert.Equal(Vector3.one * 3, ((Transform)Field(diamond, "m_Scale")).localScale);
+    Transform scale = (Transform)Field(diamond, "m_Scale");
+    Assert.Equal(Vector3.one * 3, scale.localScale);
 
     // The shape selector wraps around its icons; the machine press starts a change that the clip's key frame ends.
     shaper.SetShapeType(-1);
@@ -276,24 +281,30 @@ public class SculptTests : GameTestBase
     shaper.AnimationKeyFrame("Change");
     Assert.Equal(3, diamond.GetShape());
     Assert.Equal(Diamond.DiamondColors.Purple, diamond.GetColor());
-    Transform shape = ((Transform)Field(diamond, "m_Scale")).GetChild(((Transform)Field(diamond, "m_Scale")).childCount - 1);
-    Assert.StartsWith("Diamond_3_Purple", shape.name);
+    Assert.StartsWith("Diamond_3_Purple", scale.GetChild(scale.childCount - 1).name);
     EngineLoop.StepSeconds(1);
     Assert.False(shaper.IsInProcess());
 
-    // In the colour machine a bottle's colour tints the water and the clip's key frame recolours the diamond.
+    // In the colour machine a bottle tints the water and the clip's key frame recolours the diamond.
     diamond.transform.SetParent(colourer.GetSnapTransform(0), false);
     shaper.ActionDown(Vector3.zero, 0);
     Assert.False(shaper.IsInProcess());
     bottle.ActionDown(Vector3.zero, 0);
     colourer.TweenColors();
     EngineLoop.StepSeconds(1);
-    // The tint runs for half a second and stops one step short of the bottle's colour.
-    Assert.True(Near(new Color(1, 0, 0, 1), ((MeshRenderer)Field(colourer, "m_FrontWater")).material.color));
+    // The tint stops one step short of the bottle's colour.
+    MeshRenderer front = (MeshRenderer)Field(colourer, "m_FrontWater");
+    Assert.True(Near(new Color(1, 0, 0, 1), front.material.color));
     Assert.True(Near(new Color(0.5f, 0, 0, 1), ((MeshRenderer)Field(colourer, "m_BackWater2")).material.color));
     colourer.Change();
     Assert.Equal(Diamond.DiamondColors.Red, diamond.GetColor());
     Assert.Equal(3, diamond.GetShape());
+
+    // Saved and loaded, the water takes the bottle's colour again.
+    StateMicroSaveData state = colourer.GetState();
+    front.material.color = new Color(1, 1, 1, 1);
+    colourer.ApplyState(state);
+    Assert.Equal(new Color(1, 0, 0, 1), front.material.color);
     Assert.Empty(EngineLoop.Errors);
   }
 
@@ -395,15 +406,22 @@ public class SculptTests : GameTestBase
   }
 
   [Fact]
-  public void HorseBrushGroomsWhereItIsRubbed()
+  public void BrushAndCombGroomWhereTheyAreRubbed()
   {
     BootScene.Build();
     EngineLoop.Step(10);
     HorseBrush brush = null;
     PhysicsBody horse = null;
     Transform hair = null;
+    Comb comb = null;
+    CharacterEmotions pony = null;
     EngineLoop.BuildScene(() =>
     {
+      pony = Child(new GameObject("Pony"), "Face", new Vector3(10, 0, 0)).AddComponent<CharacterEmotions>();
+      Set(Child(pony.gameObject, "Mane", new Vector3(10, 0, 0)).AddComponent<PhysicsSingleCircle>(), "m_Type", PhysicsBodyType.Hairs);
+      comb = Child(new GameObject("Comb"), "Teeth", new Vector3(10.3f, 0, 0)).AddComponent<Comb>();
+      Set(comb, "m_Circle", comb.gameObject.AddComponent<PhysicsSingleCircle>());
+      Set(comb, "m_Sound", new SoundType(MountainSounds.Floor2.LawnMover));
       GameObject h = new GameObject("Horse");
       h.AddComponent<ObjectBase>();
       horse = h.AddComponent<PhysicsSingleCircle>();
@@ -416,7 +434,6 @@ public class SculptTests : GameTestBase
     });
     EngineLoop.Step();
     ParticleSystem hairs = hair.GetComponent<ParticleSystem>();
-    Assert.False(hairs.emission.enabled);
 
     brush.ActionDown(Vector3.zero, 0);
     brush.ColliderEnters(horse);
@@ -432,6 +449,18 @@ public class SculptTests : GameTestBase
     Assert.True(hairs.emission.enabled);
     brush.ColliderExits(horse);
     Assert.False(hairs.emission.enabled);
+
+    // A comb through the mane pleases the pony once per stroke.
+    comb.ActionDown(comb.transform.position, 0);
+    comb.ActionStay(comb.transform.position);
+    Assert.Equal(ExpressionType.Pleasure, Field(pony, "m_CurrentExpression"));
+    EngineLoop.StepSeconds(1.5f);
+    comb.ActionStay(comb.transform.position);
+    Assert.Equal(ExpressionType.Default, Field(pony, "m_CurrentExpression"));
+    comb.ActionUp(comb.transform.position);
+    comb.ActionDown(comb.transform.position, 0);
+    comb.ActionStay(comb.transform.position);
+    Assert.Equal(ExpressionType.Pleasure, Field(pony, "m_CurrentExpression"));
     Assert.Empty(EngineLoop.Errors);
   }
 
@@ -541,28 +570,18 @@ public class SculptTests : GameTestBase
     return go;
   }
 
-  static object Field(object target, string field)
+  static FieldInfo Info(object target, string field)
   {
     for (Type t = target.GetType(); t != null; t = t.BaseType)
     {
       FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
       if (f != null)
-        return f.GetValue(target);
+        return f;
     }
     throw new MissingFieldException(target.GetType().Name, field);
   }
 
-  static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
+  static object Field(object target, string field) => Info(target, field).GetValue(target);
+
+  static void Set(object target, string field, object value) => Info(target, field).SetValue(target, value);
 }

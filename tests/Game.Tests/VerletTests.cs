@@ -9,20 +9,18 @@ public class VerletTests : GameTestBase
   public void SystemStepsAtomsUnderGravityAndConstraints()
   {
     VerletAtom free = null, a = null, b = null, c = null, d = null;
-    VerletSystem system = System(new Vector3(0, -0.1f, 0), root =>
+    Scene(new Vector3(0, -0.1f, 0), root =>
     {
       free = Atom(root, "Free", new Vector3(5, 0, 0), false, 0.5f);
       a = Atom(root, "A", Vector3.zero, true, 0);
       b = Atom(root, "B", new Vector3(1, 0, 0), false, 0);
       Link<VerletDistanceConstrain>(b, a, b, 0.5f);
-      c = Atom(root, "C", new Vector3(0, 10, 0), false, 0);
-      d = Atom(root, "D", new Vector3(2, 10, 0), false, 0);
+      c = Atom(root, "C", new Vector3(0, 10, 0), true, 0);
+      d = Atom(root, "D", new Vector3(2, 10, 0), true, 0);
       VerletMinMaxDistanceConstrain minMax = Link<VerletMinMaxDistanceConstrain>(d, c, d, 0.5f);
       Set(minMax, "m_Min", 0.5f);
       Set(minMax, "m_Max", 1.5f);
     });
-    Set(c, "Stable", true);
-    Set(d, "Stable", true);
 
     EngineLoop.StepSeconds(0.1f);
 
@@ -40,7 +38,7 @@ public class VerletTests : GameTestBase
   [Fact]
   public void RopeHangsFollowsItsDraggedEndAndSettles()
   {
-    VerletSystem rope = System(new Vector3(0, -0.002f, 0), root =>
+    VerletSystem rope = Scene(new Vector3(0, -0.002f, 0), root =>
     {
       root.AddComponent<LineRenderer>();
       root.AddComponent<LineRendererOfTransforms>();
@@ -70,7 +68,7 @@ public class VerletTests : GameTestBase
   {
     VerletAtom[] atoms = new VerletAtom[4];
     LineRenderer rope = null, line = null;
-    VerletSystem system = System(new Vector3(0, -0.01f, 0), root =>
+    Scene(new Vector3(0, -0.01f, 0), root =>
     {
       for (int i = 0; i < 4; i++)
         atoms[i] = Atom(root, "P" + i, new Vector3(i, 0, 0), i == 0, 0.5f);
@@ -107,7 +105,7 @@ public class VerletTests : GameTestBase
   public void StateIsSavedAndRestored()
   {
     VerletAtom a = null, b = null;
-    VerletSystem system = System(new Vector3(0, -0.05f, 0), root =>
+    VerletSystem system = Scene(new Vector3(0, -0.05f, 0), root =>
     {
       a = Atom(root, "A", Vector3.zero, true, 0);
       GameObject group = new GameObject("Group");
@@ -127,11 +125,11 @@ public class VerletTests : GameTestBase
     // Loading drops the velocity: the next step moves only by gravity.
     Assert.Equal(b.PrevPosition, b.Position);
 
-    // An empty game state falls back to the default state.
     // Entries whose object is gone are passed over.
     system.Load(state.Replace("Group/B", "Gone/B"));
     Assert.Equal(saved, b.transform.localPosition);
 
+    // An empty game state falls back to the default state.
     system.SaveDefaultState();
     Set(system, "m_DefaultGameState", string.Empty);
     EngineLoop.StepSeconds(1);
@@ -147,7 +145,7 @@ public class VerletTests : GameTestBase
     EngineLoop.Step(10);
     VerletAtom top = null, end = null;
     VerletController controller = null;
-    System(new Vector3(0, -0.002f, 0), root =>
+    Scene(new Vector3(0, -0.002f, 0), root =>
     {
       top = Atom(root, "Top", new Vector3(0, 2, 0), true, 0.85f);
       end = Atom(root, "End", new Vector3(0, 1, 0), false, 0.85f);
@@ -191,7 +189,7 @@ public class VerletTests : GameTestBase
   {
     VerletAtom atom = null;
     PolygonLimitedVerletController controller = null;
-    VerletSystem system = System(Vector3.zero, root =>
+    Scene(Vector3.zero, root =>
     {
       atom = Atom(root, "Atom", Vector3.zero, true, 0);
       PolygonCollider2D polygon = new GameObject("Area").AddComponent<PolygonCollider2D>();
@@ -224,7 +222,7 @@ public class VerletTests : GameTestBase
   public void MovingTheSystemCarriesFreeAtomsByItsCompensationAndScalingStretchesLinks()
   {
     VerletAtom a = null, b = null, pinned = null;
-    VerletSystem system = System(Vector3.zero, root =>
+    VerletSystem system = Scene(Vector3.zero, root =>
     {
       Set(root.GetComponent<VerletSystem>(), "m_Compensation", 0.5f);
       a = Atom(root, "A", Vector3.zero, false, 0);
@@ -245,7 +243,7 @@ public class VerletTests : GameTestBase
     Assert.Empty(EngineLoop.Errors);
   }
 
-  static VerletSystem System(Vector3 gravity, Action<GameObject> build)
+  static VerletSystem Scene(Vector3 gravity, Action<GameObject> build)
   {
     VerletSystem system = null;
     EngineLoop.BuildScene(() =>
