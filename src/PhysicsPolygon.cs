@@ -35,6 +35,12 @@ public class PhysicsPolygon : PhysicsBody
             m_WorldPoints[i] = transform.TransformPoint(m_Points[i]);
     }
 
+    public override void Refresh()
+    {
+        ConvertPolygon();
+        base.Refresh();
+    }
+
     public override Vector2[] GetWorldPoints()
     {
         if (m_WorldPoints == null)

@@ -153,6 +153,7 @@ namespace UnityEngine
         try
         {
           CallOnLive("FixedUpdate");
+          Physics2D.Simulate(Time.fixedDeltaTime);
         }
         finally
         {

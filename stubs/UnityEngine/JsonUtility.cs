@@ -50,6 +50,10 @@ namespace UnityEngine
           property.Readable = true;
           property.Writable = true;
         }
+        if (property.PropertyType == typeof(string))
+        {
+          property.ValueProvider = new EmptyForNullString(property.ValueProvider);
+        }
         return property;
       }
 
@@ -76,6 +80,27 @@ namespace UnityEngine
           return type.IsValueType;
         }
         return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsGenericTypeDefinition && !typeof(System.Collections.IDictionary).IsAssignableFrom(type);
+      }
+    }
+
+    // Unity writes a string field that holds null as an empty string.
+    private sealed class EmptyForNullString : IValueProvider
+    {
+      private readonly IValueProvider m_Inner;
+
+      public EmptyForNullString(IValueProvider inner)
+      {
+        m_Inner = inner;
+      }
+
+      public object GetValue(object target)
+      {
+        return m_Inner.GetValue(target) ?? string.Empty;
+      }
+
+      public void SetValue(object target, object value)
+      {
+        m_Inner.SetValue(target, value);
       }
     }
 

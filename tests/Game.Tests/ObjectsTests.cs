@@ -61,9 +61,9 @@ public class ObjectsTests : GameTestBase
   }
 
   // A draggable object as a scene holds it: an id for a name, its bottom, the dynamic parts and a click body.
-  internal static StandardDynamicBehaviourModel Ball(Vector3 position)
+  internal static StandardDynamicBehaviourModel Ball(Vector3 position, string name = "Ball%01", Transform parent = null)
   {
-    GameObject ball = Make("Ball%01", position);
+    GameObject ball = Make(name, position, parent);
     ball.AddComponent<ObjectBottom>();
     ball.AddComponent<DynamicObject>().SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
     ball.AddComponent<DynamicPosition>();
