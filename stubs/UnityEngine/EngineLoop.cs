@@ -245,7 +245,10 @@ namespace UnityEngine
     public static void ApplicationQuit()
     {
       CallOnAwake("OnApplicationQuit", null);
-      foreach (GameObject go in s_GameObjects.ToArray())
+      // The newest objects go first, so the boot scene's managers outlive the world's objects.
+      GameObject[] all = s_GameObjects.ToArray();
+      System.Array.Reverse(all);
+      foreach (GameObject go in all)
       {
         if (!go.m_Destroyed && go.transform.m_Parent == null)
         {
