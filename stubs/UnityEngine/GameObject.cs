@@ -104,6 +104,7 @@ namespace UnityEngine
       try
       {
         Component c = (Component)CreateBlank(type);
+        FillSerializedDefaults(c, 0);
         c.m_GameObject = this;
         m_Components.Add(c);
         return c;

@@ -371,6 +371,41 @@ namespace UnityEngine
       }
     }
 
+    // As Unity's serializer leaves a new component: a serialized field that its class leaves null holds an
+    // empty string, an empty array or list, or a new instance of its [Serializable] class.
+    internal static void FillSerializedDefaults(object target, int depth)
+    {
+      for (Type t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly && depth < 7; t = t.BaseType)
+      {
+        foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        {
+          Type type = field.FieldType;
+          if (!IsSerializedField(field) || field.GetValue(target) != null || typeof(Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type))
+          {
+            continue;
+          }
+          if (type == typeof(string))
+          {
+            field.SetValue(target, string.Empty);
+          }
+          else if (type.IsArray && type.GetArrayRank() == 1)
+          {
+            field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+          }
+          else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+          {
+            field.SetValue(target, Activator.CreateInstance(type));
+          }
+          else if (type.IsClass && !type.IsAbstract && !type.IsGenericType && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
+          {
+            object value = Activator.CreateInstance(type);
+            FillSerializedDefaults(value, depth + 1);
+            field.SetValue(target, value);
+          }
+        }
+      }
+    }
+
     internal static bool IsSerializedField(FieldInfo field)
     {
       if (field.IsStatic || field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false))

@@ -14,6 +14,7 @@ namespace UnityEngine
     public static ScriptableObject CreateInstance(Type type)
     {
       ScriptableObject so = (ScriptableObject)CreateBlank(type);
+      FillSerializedDefaults(so, 0);
       so.name = "";
       EngineLoop.s_ScriptableObjects.Add(so);
       return so;
