@@ -286,6 +286,7 @@ namespace UnityEngine
       s_BuildingScene = false;
       Time.ResetClock();
       Input.ResetState();
+      Random.InitState(0);
       Resources.ClearCache();
       PlayerPrefs.Unload();
       SceneManager.ResetState();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class CharactersTests : GameTestBase
 {
@@ -14,25 +15,24 @@ public class CharactersTests : GameTestBase
 
   private static T Kid<T>(Vector3 position, string name) where T : CharacterBase
   {
-    GameObject go = ObjectsTests.Make(name, position);
-    go.SetActive(false);
+    GameObject go = Inactive(name, position);
     go.AddComponent<ObjectBottom>();
     go.AddComponent<DynamicObject>().SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
     go.AddComponent<DynamicPosition>();
     go.AddComponent<CharacterBehaviourModel>();
     go.AddComponent<CharacterBehaviourDecision>();
-    ObjectsTests.Set(go.AddComponent<ObjectDragger>(), "m_SelectionWidth", 1.5f);
+    Set(go.AddComponent<ObjectDragger>(), "m_SelectionWidth", 1.5f);
     Animator animator = go.AddComponent<Animator>();
-    ObjectsTests.Set(go.AddComponent<CharacterAnimator>(), "m_Animator", animator);
+    Set(go.AddComponent<CharacterAnimator>(), "m_Animator", animator);
     T kid = go.AddComponent<T>();
-    ObjectsTests.Make("Body", Vector3.zero, go.transform).AddComponent<PhysicsSingleCircle>();
+    Make("Body", Vector3.zero, go.transform).AddComponent<PhysicsSingleCircle>();
     return kid;
   }
 
   // The selection bar on the gui: its tween and the body of its area across the top of the screen.
   private static CharacterSelection Bar()
   {
-    ObjectsTests.Set(new GameObject("Tops").AddComponent<TopsManager>(), "m_Tops", new GameObject[0]);
+    new GameObject("Tops").AddComponent<TopsManager>();
     GameObject panel = DestinationManager.Instance.m_CharacterSelectPanel.gameObject;
     panel.SetActive(false);
     panel.AddComponent<TweenPositionY_NoOrder>().enabled = false;
@@ -42,21 +42,16 @@ public class CharactersTests : GameTestBase
     return bar;
   }
 
-  private static string Model(Component c)
-  {
-    return c.GetComponent<BehaviourModelBase>().GetCurModelType();
-  }
-
   // Out of the open bar it grows to its size, joins the game's characters and stands on the ground; dragged
   // back over the bar it goes back into the bar's row.
   [Fact]
   public void ACharacterIsDraggedOutOfTheSelectionBarIntoTheWorldAndBack()
   {
-    Transform ground = ObjectsTests.Boot();
+    Transform ground = Boot();
     CharacterSelection bar = Bar();
     CharacterInGUI kid = Kid(new Vector3(0, 0, 0));
     kid.Parameters().m_WidthInGUI = 1f;
-    ObjectsTests.Set(kid.GetComponent<ObjectBottom>(), "m_Width", 2f);
+    Set(kid.GetComponent<ObjectBottom>(), "m_Width", 2f);
     kid.gameObject.SetActive(true);
     EngineLoop.Step(2);
     bar.ApplyState(new CharacterSelectionMicroSaveData { Characters = new List<string> { "Kid%01" } });
@@ -67,7 +62,7 @@ public class CharactersTests : GameTestBase
     Assert.Same(bar.transform, kid.transform.parent);
     Assert.Equal(0.5f, kid.transform.localScale.x, 3);
 
-    SnapTests.Drag(kid.transform.position, new Vector3(2, -2, 0));
+    Drag(kid.transform.position, new Vector3(2, -2, 0));
     EngineLoop.StepSeconds(1);
     Assert.False(kid.IsInGui());
     Assert.Empty(bar.GetCharacters());
@@ -76,7 +71,7 @@ public class CharactersTests : GameTestBase
     Assert.Same(ground, kid.transform.parent);
     Assert.Equal(Vector3.one, kid.transform.localScale);
 
-    SnapTests.Drag(kid.transform.position, new Vector3(-2, 0.5f, 0));
+    Drag(kid.transform.position, new Vector3(-2, 0.5f, 0));
     EngineLoop.StepSeconds(1);
     Assert.True(kid.IsInGui());
     Assert.Equal(new[] { kid }, bar.GetCharacters());
@@ -84,7 +79,7 @@ public class CharactersTests : GameTestBase
     Assert.Equal("Selector", Model(kid));
     Assert.Same(bar.transform, kid.transform.parent);
     Assert.Equal(0.5f, kid.transform.localScale.x, 3);
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 
   private static Sprite Picture(string name)
@@ -99,9 +94,9 @@ public class CharactersTests : GameTestBase
   {
     kid.Parameters().m_MouthSprites = System.Array.ConvertAll(System.Enum.GetNames(typeof(ExpressionType)), Picture);
     CharacterEmotions emotions = kid.gameObject.AddComponent<CharacterEmotions>();
-    GameObject mouth = ObjectsTests.Make("Mouth", new Vector3(0, 0.5f, 0), kid.transform);
+    GameObject mouth = Make("Mouth", new Vector3(0, 0.5f, 0), kid.transform);
     mouth.AddComponent<SpriteRenderer>();
-    ObjectsTests.Set(emotions, "m_Mouth", mouth.transform);
+    Set(emotions, "m_Mouth", mouth.transform);
     return emotions;
   }
 
@@ -114,39 +109,39 @@ public class CharactersTests : GameTestBase
   [Fact]
   public void ACharacterStandsInItsIdleAnimationAndShowsEmotionsOnWhatHappensToIt()
   {
-    Transform ground = ObjectsTests.Boot();
+    Transform ground = Boot();
     CharacterInGUI kid = Kid(new Vector3(0, 1, 0));
     kid.tag = "Character";
     kid.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
     Face(kid);
     kid.gameObject.SetActive(true);
-    StandardDynamicBehaviourModel spider = ObjectsTests.Ball(new Vector3(4, 1, 0), "Spider%01");
+    StandardDynamicBehaviourModel spider = Ball(new Vector3(4, 1, 0), "Spider%01");
     spider.gameObject.AddComponent<CharacterEmotionOnTrigger>().m_EmotionType = ExpressionType.Laugh;
     spider.gameObject.AddComponent<BoxCollider2D>().m_IsTrigger = true;
     spider.gameObject.AddComponent<Rigidbody2D>();
     EngineLoop.Step(2);
 
-    ObjectsTests.Tap(new Vector3(0, 1, 0));
+    Tap(new Vector3(0, 1, 0));
     EngineLoop.StepSeconds(1.5f);
     Animator animator = kid.GetComponent<Animator>();
     Assert.Equal("IdleGround", Model(kid));
     Assert.Same(ground, kid.transform.parent);
-    var integers = (Dictionary<string, int>)typeof(Animator).GetField("m_Integers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(animator);
+    var integers = (Dictionary<string, int>)Field(animator, "m_Integers");
     Assert.Contains(integers["IdleIndex"], new[] { 0, 1, 2, 4, 5 });
     Assert.False(animator.GetBool("IdleStatic"));
     Assert.Equal("Neutral_NoSound", Mouth(kid));
 
-    EngineLoop.TouchDown(0, ObjectsTests.Screen(new Vector3(4, 1, 0)));
+    EngineLoop.TouchDown(0, Screen(new Vector3(4, 1, 0)));
     EngineLoop.Step();
-    EngineLoop.TouchMove(0, ObjectsTests.Screen(new Vector3(0, -2.5f, 0)));
+    EngineLoop.TouchMove(0, Screen(new Vector3(0, -2.5f, 0)));
     EngineLoop.StepSeconds(0.6f);
     Assert.Equal("Laugh", Mouth(kid));
-    EngineLoop.TouchMove(0, ObjectsTests.Screen(new Vector3(5, 1, 0)));
+    EngineLoop.TouchMove(0, Screen(new Vector3(5, 1, 0)));
     EngineLoop.StepSeconds(1.5f);
     EngineLoop.TouchUp(0);
     EngineLoop.Step();
     Assert.Equal("Neutral_NoSound", Mouth(kid));
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 
   // A trigger of the rig at the given path that takes mounts of the given types.
@@ -154,11 +149,11 @@ public class CharactersTests : GameTestBase
   {
     Transform parent = c.transform;
     foreach (string part in path.Split('/'))
-      parent = parent.Find(part) ?? ObjectsTests.Make(part, Vector3.zero, parent).transform;
+      parent = parent.Find(part) ?? Make(part, Vector3.zero, parent).transform;
     parent.localPosition = position;
-    ObjectsTests.Set(parent.gameObject.AddComponent<PhysicsSingleCircle>(), "m_Type", PhysicsBodyType.MountHolder);
+    Set(parent.gameObject.AddComponent<PhysicsSingleCircle>(), "m_Type", PhysicsBodyType.MountHolder);
     T trigger = parent.gameObject.AddComponent<T>();
-    ObjectsTests.Set(trigger, "m_AvailableTypes", new List<MountType>(types));
+    Set(trigger, "m_AvailableTypes", new List<MountType>(types));
     return trigger;
   }
 
@@ -168,20 +163,20 @@ public class CharactersTests : GameTestBase
   {
     Character princess = Kid<Character>(position, "Princess%01");
     GameObject head = new GameObject("HeadTemplate");
-    ObjectsTests.Make("Parts", Vector3.zero, head.transform);
+    Make("Parts", Vector3.zero, head.transform);
     DataCharacter data = ScriptableObject.CreateInstance<DataCharacter>();
     data.m_HeadObject = head;
     data.m_ReplaceHandsAndFoots = false;
     princess.SetParameters(data);
-    Transform spine = ObjectsTests.Make("Spine3", Vector3.zero, ObjectsTests.Make("Spine2", Vector3.zero, ObjectsTests.Make("Spine1", Vector3.zero,
-      ObjectsTests.Make("Body1", Vector3.zero, ObjectsTests.Make("Model", Vector3.zero, ObjectsTests.Make("Scaler", Vector3.zero, princess.transform).transform).transform).transform).transform).transform).transform;
-    ObjectsTests.Make("Parts", Vector3.zero, ObjectsTests.Make("Head 1", new Vector3(0, 1, 0), spine).transform);
+    Transform spine = Make("Spine3", Vector3.zero, Make("Spine2", Vector3.zero, Make("Spine1", Vector3.zero,
+      Make("Body1", Vector3.zero, Make("Model", Vector3.zero, Make("Scaler", Vector3.zero, princess.transform).transform).transform).transform).transform).transform).transform;
+    Make("Parts", Vector3.zero, Make("Head 1", new Vector3(0, 1, 0), spine).transform);
     CharacterScelet scelet = princess.gameObject.AddComponent<CharacterScelet>();
-    scelet.m_BodySkin = ObjectsTests.Make("Body0", Vector3.zero, spine).transform;
+    scelet.m_BodySkin = Make("Body0", Vector3.zero, spine).transform;
     scelet.m_BodySkin.gameObject.AddComponent<MeshRenderer>();
-    scelet.m_Skirt = ObjectsTests.Make("Skirt", Vector3.zero, spine).transform;
+    scelet.m_Skirt = Make("Skirt", Vector3.zero, spine).transform;
     scelet.m_Skirt.gameObject.AddComponent<SkinnedMeshRenderer>();
-    scelet.m_BodySprite = ObjectsTests.Make("BodySprite", Vector3.zero, spine).transform;
+    scelet.m_BodySprite = Make("BodySprite", Vector3.zero, spine).transform;
     scelet.m_BodySprite.gameObject.AddComponent<SpriteRenderer>();
     princess.gameObject.AddComponent<CharacterClothes>();
 
@@ -197,7 +192,7 @@ public class CharactersTests : GameTestBase
       clothes.m_UpperBodySprite = Picture(name);
       manager.m_Clothes.m_Clothes.Add(clothes);
       Clothes packed = Wearable<Clothes>(Vector3.zero, name, MountType.Body, prefabs.transform);
-      ObjectsTests.Set(packed, "m_PackedObject", ObjectsTests.Make("Packed", Vector3.zero, packed.transform));
+      Set(packed, "m_PackedObject", Make("Packed", Vector3.zero, packed.transform));
       manager.m_Clothes.m_ClothesList.Add(packed.gameObject);
     }
     return princess;
@@ -206,8 +201,8 @@ public class CharactersTests : GameTestBase
   // A draggable thing that is put on a character: its mount part, its data and its mount body.
   private static T Wearable<T>(Vector3 position, string name, MountType type, Transform parent = null) where T : Mount
   {
-    StandardDynamicBehaviourModel thing = ObjectsTests.Ball(position, name, parent);
-    ObjectsTests.Set(ObjectsTests.Make("MountBody", Vector3.zero, thing.transform).AddComponent<PhysicsSingleCircle>(), "m_Type", PhysicsBodyType.Mount);
+    StandardDynamicBehaviourModel thing = Ball(position, name, parent);
+    Set(Make("MountBody", Vector3.zero, thing.transform).AddComponent<PhysicsSingleCircle>(), "m_Type", PhysicsBodyType.Mount);
     T mount = thing.gameObject.AddComponent<T>();
     DataMount data = ScriptableObject.CreateInstance<DataMount>();
     data.m_Type = type;
@@ -226,7 +221,7 @@ public class CharactersTests : GameTestBase
   [Fact]
   public void ClothesHatsAndNecklacesArePutOnACharacterAndTakenOff()
   {
-    Transform ground = ObjectsTests.Boot();
+    Transform ground = Boot();
     DestinationManager.Instance.m_FloorDynamicObjects = new[] { ground };
     Character princess = Princess(new Vector3(0, -2.5f, 0));
     HatTrigger head = Trigger<HatTrigger>(princess, "Scaler/Model/Body1/Spine1/Spine2/Spine3/Head 1/HatTrigger", new Vector3(0, 0.5f, 0), MountType.Hat);
@@ -235,14 +230,14 @@ public class CharactersTests : GameTestBase
     princess.gameObject.SetActive(true);
     Mount hat = Wearable<Mount>(new Vector3(-4, -2.5f, 0), "Hat%01", MountType.Hat);
     NeckleMount necklace = Wearable<NeckleMount>(new Vector3(4, -2.5f, 0), "Necklace%01", MountType.Necklace);
-    GameObject back = ObjectsTests.Make("Back", Vector3.zero, necklace.transform);
-    ObjectsTests.Set(necklace, "m_NeckleBack", back);
+    GameObject back = Make("Back", Vector3.zero, necklace.transform);
+    Set(necklace, "m_NeckleBack", back);
     Clothes suit = Wearable<Clothes>(new Vector3(6, -2.5f, 0), "Suit%01", MountType.Body);
     EngineLoop.Step(2);
     Assert.Equal("Dress", Dress(princess));
 
-    SnapTests.Drag(new Vector3(-4, -2.5f, 0), head.transform.position);
-    SnapTests.Drag(new Vector3(4, -2.5f, 0), neck.transform.position);
+    Drag(new Vector3(-4, -2.5f, 0), head.transform.position);
+    Drag(new Vector3(4, -2.5f, 0), neck.transform.position);
     EngineLoop.StepSeconds(1);
     Assert.Same(hat, head.GetMounted());
     Assert.Same(head.transform, hat.transform.parent);
@@ -250,13 +245,13 @@ public class CharactersTests : GameTestBase
     Assert.Same(neck.transform, necklace.transform.parent);
     Assert.False(back.activeSelf);
 
-    SnapTests.Drag(hat.transform.position, new Vector3(-3, -1, 0));
+    Drag(hat.transform.position, new Vector3(-3, -1, 0));
     EngineLoop.StepSeconds(1.5f);
     Assert.Null(head.GetMounted());
     Assert.False(hat.IsMounted());
     Assert.Same(ground, hat.transform.parent);
 
-    SnapTests.Drag(new Vector3(6, -2.5f, 0), body.transform.position);
+    Drag(new Vector3(6, -2.5f, 0), body.transform.position);
     EngineLoop.StepSeconds(1.5f);
     Assert.Equal("Suit", Dress(princess));
     Assert.True(suit == null);
@@ -264,7 +259,7 @@ public class CharactersTests : GameTestBase
     Clothes dress = ground.GetComponentInChildren<Clothes>();
     Assert.StartsWith("Dress%", dress.name);
     Assert.True(dress.transform.Find("Packed").gameObject.activeSelf);
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 
   // Glasses sit on the eyes at the height of the open eyes; a pair of shoes goes one on each foot and, taken
@@ -272,27 +267,27 @@ public class CharactersTests : GameTestBase
   [Fact]
   public void GlassesGoOnTheEyesAndShoesOnBothFeet()
   {
-    ObjectsTests.Boot();
+    Boot();
     Character princess = Princess(new Vector3(0, -2.5f, 0));
     princess.gameObject.AddComponent<AudioSource>();
     CharacterTrigger face = Trigger<CharacterTrigger>(princess, "Scaler/Model/Body1/Spine1/Spine2/Spine3/Head 1/Face", new Vector3(-0.5f, 0.3f, 0), MountType.Glasses);
-    Transform eyes = ObjectsTests.Make("Eyes", Vector3.zero, face.transform).transform;
-    ObjectsTests.Make("EyesOpen", new Vector3(0, 0.2f, 0), eyes);
+    Transform eyes = Make("Eyes", Vector3.zero, face.transform).transform;
+    Make("EyesOpen", new Vector3(0, 0.2f, 0), eyes);
     CharacterTrigger feet = Trigger<CharacterTrigger>(princess, "Scaler/Model/Body1/Feet", new Vector3(0, -0.8f, 0), MountType.Shoes);
     ShoeTrigger legs = feet.gameObject.AddComponent<ShoeTrigger>();
-    legs.m_LeftLeg = ObjectsTests.Make("LeftLeg3", new Vector3(-0.3f, 0, 0), feet.transform).transform;
-    legs.m_RightLeg = ObjectsTests.Make("RightLeg3", new Vector3(0.3f, 0, 0), feet.transform).transform;
+    legs.m_LeftLeg = Make("LeftLeg3", new Vector3(-0.3f, 0, 0), feet.transform).transform;
+    legs.m_RightLeg = Make("RightLeg3", new Vector3(0.3f, 0, 0), feet.transform).transform;
     princess.gameObject.SetActive(true);
     GlassesMount glasses = Wearable<GlassesMount>(new Vector3(-4, -2.5f, 0), "Glasses%01", MountType.Glasses);
     ShoeMount shoes = Wearable<ShoeMount>(new Vector3(4, -2.5f, 0), "Shoes%01", MountType.Shoes);
     shoes.gameObject.AddComponent<BoxCollider2D>();
-    Transform left = ObjectsTests.Make("Left", new Vector3(-0.2f, 0, 0), shoes.transform).transform;
-    Transform right = ObjectsTests.Make("Right", new Vector3(0.2f, 0, 0), shoes.transform).transform;
+    Transform left = Make("Left", new Vector3(-0.2f, 0, 0), shoes.transform).transform;
+    Transform right = Make("Right", new Vector3(0.2f, 0, 0), shoes.transform).transform;
     shoes.m_LeftScale = shoes.m_RightScale = Vector3.one;
     EngineLoop.Step(2);
 
-    SnapTests.Drag(new Vector3(-4, -2.5f, 0), face.transform.position);
-    SnapTests.Drag(new Vector3(4, -2.5f, 0), feet.transform.position);
+    Drag(new Vector3(-4, -2.5f, 0), face.transform.position);
+    Drag(new Vector3(4, -2.5f, 0), feet.transform.position);
     EngineLoop.StepSeconds(1);
     Assert.Same(eyes, glasses.transform.parent);
     Assert.Equal(0.2f, glasses.transform.localPosition.y, 3);
@@ -302,14 +297,14 @@ public class CharactersTests : GameTestBase
     Assert.Same(legs.m_RightLeg, right.parent);
     Assert.False(shoes.GetComponent<BoxCollider2D>().enabled);
 
-    SnapTests.Drag(shoes.transform.position, new Vector3(4, -1, 0));
+    Drag(shoes.transform.position, new Vector3(4, -1, 0));
     EngineLoop.StepSeconds(1.5f);
     Assert.Null(feet.GetMounted());
     Assert.Same(shoes.transform, left.parent);
     Assert.Same(shoes.transform, right.parent);
     Assert.True(shoes.GetComponent<BoxCollider2D>().enabled);
     Assert.Equal("IdleGround", Model(shoes));
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 
   // The world scene as it loads: a room on the ground with the character and a hat in it, put there before
@@ -317,21 +312,17 @@ public class CharactersTests : GameTestBase
   private static Character DressingRoom(bool before, out HatTrigger head, out Mount hat)
   {
     BootScene.Build();
-    GameObject room = new GameObject("Room");
-    room.layer = 15;
-    room.transform.position = new Vector3(0, -3, 5);
-    room.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
-    EngineLoop.MoveToScene(room, "Castle");
-    DestinationManager.Instance.m_FloorDynamicObjects = new[] { room.transform };
+    Transform room = Room(true);
+    DestinationManager.Instance.m_FloorDynamicObjects = new[] { room };
     if (!before)
       EngineLoop.Step(10);
     Character princess = Princess(new Vector3(0, -2.5f, 0));
     head = Trigger<HatTrigger>(princess, "Scaler/Model/Body1/Spine1/Spine2/Spine3/Head 1/HatTrigger", new Vector3(0, 0.5f, 0), MountType.Hat);
     Trigger<CharacterTrigger>(princess, "Scaler/Model/Body1/Spine1/BodyTrigger", new Vector3(0, -0.5f, 0), MountType.Body);
-    princess.transform.SetParent(room.transform, true);
+    princess.transform.SetParent(room, true);
     princess.gameObject.SetActive(true);
     hat = Wearable<Mount>(new Vector3(-4, -2.5f, 0), "Hat%01", MountType.Hat);
-    hat.transform.SetParent(room.transform, true);
+    hat.transform.SetParent(room, true);
     EngineLoop.Step(10);
     return princess;
   }
@@ -344,8 +335,8 @@ public class CharactersTests : GameTestBase
     Character princess = DressingRoom(false, out head, out hat);
     Clothes suit = Wearable<Clothes>(new Vector3(6, -2.5f, 0), "Suit%01", MountType.Body);
     EngineLoop.Step(2);
-    SnapTests.Drag(new Vector3(-4, -2.5f, 0), head.transform.position);
-    SnapTests.Drag(new Vector3(6, -2.5f, 0), princess.transform.Find("Scaler/Model/Body1/Spine1/BodyTrigger").position);
+    Drag(new Vector3(-4, -2.5f, 0), head.transform.position);
+    Drag(new Vector3(6, -2.5f, 0), princess.transform.Find("Scaler/Model/Body1/Spine1/BodyTrigger").position);
     EngineLoop.StepSeconds(1.5f);
     Assert.Equal("Suit", Dress(princess));
     Restart();
@@ -354,23 +345,23 @@ public class CharactersTests : GameTestBase
     Assert.Equal("Suit", Dress(princess));
     Assert.Same(hat, head.GetMounted());
     Assert.Same(head.transform, hat.transform.parent);
-    SnapTests.Drag(hat.transform.position, new Vector3(-3, -1, 0));
+    Drag(hat.transform.position, new Vector3(-3, -1, 0));
     EngineLoop.StepSeconds(1.5f);
     Assert.Null(head.GetMounted());
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 
   // A torch put in the right hand goes over to the left hand, which holds it turned; the right stays free.
   [Fact]
   public void AnObjectPutInOneHandIsPassedToTheOtherHand()
   {
-    ObjectsTests.Boot();
+    Boot();
     Character princess = Princess(new Vector3(0, -2.5f, 0));
     CharacterScelet scelet = princess.GetComponent<CharacterScelet>();
     scelet.m_RightTrigger = Trigger<CharacterTriggerHand>(princess, "Scaler/Model/Body1/Spine1/Spine2/Spine3/RightArm1 1/RightArm2 1/RightArm3 1/Trigger", new Vector3(1, 0, 0), MountType.RightHand);
     scelet.m_LeftTrigger = Trigger<CharacterTriggerHand>(princess, "Scaler/Model/Body1/Spine1/Spine2/Spine3/LeftArm1 1/LeftArm2 1/LeftArm3 1/Trigger", new Vector3(-1, 0, 0), MountType.LeftHand);
-    ObjectsTests.Set(scelet.m_RightTrigger, "m_RightHand", true);
-    ObjectsTests.Make("H1", Vector3.zero, scelet.m_LeftTrigger.transform.parent);
+    Set(scelet.m_RightTrigger, "m_RightHand", true);
+    Make("H1", Vector3.zero, scelet.m_LeftTrigger.transform.parent);
     princess.gameObject.SetActive(true);
     MountToOtherHand torch = Wearable<MountToOtherHand>(new Vector3(4, -2.5f, 0), "Torch%01", MountType.RightHand);
     DataAnimatingMount data = ScriptableObject.CreateInstance<DataAnimatingMount>();
@@ -379,7 +370,7 @@ public class CharactersTests : GameTestBase
     torch.m_HandType = MountToOtherHand.HandType.Left;
     EngineLoop.Step(2);
 
-    SnapTests.Drag(new Vector3(4, -2.5f, 0), scelet.m_RightTrigger.transform.position);
+    Drag(new Vector3(4, -2.5f, 0), scelet.m_RightTrigger.transform.position);
     EngineLoop.StepSeconds(1);
     Assert.Null(scelet.m_RightTrigger.GetMounted());
     Assert.Same(torch, scelet.m_LeftTrigger.GetMounted());
@@ -387,7 +378,7 @@ public class CharactersTests : GameTestBase
     Assert.True(scelet.m_LeftTrigger.IsFlipped());
     Assert.False(scelet.m_RightTrigger.IsFlipped());
     Assert.True(Mathf.Abs(Quaternion.Dot(Quaternion.Euler(180, 0, 0), scelet.m_LeftTrigger.transform.parent.Find("H1").localRotation)) > 0.999f);
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 
   // A trigger takes only its types and nothing of its own character, and clothes the manager does not know
@@ -395,11 +386,11 @@ public class CharactersTests : GameTestBase
   [Fact]
   public void ATriggerTakesOnlyWhatItsRulesAllow()
   {
-    Transform ground = ObjectsTests.Boot();
+    Transform ground = Boot();
     Character princess = Princess(new Vector3(0, -2.5f, 0));
     HatTrigger head = Trigger<HatTrigger>(princess, "Scaler/Model/Body1/Spine1/Spine2/Spine3/Head 1/HatTrigger", new Vector3(0, 0.5f, 0), MountType.Hat);
     CharacterTriggerHand hand = Trigger<CharacterTriggerHand>(princess, "Scaler/Model/Body1/Spine1/Spine2/Spine3/RightArm1 1/RightArm2 1/RightArm3 1/Trigger", new Vector3(1.5f, 0, 0), MountType.RightHand, MountType.Hat);
-    ObjectsTests.Set(hand, "m_RightHand", true);
+    Set(hand, "m_RightHand", true);
     princess.GetComponent<CharacterScelet>().m_RightTrigger = hand;
     Mount own = princess.gameObject.AddComponent<Mount>();
     own.SetParameters(ScriptableObject.CreateInstance<DataMount>());
@@ -415,7 +406,7 @@ public class CharactersTests : GameTestBase
     Assert.False(head.CanMount(own));
     Assert.False(rags.CanBeMounted(head));
 
-    SnapTests.Drag(new Vector3(-4, -2.5f, 0), hand.transform.position);
+    Drag(new Vector3(-4, -2.5f, 0), hand.transform.position);
     EngineLoop.StepSeconds(1);
     Assert.Same(hat, hand.GetMounted());
     princess.GetComponent<BehaviourDecisionBase>().Get<RightHandDecisionType>().SetOn(true);
@@ -424,21 +415,21 @@ public class CharactersTests : GameTestBase
     Assert.Same(ground, hat.transform.parent);
     Assert.False(hand.CanMount(cap));
 
-    SnapTests.Drag(new Vector3(-6, -2.5f, 0), head.transform.position);
+    Drag(new Vector3(-6, -2.5f, 0), head.transform.position);
     EngineLoop.StepSeconds(1);
-    SnapTests.Drag(hat.transform.position, head.transform.position);
+    Drag(hat.transform.position, head.transform.position);
     EngineLoop.StepSeconds(1.5f);
     Assert.Same(hat, head.GetMounted());
     Assert.False(cap.IsMounted());
     Assert.Same(ground, cap.transform.parent);
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 
   // The open bar closes by itself after five seconds untouched, but not while a character in it is held.
   [Fact]
   public void TheSelectionBarClosesWhenLeftUntouched()
   {
-    ObjectsTests.Boot();
+    Boot();
     CharacterSelection bar = Bar();
     CharacterInGUI kid = Kid(new Vector3(0, 0, 0));
     kid.gameObject.SetActive(true);
@@ -449,7 +440,7 @@ public class CharactersTests : GameTestBase
     Transform holder = CameraControll.Instance.GetCamera().transform.parent;
     Assert.Equal(-2f, holder.position.y, 3);
 
-    EngineLoop.TouchDown(0, ObjectsTests.Screen(kid.transform.position));
+    EngineLoop.TouchDown(0, Screen(kid.transform.position));
     EngineLoop.StepSeconds(6);
     Assert.True(bar.IsOpened());
     EngineLoop.TouchUp(0);
@@ -459,6 +450,6 @@ public class CharactersTests : GameTestBase
     Assert.False(bar.IsOpened());
     Assert.Equal(0f, holder.position.y, 3);
     Assert.True(kid.IsInGui());
-    ObjectsTests.NoErrors();
+    NoErrors();
   }
 }

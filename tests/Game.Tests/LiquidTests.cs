@@ -1,96 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class LiquidTests : GameTestBase
 {
-  // The boot scene with the physics hub a world scene holds.
-  private static void Boot()
-  {
-    GameObject root = BootScene.Build();
-    if (PhysicsBroadphase.Instance == null)
-      root.AddComponent<PhysicsBroadphase>();
-    if (PhysicsButtons.Instance == null)
-      root.AddComponent<PhysicsButtons>();
-    if (GravityManager.Instance == null)
-      root.AddComponent<GravityManager>();
-    if (AdvancedTime.Instance == null)
-      root.AddComponent<AdvancedTime>();
-    if (DestinationManager.Instance.m_DraggingFolder.GetComponent<DragObjectsSorter>() == null)
-      DestinationManager.Instance.m_DraggingFolder.gameObject.AddComponent<DragObjectsSorter>();
-    GameObject ground = new GameObject("Ground");
-    ground.layer = 15;
-    ground.transform.SetParent(DestinationManager.Instance.m_GameWorldRoot, false);
-    ground.transform.position = new Vector3(0, -3, 5);
-    ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
-    EngineLoop.Step(5);
-  }
-
-  private static void NoErrors()
-  {
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
-  }
-
-  private static Vector2 Screen(Vector3 world)
-  {
-    return CameraControll.Instance.GetCamera().WorldToScreenPoint(world);
-  }
-
-  private static void Tap(Vector3 world)
-  {
-    EngineLoop.TouchDown(0, Screen(world));
-    EngineLoop.Step();
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
-  }
-
-  private static T Make<T>(string name, Vector3 position, Transform parent = null) where T : Component
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent, false);
-    go.transform.localPosition = position;
-    return go.AddComponent<T>();
-  }
-
-  // An object kept inactive while its fields are set, as a scene loads it.
-  private static GameObject Inactive(string name, Vector3 position)
-  {
-    GameObject go = new GameObject(name);
-    go.SetActive(false);
-    go.transform.localPosition = position;
-    return go;
-  }
-
-  private static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
-  // A draggable object with a click body and a body of the given type.
-  private static DynamicObject MakeDynamic(string name, Vector3 position, PhysicsBodyType type, bool active = true)
-  {
-    GameObject go = Inactive(name, position);
-    DynamicObject d = go.AddComponent<DynamicObject>();
-    d.gameObject.AddComponent<StandardDynamicBehaviourModel>();
-    d.gameObject.AddComponent<DynamicPosition>();
-    d.SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
-    Make<PhysicsSingleCircle>("Click", Vector3.zero, d.transform);
-    Set(Make<PhysicsSingleCircle>("Body", Vector3.zero, d.transform), "m_Type", type);
-    go.SetActive(active);
-    return d;
-  }
-
   private static DataLiquidContainer Data(float max, LiquidContainerType type, LiquidContainerType[] giveTo, LiquidContainerType[] takeFrom)
   {
     DataLiquidContainer data = ScriptableObject.CreateInstance<DataLiquidContainer>();
@@ -113,21 +27,6 @@ public class LiquidTests : GameTestBase
     return liquid;
   }
 
-  // Drags the container under the finger over another and holds it there.
-  private static void Pour(Vector3 from, Vector3 to, float seconds)
-  {
-    EngineLoop.TouchDown(0, Screen(from));
-    EngineLoop.Step();
-    for (int i = 1; i <= 20; i++)
-    {
-      EngineLoop.TouchMove(0, Screen(Vector3.Lerp(from, to, i / 20f)));
-      EngineLoop.Step();
-    }
-    EngineLoop.StepSeconds(seconds);
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
-  }
-
   [Fact]
   public void PouringFromAJugFillsACupAndMixesTheColours()
   {
@@ -140,7 +39,7 @@ public class LiquidTests : GameTestBase
     jug.Fill(100, new Color(1, 0, 0, 1));
     cup.Fill(50, new Color(0, 0, 1, 1));
 
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 3);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 3, 20);
 
     Assert.Equal(100, cup.GetLiquidFillRate());
     Assert.Equal(75, jug.GetLiquidFillRate());
@@ -163,11 +62,11 @@ public class LiquidTests : GameTestBase
     EngineLoop.Step(2);
     well.Fill(100, new Color(0, 1, 0, 1));
 
-    Pour(new Vector3(-4, 0, 0), new Vector3(0, 0, 0), 2);
+    Drag(new Vector3(-4, 0, 0), new Vector3(0, 0, 0), 2, 20);
     Assert.Equal(100, cup.GetLiquidFillRate());
     Assert.Equal(100, well.GetLiquidFillRate());
 
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 2);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 2, 20);
     Assert.Equal(0, cup.GetLiquidFillRate());
     Assert.Equal(0, drain.GetLiquidFillRate());
     Assert.True(drain.GetColor().g > 0.5f, drain.GetColor().ToString());
@@ -186,9 +85,7 @@ public class LiquidTests : GameTestBase
     Boot();
     WaterStream tap = Inactive("Tap", new Vector3(4, 3, 0)).AddComponent<WaterStream>();
     Make<PhysicsSingleCircle>("Handle", Vector3.zero, tap.transform);
-    GameObject stream = new GameObject("Stream");
-    stream.transform.SetParent(tap.transform, false);
-    stream.transform.localPosition = new Vector3(0, -2.5f, 0);
+    GameObject stream = Make("Stream", new Vector3(0, -2.5f, 0), tap.transform);
     Set(stream.AddComponent<PhysicsSingleCircle>(), "m_Type", PhysicsBodyType.DynamicInteraction);
     ParticleSystem flow = Make<ParticleSystem>("Flow", Vector3.zero, tap.transform);
     ParticleSystem.MainModule main = flow.main;
@@ -204,7 +101,7 @@ public class LiquidTests : GameTestBase
     Tap(new Vector3(4, 3, 0));
     Assert.True(stream.activeSelf);
     Assert.True(flow.isPlaying);
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.5f);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.5f, 20);
     Assert.InRange(cup.GetLiquidFillRate(), 40, 60);
     Assert.Equal(new Color(0, 0, 1, 1), cup.GetColor());
 
@@ -221,8 +118,7 @@ public class LiquidTests : GameTestBase
   {
     Boot();
     GameObject toilet = new GameObject("Toilet");
-    GameObject cordObject = Inactive("Cord", Vector3.zero);
-    cordObject.transform.SetParent(toilet.transform, false);
+    GameObject cordObject = Inactive("Cord", Vector3.zero, toilet.transform);
     ToiletCord cord = cordObject.AddComponent<ToiletCord>();
     Make<PhysicsSingleCircle>("Body", Vector3.zero, cord.transform);
     ParticleSystem flush = Make<ParticleSystem>("Flush", new Vector3(0, -3, 0), toilet.transform);
@@ -267,13 +163,13 @@ public class LiquidTests : GameTestBase
     sponge.gameObject.AddComponent<Sponge>();
     EngineLoop.Step(2);
 
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.5f);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.5f, 20);
     Assert.InRange(sprite.color.a, 0.1f, 0.9f);
     Assert.InRange(((FloatMicroSaveData)dirt.GetState()).ValueF, 0.1f, 0.9f);
     EngineLoop.StepSeconds(2);
     Assert.InRange(sprite.color.a, 0.1f, 0.9f);
 
-    Pour(sponge.transform.position, new Vector3(4, 0, 0), 2);
+    Drag(sponge.transform.position, new Vector3(4, 0, 0), 2, 20);
     Assert.True(dirt == null);
     NoErrors();
   }
@@ -312,13 +208,7 @@ public class LiquidTests : GameTestBase
   {
     GameObject bath = Inactive("Bath", position);
     bath.AddComponent<StaticObject>();
-    T tub = bath.AddComponent<T>();
-    Set(Make<PhysicsSingleCircle>("Body", Vector3.zero, bath.transform), "m_Type", PhysicsBodyType.SnapperHolder);
-    DataSnapperHolder data = ScriptableObject.CreateInstance<DataSnapperHolder>();
-    data.m_SnapNames.Add("Kid");
-    tub.SetParameters(data);
-    tub.SetSnapTransforms(new List<Transform> { Make<Transform>("Water", Vector3.zero, bath.transform) });
-    Set(tub, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
+    T tub = Takes(bath.AddComponent<T>(), "Kid", "Water", Vector3.zero);
     bath.SetActive(active);
     return tub;
   }
@@ -336,11 +226,11 @@ public class LiquidTests : GameTestBase
     BathtubSH tub = MakeTub(new Vector3(-4, 0, 0));
     EngineLoop.Step(2);
 
-    Pour(new Vector3(4, 0, 0), new Vector3(0, 0, 0), 1);
+    Drag(new Vector3(4, 0, 0), new Vector3(0, 0, 0), 1, 20);
     Assert.Equal(3, CountOn(bubbles));
     Assert.True(kid.GetComponent<BubblesEffect>().IsHalfBubbled());
 
-    Pour(new Vector3(0, 0, 0), new Vector3(-4, 0, 0), 0.2f);
+    Drag(new Vector3(0, 0, 0), new Vector3(-4, 0, 0), 0.2f, 20);
     EngineLoop.StepSeconds(1);
     Assert.Equal(tub, kid.GetComponent<Snapper>().GetSnapperHolder());
     Assert.Equal(0, CountOn(bubbles));
@@ -354,7 +244,6 @@ public class LiquidTests : GameTestBase
     Putos[] bubbles;
     DynamicObject kid = MakeKid(new Vector3(0, 0, 0), out bubbles);
     WetEffect wet = kid.gameObject.AddComponent<WetEffect>();
-    wet.m_ImportantBodies = new PhysicsBody[0];
     kid.gameObject.SetActive(true);
     BathtubSH tub = MakeTub(new Vector3(-4, 0, 0));
     GameObject showerObject = Inactive("Shower", new Vector3(-4, 3, 0));
@@ -376,7 +265,7 @@ public class LiquidTests : GameTestBase
     towelObject.gameObject.SetActive(true);
     EngineLoop.Step(2);
 
-    Pour(new Vector3(0, 0, 0), new Vector3(-4, 0, 0), 0.2f);
+    Drag(new Vector3(0, 0, 0), new Vector3(-4, 0, 0), 0.2f, 20);
     EngineLoop.StepSeconds(1);
     Tap(new Vector3(-4, 3, 0));
     Assert.True(wet.IsOn());
@@ -387,7 +276,7 @@ public class LiquidTests : GameTestBase
 
     // the shower turned off first, the child taken out stays wet until dried
     Tap(new Vector3(-4, 3, 0));
-    Pour(kid.transform.position, new Vector3(0, 0, 0), 0.2f);
+    Drag(kid.transform.position, new Vector3(0, 0, 0), 0.2f, 20);
     EngineLoop.StepSeconds(2);
     Assert.True(wet.IsOn());
     Assert.False(wet.IsContinuesOn());
@@ -423,8 +312,7 @@ public class LiquidTests : GameTestBase
     LiquidContainerType[] none = new LiquidContainerType[0];
     Putos[] bubbles;
     DynamicObject kid = MakeKid(new Vector3(4, 0, 0), out bubbles);
-    GameObject mouthObject = Inactive("Mouth", new Vector3(0, 1, 0));
-    mouthObject.transform.SetParent(kid.transform, false);
+    GameObject mouthObject = Inactive("Mouth", new Vector3(0, 1, 0), kid.transform);
     LiquidContainer mouth = mouthObject.AddComponent<LiquidUnlimitedTakerContainer>();
     mouth.SetParameters(Data(0.1f, LiquidContainerType.Mouth, none, new[] { LiquidContainerType.FoodSmallContainer }));
     PhysicsBody lips = Make<PhysicsSingleCircle>("Body", Vector3.zero, mouthObject.transform);
@@ -439,7 +327,6 @@ public class LiquidTests : GameTestBase
     Set(cup, "m_PhysicsBody", cupObject.transform.Find("Body").GetComponent<PhysicsBody>());
     Set(cup, "m_CenterTransform", cupObject.transform);
     Set(cup, "m_RotatorTransform", cupObject.transform);
-    Set(cup, "m_MaterialsTransforms", new List<Transform>());
     Animation level = cupObject.gameObject.AddComponent<Animation>();
     level.m_Animation = new AnimationClip { name = "Level", m_Length = 1f };
     OptiMomentFactorAnimation factor = cupObject.gameObject.AddComponent<OptiMomentFactorAnimation>();
@@ -450,11 +337,11 @@ public class LiquidTests : GameTestBase
     cup.Fill(100, new Color(1, 1, 1, 1));
     Assert.Equal(1f, factor.GetF());
 
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 1, 0), 0.75f);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 1, 0), 0.75f, 20);
     Assert.InRange(cup.GetLiquidFillRate(), 20, 70);
     Assert.Equal(cup.GetLiquidFillRate() / 100f, factor.GetF(), 2);
     EngineLoop.StepSeconds(1);
-    Pour(cupObject.transform.position, new Vector3(4, 1, 0), 1);
+    Drag(cupObject.transform.position, new Vector3(4, 1, 0), 1, 20);
     Assert.Equal(0, cup.GetLiquidFillRate());
     Assert.Equal(0f, factor.GetF());
     Assert.Equal(0, mouth.GetLiquidFillRate());
@@ -471,8 +358,7 @@ public class LiquidTests : GameTestBase
     sinkObject.AddComponent<StaticObject>();
     Sink sink = sinkObject.AddComponent<Sink>();
     Make<PhysicsSingleCircle>("Tap", Vector3.zero, sinkObject.transform);
-    GameObject stream = Inactive("Stream", new Vector3(0, -3, 0));
-    stream.transform.SetParent(sinkObject.transform, false);
+    GameObject stream = Inactive("Stream", new Vector3(0, -3, 0), sinkObject.transform);
     LiquidContainer water = stream.AddComponent<LiquidUnlimitedGiveContainer>();
     PhysicsBody streamBody = Make<PhysicsSingleCircle>("Body", Vector3.zero, stream.transform);
     Set(streamBody, "m_Type", PhysicsBodyType.DynamicInteraction);
@@ -487,18 +373,18 @@ public class LiquidTests : GameTestBase
     LiquidContainer cup = MakeCup(new Vector3(0, 0, 0));
     EngineLoop.Step(2);
 
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 1);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 1, 20);
     Assert.Equal(0, cup.GetLiquidFillRate());
 
     Tap(new Vector3(4, 3, 0));
     EngineLoop.StepSeconds(1);
-    Pour(cup.transform.position, new Vector3(4, 0, 0), 0.7f);
+    Drag(cup.transform.position, new Vector3(4, 0, 0), 0.7f, 20);
     int filled = cup.GetLiquidFillRate();
     Assert.InRange(filled, 10, 90);
 
     Tap(new Vector3(4, 3, 0));
     EngineLoop.StepSeconds(1);
-    Pour(cup.transform.position, new Vector3(4, 0, 0), 1);
+    Drag(cup.transform.position, new Vector3(4, 0, 0), 1, 20);
     Assert.Equal(filled, cup.GetLiquidFillRate());
     NoErrors();
   }
@@ -510,7 +396,6 @@ public class LiquidTests : GameTestBase
     Putos[] bubbles;
     DynamicObject kid = MakeKid(new Vector3(0, 0, 0), out bubbles);
     WetEffect wet = kid.gameObject.AddComponent<WetEffect>();
-    wet.m_ImportantBodies = new PhysicsBody[0];
     kid.gameObject.SetActive(true);
     WaterFallSH fall = MakeTub<WaterFallSH>(new Vector3(4, 0, 0), false);
     ParticleSystem splash = Make<ParticleSystem>("Splash", Vector3.zero, fall.transform);
@@ -520,12 +405,12 @@ public class LiquidTests : GameTestBase
     fall.gameObject.SetActive(true);
     EngineLoop.Step(2);
 
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.2f);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.2f, 20);
     EngineLoop.StepSeconds(1);
     Assert.True(wet.IsOn() && wet.IsContinuesOn());
     Assert.True(splash.emission.enabled);
 
-    Pour(kid.transform.position, new Vector3(0, 0, 0), 0.2f);
+    Drag(kid.transform.position, new Vector3(0, 0, 0), 0.2f, 20);
     Assert.True(wet.IsOn());
     Assert.False(wet.IsContinuesOn());
     Assert.False(splash.emission.enabled);
@@ -539,9 +424,7 @@ public class LiquidTests : GameTestBase
     GameObject pipeObject = Inactive("Pipe", new Vector3(4, 3, 0));
     WaterPipe pipe = pipeObject.AddComponent<WaterPipe>();
     Make<PhysicsSingleCircle>("Pump", Vector3.zero, pipeObject.transform);
-    GameObject stream = new GameObject("Stream");
-    stream.transform.SetParent(pipeObject.transform, false);
-    stream.transform.localPosition = new Vector3(0, -2.5f, 0);
+    GameObject stream = Make("Stream", new Vector3(0, -2.5f, 0), pipeObject.transform);
     Set(stream.AddComponent<PhysicsSingleCircle>(), "m_Type", PhysicsBodyType.DynamicInteraction);
     Animation pump = pipeObject.AddComponent<Animation>();
     pump.m_Animations = new[] { new AnimationClip { name = "WaterPipeIdle" }, new AnimationClip { name = "WaterPipeFlow", m_Length = 3f } };
@@ -563,7 +446,7 @@ public class LiquidTests : GameTestBase
     Assert.False(stream.activeSelf);
     pipeObject.SendMessage("KeyFrame", "Enable");
     Assert.True(stream.activeSelf);
-    Pour(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.3f);
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.3f, 20);
     int filled = cup.GetLiquidFillRate();
     Assert.InRange(filled, 30, 60);
 

@@ -1,96 +1,13 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class MachinesTests : GameTestBase
 {
-  // The boot scene with the physics hub a world scene holds.
-  private static void Boot()
-  {
-    GameObject root = BootScene.Build();
-    if (PhysicsBroadphase.Instance == null)
-      root.AddComponent<PhysicsBroadphase>();
-    if (PhysicsButtons.Instance == null)
-      root.AddComponent<PhysicsButtons>();
-    if (GravityManager.Instance == null)
-      root.AddComponent<GravityManager>();
-    if (AdvancedTime.Instance == null)
-      root.AddComponent<AdvancedTime>();
-    if (DestinationManager.Instance.m_DraggingFolder.GetComponent<DragObjectsSorter>() == null)
-      DestinationManager.Instance.m_DraggingFolder.gameObject.AddComponent<DragObjectsSorter>();
-    GameObject ground = new GameObject("Ground");
-    ground.layer = 15;
-    ground.transform.SetParent(DestinationManager.Instance.m_GameWorldRoot, false);
-    ground.transform.position = new Vector3(0, -3, 5);
-    ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
-    EngineLoop.Step(5);
-  }
-
-  private static void NoErrors()
-  {
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
-  }
-
   private static void Near(Vector3 expected, Vector3 actual)
   {
     Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
-  }
-
-  private static Vector2 Screen(Vector3 world)
-  {
-    return CameraControll.Instance.GetCamera().WorldToScreenPoint(world);
-  }
-
-  private static void Tap(Vector3 world)
-  {
-    EngineLoop.TouchDown(0, Screen(world));
-    EngineLoop.Step();
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
-  }
-
-  private static T Make<T>(string name, Vector3 position, Transform parent = null) where T : Component
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent, false);
-    go.transform.localPosition = position;
-    return go.AddComponent<T>();
-  }
-
-  // An object kept inactive while its fields are set, as a scene loads it.
-  private static GameObject Inactive(string name, Vector3 position)
-  {
-    GameObject go = new GameObject(name);
-    go.SetActive(false);
-    go.transform.localPosition = position;
-    return go;
-  }
-
-  private static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
-  private static T Get<T>(object target, string field)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-        return (T)f.GetValue(target);
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
   }
 
   [Fact]
@@ -169,35 +86,6 @@ public class MachinesTests : GameTestBase
     NoErrors();
   }
 
-  private static void Drag(Vector3 from, Vector3 to, int frames = 20)
-  {
-    EngineLoop.TouchDown(0, Screen(from));
-    EngineLoop.Step();
-    for (int i = 1; i <= frames; i++)
-    {
-      EngineLoop.TouchMove(0, Screen(Vector3.Lerp(from, to, i / (float)frames)));
-      EngineLoop.Step();
-    }
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
-  }
-
-  // A draggable object with a click body and a body of the given type.
-  private static DynamicObject MakeDynamic(string name, Vector3 position, PhysicsBodyType type, bool active = true, Type first = null)
-  {
-    GameObject go = Inactive(name, position);
-    if (first != null)
-      go.AddComponent(first);
-    DynamicObject d = go.AddComponent<DynamicObject>();
-    d.gameObject.AddComponent<StandardDynamicBehaviourModel>();
-    d.gameObject.AddComponent<DynamicPosition>();
-    d.SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
-    Make<PhysicsSingleCircle>("Click", Vector3.zero, d.transform);
-    Set(Make<PhysicsSingleCircle>("Body", Vector3.zero, d.transform), "m_Type", type);
-    go.SetActive(active);
-    return d;
-  }
-
   [Fact]
   public void FireplaceBurnsALogDroppedOnItAndGoesOutLevelByLevel()
   {
@@ -212,7 +100,7 @@ public class MachinesTests : GameTestBase
     EngineLoop.Step(2);
     Assert.False(main.emission.enabled);
 
-    Drag(new Vector3(0, 0, 0), new Vector3(3, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(3, 0, 0), 0, 20);
     EngineLoop.StepSeconds(2);
     Assert.True(log == null);
     Assert.True(main.emission.enabled);
@@ -229,8 +117,7 @@ public class MachinesTests : GameTestBase
   {
     Boot();
     GameObject stand = new GameObject("Stand");
-    GameObject laserObject = Inactive("Laser", new Vector3(1, 0, 0));
-    laserObject.transform.SetParent(stand.transform, false);
+    GameObject laserObject = Inactive("Laser", new Vector3(1, 0, 0), stand.transform);
     laserObject.AddComponent<LaserBehaviourModel>();
     LaserController laser = laserObject.AddComponent<LaserController>();
     Make<PhysicsSingleCircle>("Body", Vector3.zero, laser.transform);
@@ -401,8 +288,7 @@ public class MachinesTests : GameTestBase
 
   private static OptiTwoStateAnimationController TwoState(string name, Transform parent)
   {
-    GameObject go = Inactive(name, Vector3.zero);
-    go.transform.SetParent(parent, false);
+    GameObject go = Inactive(name, Vector3.zero, parent);
     Animation animation = go.AddComponent<Animation>();
     animation.m_Animation = new AnimationClip { name = name, m_Length = 1f };
     OptiTwoStateAnimationController controller = go.AddComponent<OptiTwoStateAnimationController>();
@@ -435,7 +321,7 @@ public class MachinesTests : GameTestBase
     ShipDynamicBehaviourModel ship = MakeShip(out moving);
     EngineLoop.Step(2);
 
-    Drag(new Vector3(0, 0, 0), new Vector3(1, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(1, 0, 0), 0, 20);
     Assert.True(ship.transform.position.x > 0.5f);
     Assert.IsType<ShipSailInPlacementModel>(ship.GetCurModel());
     EngineLoop.StepSeconds(8);
@@ -443,11 +329,11 @@ public class MachinesTests : GameTestBase
     Assert.Equal(0f, ship.transform.position.x, 1);
 
     // dragged to the left it stays: the ship only leaves to its own side
-    Drag(new Vector3(0, 0, 0), new Vector3(-2, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(-2, 0, 0), 0, 20);
     Assert.Equal(0f, ship.transform.position.x, 1);
     EngineLoop.StepSeconds(8);
 
-    Drag(new Vector3(0, 0, 0), new Vector3(2, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(2, 0, 0), 0, 20);
     Assert.IsType<ShipSailOutPlacementModel>(ship.GetCurModel());
     EngineLoop.StepSeconds(10);
     Assert.Null(ship.GetCurModel());
@@ -466,17 +352,8 @@ public class MachinesTests : GameTestBase
     GameObject catapult = Inactive("Catapult", new Vector3(4, 0, 0));
     catapult.AddComponent<StaticObject>();
     Animator animator = catapult.AddComponent<Animator>();
-    GameObject arm = new GameObject("Arm");
-    arm.transform.SetParent(catapult.transform, false);
-    GameObject bucket = new GameObject("Bucket");
-    bucket.transform.SetParent(arm.transform, false);
-    CatapultSnapperHolder holder = bucket.AddComponent<CatapultSnapperHolder>();
-    Set(Make<PhysicsSingleCircle>("Body", Vector3.zero, bucket.transform), "m_Type", PhysicsBodyType.SnapperHolder);
-    DataSnapperHolder holderData = ScriptableObject.CreateInstance<DataSnapperHolder>();
-    holderData.m_SnapNames.Add("Stone");
-    holder.SetParameters(holderData);
-    holder.SetSnapTransforms(new List<Transform> { Make<Transform>("Place", Vector3.zero, bucket.transform) });
-    Set(holder, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
+    GameObject bucket = Make("Bucket", Vector3.zero, Make("Arm", Vector3.zero, catapult.transform).transform);
+    CatapultSnapperHolder holder = Takes(bucket.AddComponent<CatapultSnapperHolder>(), "Stone", "Place", Vector3.zero);
     catapult.SetActive(true);
 
     DynamicObject stone = MakeDynamic("Stone", new Vector3(0, 0, 0), PhysicsBodyType.Snapper, false);
@@ -487,7 +364,7 @@ public class MachinesTests : GameTestBase
     stone.gameObject.SetActive(true);
     EngineLoop.Step(2);
 
-    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0, 20);
     EngineLoop.StepSeconds(0.5f);
     Assert.Equal(holder.transform, stone.transform.parent.parent);
     Assert.False(animator.GetBool("Fire"));
@@ -513,15 +390,7 @@ public class MachinesTests : GameTestBase
   {
     GameObject go = Inactive(name, position);
     go.AddComponent<StaticObject>();
-    T seat = go.AddComponent<T>();
-    Set(Make<PhysicsSingleCircle>("Body", Vector3.zero, go.transform), "m_Type", PhysicsBodyType.SnapperHolder);
-    DataSnapperHolderAnimation data = ScriptableObject.CreateInstance<DataSnapperHolderAnimation>();
-    data.m_SnapNames.Add("Kid");
-    seat.SetParameters(data);
-    seat.SetSnapTransforms(new List<Transform> { Make<Transform>("Seat", Vector3.zero, go.transform) });
-    Set(seat, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
-    Set(seat, "m_SnapParticles", new ParticleSystem[0]);
-    return seat;
+    return Takes(go.AddComponent<T>(), "Kid", "Seat", Vector3.zero, ScriptableObject.CreateInstance<DataSnapperHolderAnimation>());
   }
 
   private static DynamicObject MakeKid(Vector3 position)
@@ -545,12 +414,12 @@ public class MachinesTests : GameTestBase
     DynamicObject kid = MakeKid(new Vector3(0, 0, 0));
     EngineLoop.Step(2);
 
-    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0, 20);
     EngineLoop.StepSeconds(1f);
     Assert.NotNull(swing.GetAnySnappedSnapper());
     Assert.True(animation.IsPlaying("SwingLoop"));
 
-    Drag(new Vector3(4, 0, 0), new Vector3(0, 0, 0));
+    Drag(new Vector3(4, 0, 0), new Vector3(0, 0, 0), 0, 20);
     EngineLoop.StepSeconds(1f);
     Assert.Null(swing.GetAnySnappedSnapper());
     Assert.False(animation.IsPlaying("SwingLoop"));
@@ -582,10 +451,10 @@ public class MachinesTests : GameTestBase
     EngineLoop.StepSeconds(1.5f);
     Assert.False(net.isPlaying);
 
-    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0, 20);
     EngineLoop.StepSeconds(1f);
     Assert.NotNull(trampoline.GetAnySnappedSnapper());
-    Assert.InRange(Get<Dictionary<string, int>>(body, "m_Integers")["TrampolineIndex"], 0, 2);
+    Assert.InRange(((Dictionary<string, int>)Field(body, "m_Integers"))["TrampolineIndex"], 0, 2);
     net.Stop();
     trampoline.ActionDown(new Vector3(4, 0, 0), 0);
     Assert.False(net.isPlaying);
@@ -628,13 +497,7 @@ public class MachinesTests : GameTestBase
     CannonAnimator gun = root.AddComponent<CannonAnimator>();
     Animator animator = root.AddComponent<Animator>();
     Set(Make<PhysicsSingleCircle>("Mouth", Vector3.zero, root.transform), "m_Type", PhysicsBodyType.DynamicInteraction);
-    CannonSnapperHolder holder = Make<CannonSnapperHolder>("Barrel", Vector3.zero, root.transform);
-    Set(Make<PhysicsSingleCircle>("Body", Vector3.zero, holder.transform), "m_Type", PhysicsBodyType.SnapperHolder);
-    DataSnapperHolder data = ScriptableObject.CreateInstance<DataSnapperHolder>();
-    data.m_SnapNames.Add("Ball");
-    holder.SetParameters(data);
-    holder.SetSnapTransforms(new List<Transform> { Make<Transform>("Place", Vector3.zero, holder.transform) });
-    Set(holder, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
+    CannonSnapperHolder holder = Takes(Make<CannonSnapperHolder>("Barrel", Vector3.zero, root.transform), "Ball", "Place", Vector3.zero);
     Set(holder, "m_Animator", gun);
     Set(cannon, "m_Animator", gun);
     Set(cannon, "m_SnapperHolder", holder);
@@ -642,7 +505,6 @@ public class MachinesTests : GameTestBase
     Set(gun, "m_Animator", animator);
     Set(gun, "m_SnapperHolder", holder);
     Set(gun, "m_Cannon", cannon);
-    Set(gun, "m_Particles", new List<Transform>());
     foreach (string sound in new[] { "m_EnterSound", "m_CancelSound", "m_ShootSound", "m_SnapSound" })
       Set(gun, sound, new SoundType(null));
     root.SetActive(true);
@@ -654,7 +516,7 @@ public class MachinesTests : GameTestBase
     EngineLoop.Step(2);
     Assert.False(gun.IsReadyToFire());
 
-    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+    Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0, 20);
     EngineLoop.StepSeconds(0.5f);
     Assert.Equal(holder, ball.GetComponent<Snapper>().GetSnapperHolder());
     Assert.True(gun.IsBusy());

@@ -1,77 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class ObjectsTests : GameTestBase
 {
-  // The boot scene and a ground (layer 15) across the bottom of the world.
-  internal static Transform Boot()
-  {
-    BootScene.Build();
-    GameObject ground = new GameObject("Ground");
-    ground.layer = 15;
-    ground.transform.SetParent(DestinationManager.Instance.m_GameWorldRoot, false);
-    ground.transform.position = new Vector3(0, -3, 5);
-    ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
-    EngineLoop.Step(5);
-    return ground.transform;
-  }
-
-  internal static void NoErrors()
-  {
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
-  }
-
-  internal static Vector2 Screen(Vector3 world)
-  {
-    return CameraControll.Instance.GetCamera().WorldToScreenPoint(world);
-  }
-
-  internal static void Tap(Vector3 world)
-  {
-    EngineLoop.TouchDown(0, Screen(world));
-    EngineLoop.Step();
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
-  }
-
-  internal static GameObject Make(string name, Vector3 position, Transform parent = null)
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent, false);
-    go.transform.localPosition = position;
-    return go;
-  }
-
-  internal static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
-  // A draggable object as a scene holds it: an id for a name, its bottom, the dynamic parts and a click body.
-  internal static StandardDynamicBehaviourModel Ball(Vector3 position, string name = "Ball%01", Transform parent = null)
-  {
-    GameObject ball = Make(name, position, parent);
-    ball.AddComponent<ObjectBottom>();
-    ball.AddComponent<DynamicObject>().SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
-    ball.AddComponent<DynamicPosition>();
-    StandardDynamicBehaviourModel model = ball.AddComponent<StandardDynamicBehaviourModel>();
-    Make("Body", Vector3.zero, ball.transform).AddComponent<PhysicsSingleCircle>();
-    return model;
-  }
-
   [Fact]
   public void DraggedObjectFollowsTheFingerAndFallsToTheGroundWhenReleased()
   {
@@ -101,8 +36,7 @@ public class ObjectsTests : GameTestBase
   // A tappable as a scene holds it: kept inactive while its fields are set, a static object with a click body.
   private static T Tappable<T>(string name, Vector3 position, out GameObject go) where T : Component
   {
-    go = Make(name, position);
-    go.SetActive(false);
+    go = Inactive(name, position);
     go.AddComponent<StaticObject>();
     Make("Body", Vector3.zero, go.transform).AddComponent<PhysicsSingleCircle>();
     return go.AddComponent<T>();

@@ -1,9 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using SVGImporter;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class RenderTests : GameTestBase
 {
@@ -180,46 +179,5 @@ public class RenderTests : GameTestBase
     renderer.sprite = sprite;
     renderer.color = color;
     return renderer;
-  }
-
-  static float Area(Vector3[] v, int[] t, int start)
-  {
-    float area = 0;
-    for (int i = start; i < t.Length; i += 3)
-      area += Mathf.Abs(Vector3.Cross(v[t[i + 1]] - v[t[i]], v[t[i + 2]] - v[t[i]]).z) / 2;
-    return area;
-  }
-
-  static GameObject Child(GameObject parent, string name, Vector3 position)
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent.transform, false);
-    go.transform.position = position;
-    return go;
-  }
-
-  static object Field(object target, string field)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-        return f.GetValue(target);
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
-  static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
   }
 }

@@ -1,7 +1,7 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class SaveTests : GameTestBase
 {
@@ -17,56 +17,23 @@ public class SaveTests : GameTestBase
     EngineLoop.Step(10);
   }
 
-  // The world scene's own part: a room that holds the objects.
-  private static Transform Room()
-  {
-    GameObject room = new GameObject("Room");
-    EngineLoop.MoveToScene(room, "Castle");
-    return room.transform;
-  }
-
   // A dynamic (or fixed) object with a torch that a tap lights or puts out.
   private static GameObject Lantern(string id, Transform parent, Vector3 position, bool fixedInPlace = false)
   {
-    GameObject go = new GameObject(id);
-    go.transform.SetParent(parent, false);
-    go.transform.localPosition = position;
+    GameObject go = Make(id, position, parent);
     go.AddComponent(fixedInPlace ? typeof(StaticObject) : typeof(DynamicObject));
     Torch torch = go.AddComponent<Torch>();
-    Transform glow = Child(go, "Glow").transform;
+    Transform glow = Make("Glow", Vector3.zero, go.transform).transform;
     glow.localScale = Vector3.zero;
-    Child(go, "Body").AddComponent<PhysicsSingleCircle>();
+    Make("Body", Vector3.zero, go.transform).AddComponent<PhysicsSingleCircle>();
     Set(torch, "m_GlowParent", glow);
     return go;
   }
 
-  private static GameObject Child(GameObject parent, string name)
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent.transform, false);
-    return go;
-  }
-
-  private static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
   private static void Tap(Transform t)
   {
-    EngineLoop.TouchDown(0, CameraControll.Instance.GetCamera().WorldToScreenPoint(t.position));
-    EngineLoop.Step();
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step(40);
+    Scene.Tap(t.position);
+    EngineLoop.Step(39);
   }
 
   private static GameObject Find(string id)
@@ -83,11 +50,6 @@ public class SaveTests : GameTestBase
   private static string Saved()
   {
     return new PersistentRegistryType().Load("Save_Castle");
-  }
-
-  private static void NoErrors()
-  {
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
   }
 
   [Theory]

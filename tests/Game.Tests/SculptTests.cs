@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class SculptTests : GameTestBase
 {
@@ -64,11 +64,10 @@ public class SculptTests : GameTestBase
       Set(tool, "m_HitPosition", Child(rotor.gameObject, "Tip", new Vector3(0.2f, 0.3f, 0)).transform);
     });
     EngineLoop.Step();
-    Camera camera = CameraControll.Instance.GetCamera();
 
-    EngineLoop.TouchDown(0, camera.WorldToScreenPoint(Vector3.zero));
+    EngineLoop.TouchDown(0, Screen(Vector3.zero));
     EngineLoop.Step(5);
-    EngineLoop.TouchMove(0, camera.WorldToScreenPoint(new Vector3(3, 0, 0)));
+    EngineLoop.TouchMove(0, Screen(new Vector3(3, 0, 0)));
     EngineLoop.StepSeconds(0.3f);
     // The first blow lands, with chips where it hits.
     Assert.Equal(1, ((IntMicroSaveData)sculpt.GetState()).ValueI);
@@ -367,7 +366,6 @@ public class SculptTests : GameTestBase
       Set(holder, "m_SnapTransforms", new List<Transform> { spot });
       Set(holder, "m_SnapperBody", d.AddComponent<PhysicsSingleCircle>());
       Set(holder, "m_GroundDrill", ground);
-      Set(holder, "m_SnapParticles", new ParticleSystem[0]);
       drill = d.AddComponent<DrillBehaviourModel>();
       model = Child(d, "Model", new Vector3(0, 1, 0)).transform;
       dust = Child(d, "Dust", new Vector3(0, 1, 0)).AddComponent<ParticleSystem>();
@@ -486,19 +484,18 @@ public class SculptTests : GameTestBase
       Set(mower.AddComponent<LawnMoverInteractionComponent>(), "m_Particles", grass);
     });
     EngineLoop.Step();
-    Camera camera = CameraControll.Instance.GetCamera();
 
-    EngineLoop.TouchDown(0, camera.WorldToScreenPoint(Vector3.zero));
+    EngineLoop.TouchDown(0, Screen(Vector3.zero));
     EngineLoop.Step(5);
     Assert.False(grass.emission.enabled);
     Animation clip = (Animation)Field(mower.GetComponent<LawnMower>(), "m_Animation");
     Assert.Equal(2f, clip["LawnMowerIdle"].speed);
-    EngineLoop.TouchMove(0, camera.WorldToScreenPoint(new Vector3(3, 0, 0)));
+    EngineLoop.TouchMove(0, Screen(new Vector3(3, 0, 0)));
     EngineLoop.StepSeconds(1);
     // On the lawn it cuts: grass flies and the mower runs fast.
     Assert.True(grass.emission.enabled);
     Assert.Equal(5f, clip["LawnMowerIdle"].speed);
-    EngineLoop.TouchMove(0, camera.WorldToScreenPoint(new Vector3(-3, 0, 0)));
+    EngineLoop.TouchMove(0, Screen(new Vector3(-3, 0, 0)));
     EngineLoop.StepSeconds(1);
     Assert.False(grass.emission.enabled);
     Assert.Equal(2f, clip["LawnMowerIdle"].speed);
@@ -553,35 +550,4 @@ public class SculptTests : GameTestBase
     Set(metal, "m_Renderer", Child(go, "Body", position).AddComponent<MeshRenderer>());
     return metal;
   }
-
-  static float Area(Vector3[] v, int[] t)
-  {
-    float area = 0;
-    for (int i = 0; i < t.Length; i += 3)
-      area += Mathf.Abs(Vector3.Cross(v[t[i + 1]] - v[t[i]], v[t[i + 2]] - v[t[i]]).z) / 2;
-    return area;
-  }
-
-  static GameObject Child(GameObject parent, string name, Vector3 position)
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent.transform, false);
-    go.transform.position = position;
-    return go;
-  }
-
-  static FieldInfo Info(object target, string field)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-        return f;
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
-  static object Field(object target, string field) => Info(target, field).GetValue(target);
-
-  static void Set(object target, string field, object value) => Info(target, field).SetValue(target, value);
 }

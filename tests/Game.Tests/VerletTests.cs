@@ -1,7 +1,7 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class VerletTests : GameTestBase
 {
@@ -77,8 +77,7 @@ public class VerletTests : GameTestBase
       Set(catapult, "m_Start", atoms[0].transform);
       Set(catapult, "m_End", atoms[3].transform);
       Set(catapult, "m_Rope", rope);
-      GameObject lineObject = new GameObject("Line");
-      lineObject.transform.SetParent(root.transform, false);
+      GameObject lineObject = Make("Line", Vector3.zero, root.transform);
       line = lineObject.AddComponent<LineRenderer>();
       LineOnVerlet onVerlet = lineObject.AddComponent<LineOnVerlet>();
       Set(onVerlet, "m_LineRenderer", line);
@@ -108,8 +107,7 @@ public class VerletTests : GameTestBase
     VerletSystem system = Scene(new Vector3(0, -0.05f, 0), root =>
     {
       a = Atom(root, "A", Vector3.zero, true, 0);
-      GameObject group = new GameObject("Group");
-      group.transform.SetParent(root.transform, false);
+      GameObject group = Make("Group", Vector3.zero, root.transform);
       b = Atom(group, "B", new Vector3(1, 0, 0), false, 0.9f);
       Link<VerletDistanceConstrain>(b, a, b, 0.5f);
     });
@@ -163,13 +161,12 @@ public class VerletTests : GameTestBase
       Set(handle.AddComponent<VerletInteractableObject>(), "m_Controller", controller);
     });
     EngineLoop.Step(30);
-    Camera camera = CameraControll.Instance.GetCamera();
 
-    EngineLoop.TouchDown(0, camera.WorldToScreenPoint(end.transform.position));
+    EngineLoop.TouchDown(0, Screen(end.transform.position));
     EngineLoop.Step();
     Assert.True(end.Stable);
     Vector3 target = end.transform.position + new Vector3(1.5f, 0, 0);
-    EngineLoop.TouchMove(0, camera.WorldToScreenPoint(target));
+    EngineLoop.TouchMove(0, Screen(target));
     EngineLoop.StepSeconds(2);
     // The held end is pinned to the finger; once let go the constraint pulls it back under the top.
     Assert.Equal(target.x, controller.transform.position.x, 2);
@@ -260,10 +257,7 @@ public class VerletTests : GameTestBase
 
   static VerletAtom Atom(GameObject parent, string name, Vector3 position, bool stable, float inertion)
   {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent.transform, false);
-    go.transform.position = position;
-    VerletAtom atom = go.AddComponent<VerletAtom>();
+    VerletAtom atom = Child(parent, name, position).AddComponent<VerletAtom>();
     atom.Stable = stable;
     atom.m_Inertion = inertion;
     return atom;
@@ -280,20 +274,6 @@ public class VerletTests : GameTestBase
 
   static Vector3[] Points(LineRenderer renderer)
   {
-    return (Vector3[])typeof(LineRenderer).GetField("m_Positions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(renderer);
-  }
-
-  static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
+    return (Vector3[])Field(renderer, "m_Positions");
   }
 }
