@@ -11,7 +11,7 @@ public class EmotionOnTrigger : MonoBehaviour {
         if(ht!=null)
         {
             CharacterSound sound = ht.GetParentCharacter().GetComponent<CharacterSound>();
-            if(sound == null || !sound.IsPlayingSound())
+            if(!sound.IsPlayingSound())
                 ht.GetParentCharacter().m_Emotions.PlayFacialExpressionFast(m_Emotion);
             if (m_CloseEyes)
             {

@@ -77,9 +77,4 @@ public class ParticleManager : AdvancedMonoBehaviour
         }
         return null;
     }
-
-    public void AddEffect(EffectData effect)
-    {
-        m_Effects.Add(effect);
-    }
 }

@@ -17,11 +17,6 @@ public class PhysicsPolygon : PhysicsBody
         base.Start();
     }
 
-    public Vector2[] GetPoints()
-    {
-        return m_Points;
-    }
-
     public void SetPoints(Vector2[] points)
     {
         m_Points = points;

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using System.Reflection;
 using System.Threading;
 using Firebase.Analytics;
 using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 public class AdsTests : GameTestBase
 {
@@ -263,7 +263,7 @@ public class AdsTests : GameTestBase
     services.AddComponent<AdsInitialize>();
     services.AddComponent<AdsController>();
     services.AddComponent<CrossPromoteVideo>();
-    LocksTests.Set(services.AddComponent<Loader>(), "m_Root", new GameObject("Loading"));
+    Set(services.AddComponent<Loader>(), "m_Root", new GameObject("Loading"));
   }
 
   static SideBanner SideBannerScene()
@@ -325,12 +325,5 @@ public class AdsTests : GameTestBase
       {
       }
     }) { IsBackground = true }.Start();
-  }
-
-  static GameObject Child(GameObject parent, string name)
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent.transform, false);
-    return go;
   }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class AudioTests : GameTestBase
 {
@@ -11,11 +12,7 @@ public class AudioTests : GameTestBase
     root.AddComponent<PhysicsBroadphase>();
     root.AddComponent<PhysicsButtons>();
     root.AddComponent<GravityManager>();
-    GameObject ground = new GameObject("Ground");
-    ground.layer = 15;
-    ground.transform.SetParent(DestinationManager.Instance.m_GameWorldRoot, false);
-    ground.transform.position = new Vector3(0, -3, 5);
-    ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
+    Ground("Ground", DestinationManager.Instance.m_GameWorldRoot);
     foreach (string s in sounds)
     {
       SoundManager.Instance.GetParameters().m_Pick.Add(new CustomSound2() { m_SoundEnum = s, m_AudioClip = Clip(s, 1f) });
@@ -30,16 +27,9 @@ public class AudioTests : GameTestBase
 
   static T Make<T>(string name, Vector3 position) where T : Component
   {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(DestinationManager.Instance.m_GameWorldRoot, false);
-    go.transform.position = position;
+    GameObject go = Child(DestinationManager.Instance.m_GameWorldRoot.gameObject, name, position);
     new GameObject("Body").AddComponent<PhysicsSingleCircle>().transform.SetParent(go.transform, false);
     return go.AddComponent<T>();
-  }
-
-  static Vector2 Screen(Vector3 world)
-  {
-    return CameraControll.Instance.GetCamera().WorldToScreenPoint(world);
   }
 
   static List<AudioSource> Sources(Component under)
@@ -52,19 +42,14 @@ public class AudioTests : GameTestBase
     return result;
   }
 
-  static void NoErrors()
-  {
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
-  }
-
   [Fact]
   public void ATapPlaysItsSoundThroughTheSoundManagerUntilTheClipEnds()
   {
     Boot("P_Wood");
     AudioOnClick wood = Make<AudioOnClick>("Wood", new Vector3(1, 1, 0));
-    LocksTests.Set(wood, "m_Sound", new SoundType("P_Wood"));
+    Set(wood, "m_Sound", new SoundType("P_Wood"));
     AudioOnClick silent = Make<AudioOnClick>("Silent", new Vector3(-2, 1, 0));
-    LocksTests.Set(silent, "m_Sound", new SoundType(null));
+    Set(silent, "m_Sound", new SoundType(null));
     EngineLoop.Step(2);
 
     EngineLoop.TouchDown(0, Screen(new Vector3(1, 1, 0)));
@@ -96,7 +81,7 @@ public class AudioTests : GameTestBase
     brush.gameObject.AddComponent<DynamicObject>().SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
     brush.gameObject.AddComponent<StandardDynamicBehaviourModel>();
     brush.gameObject.AddComponent<DynamicPosition>();
-    LocksTests.Set(brush, "m_Sound", new SoundType("P_Brush"));
+    Set(brush, "m_Sound", new SoundType("P_Brush"));
     EngineLoop.Step(2);
     Assert.Empty(Sources(brush));
 
@@ -130,9 +115,9 @@ public class AudioTests : GameTestBase
   {
     Boot();
     AmbienceManager ambience = new GameObject("Ambience").AddComponent<AmbienceManager>();
-    LocksTests.Set(ambience, "m_Volumes", new[] { new AmbienceRecord() { Key = "Wind", Volume = 0.5f } });
+    Set(ambience, "m_Volumes", new[] { new AmbienceRecord() { Key = "Wind", Volume = 0.5f } });
     AudioZone zone = Make<AudioZone>("WindZone", new Vector3(0, 0, 0));
-    LocksTests.Set(zone, "m_SoundSource", Clip("Wind", 10f));
+    Set(zone, "m_SoundSource", Clip("Wind", 10f));
     EngineLoop.StepSeconds(3);
     AudioSource source = Assert.Single(Sources(zone));
     Assert.True(source.loop);
@@ -181,16 +166,14 @@ public class AudioTests : GameTestBase
     {
       harpsichord = Make<Harpsichord>("Harpsichord", new Vector3(2, 0, 0));
       lid = harpsichord.gameObject.AddComponent<Animator>();
-      LocksTests.Set(harpsichord, "m_Animator", lid);
-      LocksTests.Set(harpsichord, "m_MusicParticles", harpsichord.gameObject.AddComponent<ParticleSystem>());
+      Set(harpsichord, "m_Animator", lid);
+      Set(harpsichord, "m_MusicParticles", harpsichord.gameObject.AddComponent<ParticleSystem>());
       GameObject c = new GameObject("Chair");
       chair = c.AddComponent<HarpsichordChairSHA>();
-      Transform spot = new GameObject("Spot").transform;
-      spot.SetParent(c.transform, false);
-      LocksTests.Set(chair, "m_SnapTransforms", new List<Transform> { spot });
-      LocksTests.Set(chair, "m_Harpsichord", harpsichord);
-      LocksTests.Set(chair, "m_Particles", c.AddComponent<ParticleSystem>());
-      LocksTests.Set(chair, "m_SnapParticles", new ParticleSystem[0]);
+      Transform spot = Child(c, "Spot").transform;
+      Set(chair, "m_SnapTransforms", new List<Transform> { spot });
+      Set(chair, "m_Harpsichord", harpsichord);
+      Set(chair, "m_Particles", c.AddComponent<ParticleSystem>());
       GameObject player = new GameObject("Princess");
       player.AddComponent<ObjectBase>();
       snapper = player.AddComponent<Snapper>();
@@ -221,15 +204,11 @@ public class AudioTests : GameTestBase
 
   static CharacterTrigger Character(string name, Vector3 position)
   {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(DestinationManager.Instance.m_GameWorldRoot, false);
-    go.transform.position = position;
+    GameObject go = Child(DestinationManager.Instance.m_GameWorldRoot.gameObject, name, position);
     go.AddComponent<DynamicObject>().SetParameters(ScriptableObject.CreateInstance<DataDynamicObject>());
     go.AddComponent<CharacterBase>();
     go.AddComponent<CharacterBehaviourDecision>();
-    GameObject hand = new GameObject("Hand");
-    hand.transform.SetParent(go.transform, false);
-    return hand.AddComponent<CharacterTrigger>();
+    return Child(go, "Hand").AddComponent<CharacterTrigger>();
   }
 
   [Fact]
@@ -237,7 +216,7 @@ public class AudioTests : GameTestBase
   {
     Boot("P_Fife");
     MusicBandLogic band = RegisterManager.Instance.gameObject.AddComponent<MusicBandLogic>();
-    LocksTests.Set(band, "m_MinDistanceForDance", 3f);
+    Set(band, "m_MinDistanceForDance", 3f);
     CharacterTrigger player = Character("Player", new Vector3(-3, 0, 0));
     CharacterTrigger second = Character("Second", new Vector3(-4, 0, 0));
     CharacterTrigger near = Character("Near", new Vector3(-1, 0, 0));
@@ -246,7 +225,7 @@ public class AudioTests : GameTestBase
     for (int i = 0; i < 2; i++)
     {
       fifes[i] = Make<SheepFife>("Fife", Vector3.zero);
-      LocksTests.Set(fifes[i], "m_Music", new SoundType("P_Fife"));
+      Set(fifes[i], "m_Music", new SoundType("P_Fife"));
     }
     EngineLoop.Step(3);
 
@@ -278,7 +257,7 @@ public class AudioTests : GameTestBase
   {
     Boot();
     SnakeFluteLogic logic = RegisterManager.Instance.gameObject.AddComponent<SnakeFluteLogic>();
-    LocksTests.Set(logic, "m_MinDistanceForFlute", 3f);
+    Set(logic, "m_MinDistanceForFlute", 3f);
     SnakeGO snake = new GameObject("Snake").AddComponent<SnakeGO>();
     Animator animator = new GameObject("Body").AddComponent<Animator>();
     animator.transform.SetParent(snake.transform, false);

@@ -1,80 +1,29 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class CreaturesTests : GameTestBase
 {
   // The boot scene and a ground; gold sand makes the ground a place for a dragon to sleep.
   private static void Boot(bool goldSand = false)
   {
-    BootScene.Build();
-    GameObject ground = new GameObject("Ground");
-    ground.layer = 15;
-    ground.transform.SetParent(DestinationManager.Instance.m_GameWorldRoot, false);
-    ground.transform.position = new Vector3(0, -3, 5);
-    ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
+    Transform ground = Scene.Boot();
     if (goldSand)
     {
-      ground.AddComponent<PositionHub>();
-      ground.AddComponent<DragonSleepMarker>();
+      ground.gameObject.AddComponent<PositionHub>();
+      ground.gameObject.AddComponent<DragonSleepMarker>();
     }
-    EngineLoop.Step(5);
   }
 
-  private static void NoErrors()
-  {
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
-  }
+  // A drag of 20 frames let go at once.
+  private static void Drag(Vector3 from, Vector3 to) => Scene.Drag(from, to, 0, 20);
 
-  private static Vector2 Screen(Vector3 world)
-  {
-    return CameraControll.Instance.GetCamera().WorldToScreenPoint(world);
-  }
+  // Unlike Scene.Child, the position is the local one and the parent may be none.
+  private static GameObject Child(GameObject parent, string name, Vector3 position) => Make(name, position, parent == null ? null : parent.transform);
 
-  private static void Drag(Vector3 from, Vector3 to)
-  {
-    const int frames = 20;
-    EngineLoop.TouchDown(0, Screen(from));
-    EngineLoop.Step();
-    for (int i = 1; i <= frames; i++)
-    {
-      EngineLoop.TouchMove(0, Screen(Vector3.Lerp(from, to, i / (float)frames)));
-      EngineLoop.Step();
-    }
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
-  }
-
-  private static GameObject Child(GameObject parent, string name, Vector3 position)
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent == null ? null : parent.transform, false);
-    go.transform.localPosition = position;
-    return go;
-  }
-
-  private static FieldInfo Field(object target, string field)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-        return f;
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
-  private static void Set(object target, string field, object value)
-  {
-    Field(target, field).SetValue(target, value);
-  }
-
-  private static T Get<T>(object target, string field)
-  {
-    return (T)Field(target, field).GetValue(target);
-  }
+  private static T Get<T>(object target, string field) => (T)Field(target, field);
 
   private static PhysicsSingleCircle Body(GameObject parent, string name, PhysicsBodyType type)
   {
@@ -111,12 +60,10 @@ public class CreaturesTests : GameTestBase
       go.AddComponent<CharacterEmotions>();
       dragon = go.AddComponent<Dragon>();
       Set(dragon, "m_AnimationController", Child(go, "HeadIdle", Vector3.zero).AddComponent<VerletController>());
-      Set(dragon, "m_Lines", new LineOnVerlet[0]);
       DragonEars ears = Child(go, "Ears", Vector3.zero).AddComponent<DragonEars>();
       Set(ears, "m_Animation", ears.gameObject.AddComponent<Animation>());
       Set(dragon, "m_Ears", ears);
       Set(dragon, "m_Hairs", Child(go, "Hairs", Vector3.zero).AddComponent<Animation>());
-      Set(dragon, "m_Fire", new ParticleSystem[0]);
       GameObject head = Child(go, "Head", new Vector3(0, 2, 0));
       VerletController drag = Child(go, "HeadDrag", Vector3.zero).AddComponent<VerletController>();
       Set(drag, "m_A", Child(go, "HeadAtom", new Vector3(0, 2, 0)).AddComponent<VerletAtom>());
@@ -131,8 +78,6 @@ public class CreaturesTests : GameTestBase
       data.m_SnapNames.Add("Rider");
       seat.SetParameters(data);
       seat.SetSnapTransforms(new List<Transform> { Child(saddle, "Seat", Vector3.zero).transform });
-      Set(seat, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
-      Set(seat, "m_SnapParticles", new ParticleSystem[0]);
       Body(saddle, "Holder", PhysicsBodyType.SnapperHolder);
     });
     EngineLoop.Step(2);
@@ -265,7 +210,6 @@ public class CreaturesTests : GameTestBase
       GameObject go = Child(null, "Hen", new Vector3(3, 0, 0));
       go.AddComponent<Animator>();
       hen = go.AddComponent<HatchingHen>();
-      hen.m_AnimatorsCurtains = new Animator[0];
       go.AddComponent<HatchEmotions>();
       Child(go, "RollStart", Vector3.zero);
       Child(go, "RollEnd", Vector3.zero);
@@ -321,14 +265,6 @@ public class CreaturesTests : GameTestBase
     NoErrors();
   }
 
-  private static void Tap(Vector3 world)
-  {
-    EngineLoop.TouchDown(0, Screen(world));
-    EngineLoop.Step();
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
-  }
-
   [Fact]
   public void ACharacterHiddenInABushComesOutWhenTheBushIsTapped()
   {
@@ -352,7 +288,6 @@ public class CreaturesTests : GameTestBase
       hideout.SetParameters(data);
       spot = Child(holder, "Spot", Vector3.zero).transform;
       Set(hideout, "m_SnapTransforms", new List<Transform> { spot });
-      Set(hideout, "m_SnapParticles", new ParticleSystem[0]);
 
       // The character hidden in it, with a click body open only while it stands out.
       GameObject character = Child(spot.gameObject, "Elf", Vector3.zero);
@@ -369,7 +304,6 @@ public class CreaturesTests : GameTestBase
       Set(bush, "m_OnSound", new SoundType(CastleSounds.CurtainsOpen));
       Set(bush, "m_OffSound", new SoundType(CastleSounds.CurtainsClose));
       Set(bush, "m_OnBodies", new[] { elfClick });
-      Set(bush, "m_OffBodies", new PhysicsBody[0]);
       Set(bush, "m_CharacterSnapper", hideout);
     });
     EngineLoop.Step(2);
@@ -564,7 +498,6 @@ public class CreaturesTests : GameTestBase
       data.m_SnapNames.Add("Bat");
       holder.SetParameters(data);
       holder.SetSnapTransforms(new List<Transform> { Child(hole, "Spot", Vector3.zero).transform });
-      Set(holder, "m_ConcurentSnapperHolders", new SnapperHolder[0]);
       Body(hole, "Holder", PhysicsBodyType.SnapperHolder);
 
       GameObject inside = Child(hole, "Dark", new Vector3(0, 2, 0));

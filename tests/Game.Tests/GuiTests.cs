@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 public class GuiTests : GameTestBase
 {
@@ -52,25 +52,6 @@ public class GuiTests : GameTestBase
     return go;
   }
 
-  private static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
-
-  private static void NoErrors()
-  {
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
-  }
-
   private static bool Active(Component root, string path)
   {
     return root.transform.Find(path).gameObject.activeSelf;
@@ -89,7 +70,7 @@ public class GuiTests : GameTestBase
 
   private static void Touch(Transform t, bool release = true)
   {
-    EngineLoop.TouchDown(0, CameraControll.Instance.GetCamera().WorldToScreenPoint(t.position));
+    EngineLoop.TouchDown(0, Screen(t.position));
     EngineLoop.Step();
     if (release)
     {
@@ -421,7 +402,6 @@ public class GuiTests : GameTestBase
     Set(hint, "m_HintKey", "door");
     Set(hint, "m_Destination", keyhole);
     Set(door.GetComponent<DoorHint>(), "m_Hint", hint);
-    Set(door.GetComponent<DoorHint>(), "m_SnapperHolders", new List<SnapperHolder>());
     EngineLoop.Step(2);
 
     // Held on: the hand shows at the keyhole and goes after its animation (a blank clip here) by itself.
@@ -440,8 +420,7 @@ public class GuiTests : GameTestBase
     Transform chick = Make("Chick", null).transform;
     chick.position = new Vector3(2, 1, 0);
     Set(hen.GetComponent<AchievementMarker>(), "m_Root", chick);
-    List<TrackingManagerEntityBase> tracked = (List<TrackingManagerEntityBase>)typeof(TrackingManagerBase)
-      .GetField("m_Entities", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AchievementManager.Instance);
+    List<TrackingManagerEntityBase> tracked = (List<TrackingManagerEntityBase>)Field(AchievementManager.Instance, "m_Entities");
     EngineLoop.Step(2);
 
     hen.GetComponent<AchievementMarker>().StartAchievement(AchievementType.CharacterCreation, 0.5f);

@@ -1,10 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 public class LocksTests : GameTestBase
 {
@@ -32,7 +31,7 @@ public class LocksTests : GameTestBase
     floor.OnCommand("BuyLocal");
     Answer();
     Assert.False(floor.IsLocked());
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+    NoErrors();
 
     Restart();
     StandardPurchasingModule.TestPaidProducts.Clear();
@@ -66,7 +65,7 @@ public class LocksTests : GameTestBase
     Answer();
     Assert.False(KidLock.Instance.m_Opened);
     Assert.False(floor.IsLocked());
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+    NoErrors();
   }
 
   [Fact]
@@ -93,7 +92,7 @@ public class LocksTests : GameTestBase
     }
     Assert.True(floor.IsLocked());
     Assert.False(GlobalLocksManager.Instance.IsTypeUnlocked(Key));
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+    NoErrors();
   }
 
   [Fact]
@@ -125,7 +124,7 @@ public class LocksTests : GameTestBase
     EngineLoop.Step(3);
     Assert.False(iap.IsFloorLocked("unlock_1_floor"));
     Assert.True(iap.IsFloorLocked("unlock_3_floor"));
-    Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
+    NoErrors();
   }
 
   // Answers the question shown by the grown-ups gate ("a + b"), or a wrong number.
@@ -162,8 +161,6 @@ public class LocksTests : GameTestBase
     GameObject lockPrefab = Child(prefabs, "FloorLock");
     FloorLockType floor = lockPrefab.AddComponent<FloorLockType>();
     Set(floor, "m_Background", Child(lockPrefab, "Background").AddComponent<SpriteRenderer>());
-    Set(floor, "m_Blockers", new PhysicsBody[0]);
-    Set(floor, "m_DialogBodies", new PhysicsBody[0]);
     Set(floor, "m_Dialog", Child(lockPrefab, "Dialog").transform);
     Set(floor, "m_PriceMesh", Child(lockPrefab, "Price").AddComponent<TextMesh>());
     Set(floor, "m_PriceLabel", Child(lockPrefab, "PriceLabel"));
@@ -172,31 +169,10 @@ public class LocksTests : GameTestBase
 
     LockLoader loader = new GameObject("FloorLockLoader").AddComponent<LockLoader>();
     Set(loader, "m_MainKey", Key);
-    Set(loader, "m_OtherKeys", new List<string>());
     Set(loader, "m_PrefabNormal", lockPrefab);
     Set(loader, "m_PrefabNoAds", lockPrefab);
     EngineLoop.Step(5);
     return loader.transform.childCount > 0 ? loader.GetComponentInChildren<FloorLockType>() : null;
   }
 
-  static GameObject Child(GameObject parent, string name)
-  {
-    GameObject go = new GameObject(name);
-    go.transform.SetParent(parent.transform, false);
-    return go;
-  }
-
-  internal static void Set(object target, string field, object value)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-      {
-        f.SetValue(target, value);
-        return;
-      }
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
 }

@@ -17,7 +17,7 @@ internal static class Scene
     return ground;
   }
 
-  private static GameObject Ground(string name, Transform parent)
+  internal static GameObject Ground(string name, Transform parent)
   {
     GameObject ground = Make(name, Vector3.zero, parent);
     ground.layer = 15;
@@ -54,6 +54,8 @@ internal static class Scene
     go.SetActive(false);
     return go;
   }
+
+  internal static GameObject Child(GameObject parent, string name) => Make(name, Vector3.zero, parent.transform);
 
   // A child put at a point of the world.
   internal static GameObject Child(GameObject parent, string name, Vector3 position)
