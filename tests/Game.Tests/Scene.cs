@@ -110,20 +110,9 @@ internal static class Scene
     return c.GetComponent<BehaviourModelBase>().GetCurModelType();
   }
 
-  private static FieldInfo Info(object target, string field)
-  {
-    for (Type t = target.GetType(); t != null; t = t.BaseType)
-    {
-      FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-      if (f != null)
-        return f;
-    }
-    throw new MissingFieldException(target.GetType().Name, field);
-  }
+  internal static object Field(object target, string field) => BootScene.SerializedField(target, field).GetValue(target);
 
-  internal static object Field(object target, string field) => Info(target, field).GetValue(target);
-
-  internal static void Set(object target, string field, object value) => Info(target, field).SetValue(target, value);
+  internal static void Set(object target, string field, object value) => BootScene.SerializedField(target, field).SetValue(target, value);
 
   internal static Vector2 Screen(Vector3 world)
   {
