@@ -163,11 +163,6 @@ public class CameraControll : AdvancedMonoBehaviour
         return m_Floors[floor];
     }
 
-    public void SetFloors(Rect[] floors)
-    {
-        m_Floors = floors;
-    }
-
     public int GetCurrentFloor()
     {
         return m_CurrentFloor;

@@ -17,12 +17,6 @@ public class PhysicsPolygon : PhysicsBody
         base.Start();
     }
 
-    public void SetPoints(Vector2[] points)
-    {
-        m_Points = points;
-        ConvertPolygon();
-    }
-
     public void ConvertPolygon()
     {
         m_WorldPoints = new Vector2[m_Points.Length];

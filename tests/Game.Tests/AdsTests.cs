@@ -36,7 +36,6 @@ public class AdsTests : GameTestBase
   public void RemoteConfigAnswersTheGameDefaultsOnceFetched()
   {
     BootScene.Build();
-    Services();
     Fetch();
 
     Assert.True(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CAN_WATCH_ADS).BooleanValue);
@@ -53,7 +52,6 @@ public class AdsTests : GameTestBase
   public void TheAdsManagerShowsAnAdFromTheFirstServiceThatHasOneAndNoneWhileAdsAreOff()
   {
     FloorLockType floor = LocksTests.BuildLocks();
-    Services();
     Fetch();
     EngineLoop.StepSeconds(3);
 
@@ -88,7 +86,6 @@ public class AdsTests : GameTestBase
   public void TheSideBannerShowsTheServersAppsAndNothingWhenTheServerIsSilent()
   {
     BootScene.Build();
-    Services();
     SideBanner banner = SideBannerScene();
     Fetch();
     Assert.True(banner.m_IsCreated);
@@ -98,7 +95,6 @@ public class AdsTests : GameTestBase
     Restart();
     Serve();
     BootScene.Build();
-    Services();
     banner = SideBannerScene();
     Fetch();
     Assert.True(banner.m_IsCreated);
@@ -182,7 +178,6 @@ public class AdsTests : GameTestBase
   public void AnalyticsEventsAreLoggedOnceFirebaseIsUpAndSingleTimeEventsOnlyOnce()
   {
     BootScene.Build(a => a.Services = false);
-    Services();
     EngineLoop.Step(3);
     AnalyticsManager.Instance.guiLogEvent("Game_button");
     AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
@@ -190,14 +185,12 @@ public class AdsTests : GameTestBase
 
     Restart();
     BootScene.Build();
-    Services();
     EngineLoop.Step(3);
     AnalyticsManager.Instance.guiLogEvent("Game_button");
     AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
     AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
     Restart();
     BootScene.Build();
-    Services();
     EngineLoop.Step(3);
     AnalyticsManager.Instance.SingleTimeObject("Ghost_released");
     Assert.Equal(new[] { "Game_button", "Ghost_released" }, FirebaseAnalytics.LoggedEvents);
@@ -239,7 +232,6 @@ public class AdsTests : GameTestBase
   static GrownUps StartIntro()
   {
     BootScene.Build(a => a.Intro = true);
-    Services();
     Fetch();
     EngineLoop.StepSeconds(3);
     Assert.NotNull(GrownUps.Instance);
@@ -254,17 +246,6 @@ public class AdsTests : GameTestBase
     EngineLoop.Step(6);
   }
 
-  // The services of the boot scene: remote config, analytics, ads and the loader.
-  internal static void Services()
-  {
-    GameObject services = new GameObject("Services");
-    services.AddComponent<InitRemoteConfig>();
-    services.AddComponent<AnalyticsManagerUserInitialization>();
-    services.AddComponent<AdsInitialize>();
-    services.AddComponent<AdsController>();
-    services.AddComponent<CrossPromoteVideo>();
-    Set(services.AddComponent<Loader>(), "m_Root", new GameObject("Loading"));
-  }
 
   static SideBanner SideBannerScene()
   {

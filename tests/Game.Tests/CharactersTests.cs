@@ -29,17 +29,11 @@ public class CharactersTests : GameTestBase
     return kid;
   }
 
-  // The selection bar on the gui: its tween and the body of its area across the top of the screen.
+  // The selection bar of the boot scene, with the world's tops.
   private static CharacterSelection Bar()
   {
     new GameObject("Tops").AddComponent<TopsManager>();
-    GameObject panel = DestinationManager.Instance.m_CharacterSelectPanel.gameObject;
-    panel.SetActive(false);
-    panel.AddComponent<TweenPositionY_NoOrder>().enabled = false;
-    panel.AddComponent<PhysicsPolygon>().SetPoints(new[] { new Vector2(-9, -3), new Vector2(9, -3), new Vector2(9, 0), new Vector2(-9, 0) });
-    CharacterSelection bar = panel.AddComponent<CharacterSelection>();
-    panel.SetActive(true);
-    return bar;
+    return CharacterSelection.Instance;
   }
 
   // Out of the open bar it grows to its size, joins the game's characters and stands on the ground; dragged
@@ -71,7 +65,7 @@ public class CharactersTests : GameTestBase
     Assert.Same(ground, kid.transform.parent);
     Assert.Equal(Vector3.one, kid.transform.localScale);
 
-    Drag(kid.transform.position, new Vector3(-2, 0.5f, 0));
+    Drag(kid.transform.position, new Vector3(-2, -5, 0));
     EngineLoop.StepSeconds(1);
     Assert.True(kid.IsInGui());
     Assert.Equal(new[] { kid }, bar.GetCharacters());

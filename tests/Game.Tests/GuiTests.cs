@@ -13,13 +13,9 @@ public class GuiTests : GameTestBase
     base.Dispose();
   }
 
-  // The boot scene, with the three floors of the castle on the game camera and the character panel that
-  // the map buttons close.
   private static void Boot(bool intro)
   {
     BootScene.Build(app => app.Intro = intro);
-    CameraControll.Instance.SetFloors(new[] { new Rect(-20, 0, 40, 10), new Rect(-20, 12, 40, 10), new Rect(-20, 24, 40, 10) });
-    DestinationManager.Instance.m_CharacterSelectPanel.gameObject.AddComponent<CharacterSelection>();
     EngineLoop.Step(10);
   }
 
@@ -82,7 +78,7 @@ public class GuiTests : GameTestBase
   private static void AtFloor(int floor, float x)
   {
     Assert.Equal(floor, CameraControll.Instance.GetCurrentFloor());
-    Assert.Equal(new Vector3(x, 5 + 12 * floor, -10), CameraControll.Instance.transform.position);
+    Assert.Equal(new Vector3(x, 12 * floor, -10), CameraControll.Instance.transform.position);
   }
 
   [Fact]
@@ -93,6 +89,7 @@ public class GuiTests : GameTestBase
     Assert.True(Active(Intro.Instance, "Intro"));
     Assert.True(Intro.Instance.transform.Find("Intro/Play").GetComponent<Button>().interactable);
     Assert.NotNull(GlobalDestinationManager.Instance.m_Services.Find("GrownUps"));
+    Assert.NotNull(GlobalDestinationManager.Instance.m_Gui.Find("GrownUpsIcon/GrownUpsIcon"));
 
     Click(Intro.Instance, "Intro/Play");
     Assert.IsType<IslandState>(StateManager.Instance.GetState());

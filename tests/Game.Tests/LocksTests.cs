@@ -99,7 +99,6 @@ public class LocksTests : GameTestBase
   public void TheFloorStoreKeepsFloorsLockedUntilPaidAndTheSecondFloorIsAlwaysOpen()
   {
     BootScene.Build();
-    AdsTests.Services();
     IAP iap = new GameObject("IAP").AddComponent<IAP>();
     EngineLoop.Step(3);
     Assert.True(iap.IsInitialized());
@@ -119,7 +118,6 @@ public class LocksTests : GameTestBase
     Restart();
     StandardPurchasingModule.TestPaidProducts.Clear();
     BootScene.Build();
-    AdsTests.Services();
     iap = new GameObject("IAP").AddComponent<IAP>();
     EngineLoop.Step(3);
     Assert.False(iap.IsFloorLocked("unlock_1_floor"));
@@ -144,19 +142,12 @@ public class LocksTests : GameTestBase
     KidLock.Instance.transform.Find("Panel/" + button).GetComponent<Button>().onClick.Invoke();
   }
 
-  // The boot scene with the locks' managers, the grown-ups gate and one floor lock loaded by its loader.
+  // The boot scene (the locks' managers, the grown-ups gate) and one floor lock loaded by its loader.
   internal static FloorLockType BuildLocks(Action<App> settings = null)
   {
     BootScene.Build(settings);
     GameObject prefabs = new GameObject("Prefabs");
     prefabs.SetActive(false);
-
-    GameObject services = new GameObject("Locks");
-    services.AddComponent<GlobalLocksManager>();
-    services.AddComponent<LocksManager>();
-    GameObject purchaser = Child(prefabs, "AndroidPurchaser");
-    purchaser.AddComponent<UnityPurchasingModule>();
-    Set(services.AddComponent<PurchasingManager>(), "m_AndroidPurchaser", purchaser);
 
     GameObject lockPrefab = Child(prefabs, "FloorLock");
     FloorLockType floor = lockPrefab.AddComponent<FloorLockType>();

@@ -30,6 +30,7 @@ public class ObjectsTests : GameTestBase
     Assert.Same(ground, ball.transform.parent);
     Assert.True(Mathf.Abs(ball.transform.position.y + 2.5f) < 0.05f, ball.transform.position.ToString());
     Assert.Equal(5f - 0.205f, ball.transform.position.z, 3);
+    EngineLoop.ApplicationQuit();
     NoErrors();
   }
 
