@@ -252,6 +252,7 @@ public class CameraControll : AdvancedMonoBehaviour
     {
         if (Instance != null)
             Instance.SwitchFloor(floor, x, false);
+        RegisterManager.Instance.GetComponent<ElevatorsRegistrator>().MoveToFloor(floor, false);
     }
 
     public static int CallFloorCount()

@@ -3,6 +3,7 @@ namespace UnityEngine
 {
   public enum SystemLanguage
   {
+    Arabic = 1,
     English = 10,
     French = 14,
     German = 15,

@@ -170,34 +170,49 @@ public class GuiTests : GameTestBase
   }
 
   [Fact]
-  public void AnElevatorCabinWaitsThenRidesToItsFloorAndSkipsAFloorItDoesNotServe()
+  public void ElevatorButtonsRideTheCabinsWithTheCameraAfterAWaitAndACabinSkipsAFloorItDoesNotServe()
   {
     Boot(false);
-    GameObject elevator = new GameObject("Elevator");
-    elevator.SetActive(false);
-    Transform cabin = Make("Cabin", elevator.transform).transform;
-    Elevator e = elevator.AddComponent<Elevator>();
-    Set(e, "m_Transform", cabin);
-    Set(e, "m_ElevatorCollider", cabin);
-    Set(e, "m_ElevatorFloorPosition", new List<float> { 1, 13, -1000 });
-    Set(e, "m_LoopSound", new SoundType("P_Wood"));
-    elevator.SetActive(true);
+    CameraControll.Instance.SwitchFloor(1, 0, true);
+    Transform[] cabins = new Transform[2];
+    for (int i = 0; i < 2; i++)
+    {
+      GameObject elevator = new GameObject("Elevator");
+      elevator.SetActive(false);
+      cabins[i] = Make("Cabin", elevator.transform).transform;
+      Elevator e = elevator.AddComponent<Elevator>();
+      Set(e, "m_Floor", 1);
+      Set(e, "m_Transform", cabins[i]);
+      Set(e, "m_ElevatorCollider", cabins[i]);
+      Set(e, "m_ElevatorFloorPosition", new List<float> { 1, 13, i == 0 ? 25 : -1000 });
+      Set(e, "m_LoopSound", new SoundType("P_Wood"));
+      elevator.SetActive(true);
+    }
+    GameObject button = Make("Floor0", null, typeof(ElevatorButton));
+    button.transform.position = new Vector3(4, 17, 0);
+    Make("Idle", button.transform, typeof(SpriteRenderer));
+    Make("Body", button.transform, typeof(PhysicsSingleCircle));
     EngineLoop.Step(2);
-    Assert.Equal(1f, cabin.position.y);
+    Assert.Equal(13f, cabins[1].position.y);
 
-    ElevatorsRegistrator elevators = RegisterManager.Instance.GetComponent<ElevatorsRegistrator>();
-    elevators.MoveToFloor(1, false);
+    Touch(button.transform);
     EngineLoop.StepSeconds(0.5f);
-    Assert.Equal(1f, cabin.position.y);
+    Assert.Equal(13f, cabins[1].position.y);
     EngineLoop.StepSeconds(1f);
-    Assert.InRange(cabin.position.y, 2f, 12f);
+    Assert.InRange(cabins[1].position.y, 2f, 12f);
     EngineLoop.StepSeconds(3f);
-    Assert.Equal(13f, cabin.position.y, 3);
+    AtFloor(0, 0);
+    Assert.Equal(1f, cabins[0].position.y, 3);
+    Assert.Equal(1f, cabins[1].position.y, 3);
     Assert.NotNull(GameObject.Find("RockShardsLine"));
 
-    elevators.MoveToFloor(2, false);
-    EngineLoop.StepSeconds(3f);
-    Assert.Equal(13f, cabin.position.y, 3);
+    button.GetComponent<ElevatorButton>().m_FloorNumber = 2;
+    button.transform.position = new Vector3(4, 5, 0);
+    Touch(button.transform);
+    EngineLoop.StepSeconds(7f);
+    AtFloor(2, 0);
+    Assert.Equal(25f, cabins[0].position.y, 3);
+    Assert.Equal(1f, cabins[1].position.y, 3);
     NoErrors();
   }
 
@@ -252,6 +267,7 @@ public class GuiTests : GameTestBase
 
   [Theory]
   [InlineData(SystemLanguage.German, "Spielen")]
+  [InlineData(SystemLanguage.Arabic, "العب")]
   [InlineData(SystemLanguage.Unknown, "Play")]
   public void ThePlayLabelFollowsTheSystemLanguageWithEnglishForTheRest(SystemLanguage language, string label)
   {
