@@ -187,6 +187,7 @@ public class DynamicObject : ObjectBase
 	public override void ActionDown(Vector3 mousePosition, int index)
 	{
 		base.ActionDown(mousePosition, index);
+		Run<MovingObject>(m => m.ActionDown(mousePosition));
 
 		foreach (var dynamicSimulationEntity in m_DynamicSimulations)
 		{
@@ -209,6 +210,7 @@ public class DynamicObject : ObjectBase
 		ActionUpBlocks ();
 
 		base.ActionUp (mousePosition);
+		Run<MovingObject>(m => m.ActionUp(mousePosition));
 
 		ActionUpInteraction(PhysicsBodyType.StaticInteraction, mousePosition, 1.5f);
 

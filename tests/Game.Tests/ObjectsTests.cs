@@ -221,6 +221,36 @@ public class ObjectsTests : GameTestBase
     NoErrors();
   }
 
+  // A carrot the basket made stays where it is dropped, but dropped back on the basket it shrinks into it and is gone.
+  [Fact]
+  public void BasketTakesBackTheCarrotItMadeWhenItIsDroppedBackOnIt()
+  {
+    Boot();
+    GameObject prefabs = Make("Prefabs", Vector3.zero);
+    prefabs.SetActive(false);
+    GameObject carrot = Ball(Vector3.zero, "Carrot", prefabs.transform).gameObject;
+    carrot.AddComponent<GravityObject>().m_ParameterObject = ScriptableObject.CreateInstance<DataGravityObject>();
+    carrot.AddComponent<BoxCollider2D>();
+    carrot.AddComponent<Rigidbody2D>();
+    ObjectInstanceCreatorDestroyer basket = Tappable<ObjectInstanceCreatorDestroyer>("Basket%01", new Vector3(-4, 1, 0), out GameObject go);
+    go.AddComponent<BoxCollider2D>().m_IsTrigger = true;
+    basket.SetPossibleObjects(new List<GameObject> { carrot });
+    go.SetActive(true);
+    EngineLoop.Step(2);
+
+    Drag(new Vector3(-4, 1, 0), new Vector3(2, 1, 0));
+    EngineLoop.StepSeconds(1);
+    GameObject made = basket.m_ObjectsCreated[0];
+    Assert.Equal("IdleGround", Model(made.transform));
+    Drag(made.transform.position, new Vector3(-4, 0.4f, 0));
+    EngineLoop.StepSeconds(0.2f);
+    Assert.True(made.transform.localScale.x < 0.95f, made.transform.localScale.ToString());
+    EngineLoop.StepSeconds(0.5f);
+    Assert.True(made == null);
+    Assert.Empty(basket.m_ObjectsCreated);
+    NoErrors();
+  }
+
   // What the game writes to the log while the action runs.
   private static string Log(Action action)
   {
