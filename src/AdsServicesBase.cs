@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// One ad network for AdsInitialize: asks the network for a rewarded ad, tells whether one can be
 /// shown, shows it and reports the end through m_OnAdFinished (watched) or m_OnAdFinishedUnsuc
-/// (failed or closed early).
+/// (failed or closed early). An ad watched to the end opens the locks for m_UnlockTime minutes.
 /// </summary>
 public abstract class AdsServicesBase
 {
@@ -66,6 +66,7 @@ public abstract class AdsServicesBase
 
     protected void AdFinished()
     {
+        GlobalLocksManager.Instance.Unlock(GlobalLocksManager.UNLOCK_ADS_KEY, m_UnlockTime * 60);
         m_OnAdFinished?.Invoke();
         StartRequestAd();
     }

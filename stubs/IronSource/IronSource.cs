@@ -1,5 +1,6 @@
 // Stand-in for the IronSource ads SDK's IronSource entry point (global namespace): no ad network here, so no rewarded video is
-// available, unless test code sets TestVideoAvailable; such a video is then watched to its end at once.
+// available, unless test code sets TestVideoAvailable; such a video is then watched to its end at once, or closed before it
+// when test code sets TestVideoClosedEarly.
 public class IronSource
 {
   private static IronSource s_Agent;
@@ -16,8 +17,9 @@ public class IronSource
     }
   }
 
-  // For test code only; the game never writes to it.
+  // For test code only; the game never writes to them.
   public static bool TestVideoAvailable;
+  public static bool TestVideoClosedEarly;
 
   public bool isRewardedVideoAvailable()
   {
@@ -29,7 +31,7 @@ public class IronSource
   {
     if (TestVideoAvailable)
     {
-      IronSourceEvents.VideoWatched(new IronSourcePlacement());
+      IronSourceEvents.VideoWatched(new IronSourcePlacement(), !TestVideoClosedEarly);
     }
   }
 }

@@ -7,10 +7,11 @@ public class IronSourceEvents : MonoBehaviour
   public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
   public static event Action onRewardedVideoAdClosedEvent;
 
-  // A video watched to its end: rewarded, then closed.
-  internal static void VideoWatched(IronSourcePlacement placement)
+  // A video closed, rewarded first when watched to its end.
+  internal static void VideoWatched(IronSourcePlacement placement, bool toEnd)
   {
-    onRewardedVideoAdRewardedEvent?.Invoke(placement);
+    if (toEnd)
+      onRewardedVideoAdRewardedEvent?.Invoke(placement);
     onRewardedVideoAdClosedEvent?.Invoke();
   }
 }

@@ -24,6 +24,7 @@ public class AdsTests : GameTestBase
   public override void Dispose()
   {
     IronSource.TestVideoAvailable = false;
+    IronSource.TestVideoClosedEarly = false;
     FirebaseRemoteConfig.TestValues.Clear();
     WWW.BaseUrlOverride = null;
     EngineLoop.InternetReachability = NetworkReachability.NotReachable;
@@ -50,7 +51,7 @@ public class AdsTests : GameTestBase
   }
 
   [Fact]
-  public void TheAdsManagerShowsAnAdFromTheFirstServiceThatHasOneAndNoneWhileAdsAreOff()
+  public void AnAdWatchedToItsEndOpensEveryFloorForTheRemoteTimeAndNoAdIsShownWhileAdsAreOff()
   {
     FloorLockType floor = LocksTests.BuildLocks();
     Services();
@@ -63,15 +64,26 @@ public class AdsTests : GameTestBase
     EngineLoop.Step(3);
     Assert.Equal(new[] { LockEffectType.UnlockUnsucc }, results);
     Assert.Equal(0, PlayerPrefs.GetInt("AdIndex"));
+    FloorsOpen(false);
 
-    // The lock's watch button goes through the grown-ups gate to the first network of the rotation.
+    // The lock's watch button goes through the grown-ups gate to the first network of the rotation; a video
+    // closed before its end opens nothing.
     IronSource.TestVideoAvailable = true;
+    IronSource.TestVideoClosedEarly = true;
     floor.OnCommand("WatchAds");
     LocksTests.Answer();
     EngineLoop.Step(3);
     Assert.Equal(1, PlayerPrefs.GetInt("AdIndex"));
     Assert.False(GlobalLocksManager.Instance.GetBusy());
     Assert.False(GlobalDestinationManager.Instance.m_GuiCamera.enabled);
+    FloorsOpen(false);
+
+    // Watched to its end: every floor opens for the remote 15 minutes, counting down.
+    IronSource.TestVideoClosedEarly = false;
+    floor.OnCommand("WatchAds");
+    LocksTests.Answer();
+    EngineLoop.Step(3);
+    FloorsOpen(true);
 
     // Ads switched off: the watch button does nothing.
     App.Instance.DisableAds = true;
@@ -79,9 +91,30 @@ public class AdsTests : GameTestBase
     Assert.False(KidLock.Instance.m_Opened);
     Assert.Empty(EngineLoop.Errors);
 
+    // The floors stay open on the next start until the time is up.
+    Restart();
+    LocksTests.BuildLocks();
+    FloorsOpen(true);
+    ((Dictionary<string, int>)Field(GlobalLocksManager.Instance, "m_TempLocks"))[GlobalLocksManager.UNLOCK_ADS_KEY] = EpochTime.GetTime();
+    EngineLoop.StepSeconds(0.5f);
+    FloorsOpen(false);
+
     // All free: no lock is made at all.
     Restart();
     Assert.Null(LocksTests.BuildLocks(a => a.AllFree = true));
+  }
+
+  // Whether every floor lock is open, showing the time left of the ads unlock.
+  static void FloorsOpen(bool open)
+  {
+    foreach (LockBase floor in LocksManager.Instance.GetLockTypes())
+    {
+      Assert.Equal(open, !floor.IsLocked());
+      LockTime time = (LockTime)Field(floor, "m_LockTime");
+      Assert.Equal(open, time.gameObject.activeSelf);
+      if (open)
+        Assert.Matches(@"^(15:00|14:5\d)$", time.GetComponent<TextMesh>().text);
+    }
   }
 
   [Fact]

@@ -144,7 +144,8 @@ public class LocksTests : GameTestBase
     KidLock.Instance.transform.Find("Panel/" + button).GetComponent<Button>().onClick.Invoke();
   }
 
-  // The boot scene with the locks' managers, the grown-ups gate and one floor lock loaded by its loader.
+  // The boot scene with the locks' managers, the grown-ups gate and two floor locks loaded by their loaders, each
+  // with its countdown; the one of Key is returned.
   internal static FloorLockType BuildLocks(Action<App> settings = null)
   {
     BootScene.Build(settings);
@@ -167,10 +168,18 @@ public class LocksTests : GameTestBase
     Set(floor, "m_NormalObjects", new[] { Child(lockPrefab, "Buttons") });
     Set(floor, "m_NoPurchaseObject", Child(lockPrefab, "NoPurchase"));
 
-    LockLoader loader = new GameObject("FloorLockLoader").AddComponent<LockLoader>();
-    Set(loader, "m_MainKey", Key);
-    Set(loader, "m_PrefabNormal", lockPrefab);
-    Set(loader, "m_PrefabNoAds", lockPrefab);
+    LockLoader loader = null;
+    foreach (string key in new[] { "unlock_3_floor", Key })
+    {
+      loader = new GameObject("FloorLockLoader").AddComponent<LockLoader>();
+      Set(loader, "m_MainKey", key);
+      Set(loader, "m_PrefabNormal", lockPrefab);
+      Set(loader, "m_PrefabNoAds", lockPrefab);
+      LockTime time = new GameObject("LockTime").AddComponent<LockTime>();
+      Set(time, "m_TextMesh", time.gameObject.AddComponent<TextMesh>());
+      Set(time, "m_Block", Child(time.gameObject, "Block").transform);
+      Set(loader, "m_LockTime", time);
+    }
     EngineLoop.Step(5);
     return loader.transform.childCount > 0 ? loader.GetComponentInChildren<FloorLockType>() : null;
   }
