@@ -1,5 +1,6 @@
 // Stand-in for the MailChimp plugin's MailchimpPlugin (MailChimp): no mailing-list server here; addresses are kept for this run only.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -36,9 +37,16 @@ namespace MailChimp
       return !string.IsNullOrEmpty(email) && Regex.IsMatch(email.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
     }
 
-    // The callback gets true for an error: here, an address that is already on the list.
+    // The callback gets true for an error: here, an address that is already on the list. The list answers a
+    // frame later, as the server's answer comes after the request.
     public void AddEmail(string email, Action<bool> callback)
     {
+      StartCoroutine(Answer(email, callback));
+    }
+
+    private IEnumerator Answer(string email, Action<bool> callback)
+    {
+      yield return null;
       bool error = !s_Subscribed.Add(email.Trim());
       if (callback != null)
       {

@@ -147,6 +147,19 @@ public class AdsTests : GameTestBase
     Assert.Empty(EngineLoop.Errors);
   }
 
+  [Fact]
+  public void TheMoreAppsScreenSubscribesAnAddressBehindTheGate()
+  {
+    Transform button = OpenMoreApps().Find("Subscribe/ButtonSubscribe");
+    EngineLoop.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+    button.parent.Find("InputSubscribe").GetComponent<InputField>().text = Guid.NewGuid().ToString("N") + "@mail.example";
+    button.GetComponent<Button>().onClick.Invoke();
+    LocksTests.Answer();
+    Assert.True(button.Find("TextDone").gameObject.activeSelf);
+    Assert.False(button.Find("TextSending").gameObject.activeSelf);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
   static Transform OpenMoreApps()
   {
     StartIntro();
@@ -223,9 +236,13 @@ public class AdsTests : GameTestBase
 
     input.text = Guid.NewGuid().ToString("N") + "@mail.example";
     Press(grownUps, "Subscribe/ButtonSubscribe");
-    Assert.True(button.Find("TextDone").gameObject.activeSelf);
+    Assert.True(button.Find("TextSending").gameObject.activeSelf);
     Assert.False(button.Find("TextBadEmail").gameObject.activeSelf);
+    EngineLoop.Step();
+    Assert.True(button.Find("TextDone").gameObject.activeSelf);
+    Assert.False(button.Find("TextSending").gameObject.activeSelf);
     Press(grownUps, "Subscribe/ButtonSubscribe");
+    EngineLoop.Step();
     Assert.True(button.Find("TextSubscribed").gameObject.activeSelf);
     Assert.Empty(EngineLoop.Errors);
   }
