@@ -138,8 +138,8 @@ namespace UnityEngine
 
     // ---- driving ----
 
-    // Runs one frame of FrameTime seconds: Start, FixedUpdate (as many as fit), Update, Invoke calls,
-    // coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
+    // Runs one frame of FrameTime seconds: Start, FixedUpdate (as many as fit), the touches' UI events and OnMouse
+    // messages, Update, Invoke calls, coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
     public static void Step()
     {
       Time.BeginFrame(FrameTime);
@@ -161,6 +161,7 @@ namespace UnityEngine
         }
       }
 
+      EventSystems.EventSystem.SendPointerEvents();
       RunStarts();
       CallOnLive("Update");
       RunInvokes();

@@ -8,7 +8,7 @@ public class AudioTests : GameTestBase
   // The boot scene with the sounds' data holding one clip per name, and the physics hub a world scene holds.
   static void Boot(params string[] sounds)
   {
-    GameObject root = BootScene.Build();
+    GameObject root = BootScene.Build(app => app.Intro = false);
     root.AddComponent<PhysicsBroadphase>();
     root.AddComponent<PhysicsButtons>();
     root.AddComponent<GravityManager>();

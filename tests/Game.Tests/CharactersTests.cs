@@ -311,7 +311,7 @@ public class CharactersTests : GameTestBase
   // the load or after it (a first load without a save drops the world's dynamic objects).
   private static Character DressingRoom(bool before, out HatTrigger head, out Mount hat)
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     Transform room = Room(true);
     DestinationManager.Instance.m_FloorDynamicObjects = new[] { room };
     if (!before)

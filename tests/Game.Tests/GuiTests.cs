@@ -57,14 +57,21 @@ public class GuiTests : GameTestBase
     return root.transform.Find(path).gameObject.activeSelf;
   }
 
-  // A UI button, or an island or level of the map (its collider takes the click), then the fades.
-  private static void Click(Component root, string path)
+  // A tap at the place on the screen of a UI button, or of an island or level of the map (its collider takes it),
+  // or that many pixels to its right, then the fades.
+  private static void Click(Component root, string path, float beside = 0)
   {
-    Transform t = root.transform.Find(path);
-    if (t.GetComponent<LevelSelectPollygonButton>() != null)
-      t.SendMessage("OnMouseDown");
-    else
-      t.GetComponent<Button>().onClick.Invoke();
+    Vector3 at = GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(root.transform.Find(path).position);
+    EngineLoop.TouchDown(0, at + beside * Vector3.right);
+    EngineLoop.Step();
+    EngineLoop.TouchUp(0);
+    EngineLoop.StepSeconds(3);
+  }
+
+  // A HUD button pressed in code: in the world the game keeps the event system off, so no tap reaches it.
+  private static void Press(GameObject gui, string path)
+  {
+    gui.transform.Find(path).GetComponent<Button>().onClick.Invoke();
     EngineLoop.StepSeconds(3);
   }
 
@@ -93,6 +100,8 @@ public class GuiTests : GameTestBase
     Assert.True(Active(Intro.Instance, "Intro"));
     Assert.True(Intro.Instance.transform.Find("Intro/Play").GetComponent<Button>().interactable);
     Assert.NotNull(GlobalDestinationManager.Instance.m_Services.Find("GrownUps"));
+    Click(Intro.Instance, "Intro/Play", 260);
+    Assert.IsType<IntroState>(StateManager.Instance.GetState());
 
     Click(Intro.Instance, "Intro/Play");
     Assert.IsType<IslandState>(StateManager.Instance.GetState());
@@ -106,6 +115,8 @@ public class GuiTests : GameTestBase
     Assert.True(Active(Intro.Instance, "Intro"));
 
     Click(Intro.Instance, "Intro/Play");
+    Click(IslandSelection.Instance, "Islands/Castle", 260);
+    Assert.IsType<IslandState>(StateManager.Instance.GetState());
     Click(IslandSelection.Instance, "Islands/Castle");
     Assert.IsType<LevelSelectionState>(StateManager.Instance.GetState());
     Assert.True(Active(LevelSelection.Instance, "Levels"));
@@ -119,6 +130,8 @@ public class GuiTests : GameTestBase
 
     Click(IslandSelection.Instance, "Islands/Castle");
     Assert.Same(castle, LevelSelection.Instance);
+    Click(LevelSelection.Instance, "Levels/Floor2", 260);
+    Assert.IsType<LevelSelectionState>(StateManager.Instance.GetState());
     Click(LevelSelection.Instance, "Levels/Floor2");
     Assert.IsType<GamePlayState>(StateManager.Instance.GetState());
     Assert.Equal("Castle", World.Instance.GetWorld());
@@ -210,15 +223,15 @@ public class GuiTests : GameTestBase
     Assert.False(Active(gui.transform, "Down/Down"));
     Assert.True(Active(gui.transform, "Down/Down_Deactivated"));
 
-    Click(gui.transform, "Up/Up");
+    Press(gui, "Up/Up");
     AtFloor(1, 0);
     Assert.True(Active(gui.transform, "Down/Down"));
     Assert.False(Active(gui.transform, "Down/Down_Deactivated"));
-    Click(gui.transform, "Up/Up");
-    Click(gui.transform, "Down/Down");
+    Press(gui, "Up/Up");
+    Press(gui, "Down/Down");
     AtFloor(1, 0);
 
-    Click(gui.transform, "MapButton");
+    Press(gui, "MapButton");
     Assert.IsType<IslandState>(StateManager.Instance.GetState());
     Assert.True(Active(IslandSelection.Instance, "Islands"));
     Assert.False(gui.transform.Find("Fader").GetComponent<Image>().enabled);

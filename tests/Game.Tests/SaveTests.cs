@@ -8,7 +8,7 @@ public class SaveTests : GameTestBase
   // The boot scene with a spare lantern prefab for loads to create, run until the world is entered.
   private static void Boot(Action<Transform> world = null, Action<App> settings = null)
   {
-    GameObject root = BootScene.Build(settings);
+    GameObject root = BootScene.Build(app => { app.Intro = false; settings?.Invoke(app); });
     GameObject prefabs = new GameObject("Prefabs");
     prefabs.SetActive(false);
     root.AddComponent<PrefabsManager>().m_Prefabs.Add(Lantern("Lantern", prefabs.transform, Vector3.zero));

@@ -7,10 +7,10 @@ using Xunit;
 // them, serialized fields set as the scene file sets them, and touches at points of the world.
 internal static class Scene
 {
-  // The boot scene and a ground (layer 15) across the bottom of the world.
+  // The boot scene straight into the world, and a ground (layer 15) across the bottom of the world.
   internal static Transform Boot()
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     Transform ground = Ground("Ground", DestinationManager.Instance.m_GameWorldRoot).transform;
     EngineLoop.Step(5);
     return ground;

@@ -38,7 +38,7 @@ public class SculptTests : GameTestBase
   [Fact]
   public void SculptToolHitsTheSculptUntilItsStoneBreaksOff()
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     EngineLoop.Step(10);
     Sculpt sculpt = null;
     Transform stone = null, rotor = null;
@@ -465,7 +465,7 @@ public class SculptTests : GameTestBase
   [Fact]
   public void FingerPushesTheLawnMowerOverTheLawn()
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     EngineLoop.Step(10);
     ParticleSystem grass = null;
     GameObject mower = null;

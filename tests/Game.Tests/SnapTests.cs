@@ -282,7 +282,7 @@ public class SnapTests : GameTestBase
   // the load (a first load without a save drops the world's dynamic objects).
   private static SecretRecessSH Room(bool before, out GameObject cover, out Snapper ball)
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     Transform room = Scene.Room(true);
     SecretRecessSH recess = Holder<SecretRecessSH>(new Vector3(3, 0, 0));
     recess.transform.SetParent(room, false);

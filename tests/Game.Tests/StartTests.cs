@@ -6,7 +6,7 @@ public class StartTests : GameTestBase
   [Fact]
   public void FirstStartEntersTheDefaultWorldAndASecondStartIsNotTheFirst()
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     EngineLoop.Step(10);
 
     Assert.True(StartManager.Instance.IsFirstTime());

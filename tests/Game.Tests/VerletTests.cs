@@ -139,7 +139,7 @@ public class VerletTests : GameTestBase
   [Fact]
   public void FingerDragsAVerletObject()
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     EngineLoop.Step(10);
     VerletAtom top = null, end = null;
     VerletController controller = null;
