@@ -25,9 +25,9 @@ public class CatapultSnapperHolder : SnapperHolder
         return base.CanSnap(snapper) && stateInfo.IsName("Idle") && stateInfo.normalizedTime >= 1f;
     }
 
-    protected override void SnapSilent(Snapper snapper)
+    public override void Snap(Snapper snapper)
     {
-        base.SnapSilent(snapper);
+        base.Snap(snapper);
         if (m_FireTime < 0)
         {
             m_FireTime = Time.time + m_FireDelay;

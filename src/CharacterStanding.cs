@@ -29,6 +29,7 @@ public class CharacterStanding : CharacterInGUI {
 			StartCoroutine(m_Emotions.InitEyeBlinking());
 		
 		m_Animator.SetInteger("IdleIndex", m_IdleIndex);
+		m_Animator.SetInteger("DanceIndex", m_Parameters.m_DanceIndex);
 
 		if(m_InGUI)
 			EnableStaticIdle(true);

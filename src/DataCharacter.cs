@@ -24,4 +24,6 @@ public class DataCharacter: DataCharacterBase
     public Color m_BodyColor = Color.white;
     [FoldoutGroup("Character Data")]
     public bool m_ReplaceHandsAndFoots = true;
+    [FoldoutGroup("Character Data")]
+    public int m_DanceIndex;
 }

@@ -11,6 +11,8 @@ public class DataMount : DataObject
     [FoldoutGroup("Mount Data")]
     public Vector3 m_Rotation;
     [FoldoutGroup("Mount Data")]
+    public Vector3 m_Scale;
+    [FoldoutGroup("Mount Data")]
     public ParticleType m_EffectType;
     [FoldoutGroup("Mount Data")]
     public ExpressionType m_Emotion;

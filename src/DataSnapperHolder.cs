@@ -13,4 +13,6 @@ public class DataSnapperHolder : DataObject
     public ParticleType m_Effect;
     [FoldoutGroup("Snapper Holder Data")]
     public SoundType m_SnapSound = new SoundType(CastleSounds.Snap);
+    [FoldoutGroup("Snapper Holder Data")]
+    public List<Vector3> m_Offsets = new List<Vector3>();
 }

@@ -32,7 +32,7 @@ public class FejaRaktoSH : SnapperHolder
     }
     public override Vector3 GetSnapPosition(Snapper snapper ,int freeSpot)
     {
-        return base.GetSnapPosition(snapper, freeSpot);
+        return snapper.GetPositionOffset(this) - snapper.GetComponent<ObjectBottom>().GetOffset() + Parameters().m_Offsets[freeSpot];
     }
 
     void MoveFace(bool toHolding)

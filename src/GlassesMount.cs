@@ -12,7 +12,7 @@ public class GlassesMount : Mount
 
         Transform eyes = trigger.transform.Find("Eyes");
         Vector3 position = new Vector3(Parameters().m_Position.x, eyes.Find("EyesOpen").localPosition.y, Parameters().m_Position.z);
-        Run<BehaviourModelBase>(c => c.CreatePlacementModel("MountSnap", "", new StandardMountSnapPlacementModelParams(eyes, position, Parameters().m_Rotation, Vector3.one, () => {
+        Run<BehaviourModelBase>(c => c.CreatePlacementModel("MountSnap", "", new StandardMountSnapPlacementModelParams(eyes, position, Parameters().m_Rotation, Parameters().m_Scale, () => {
             PlayEffects(trigger);
             trigger.PlayEffects(this);
         })));

@@ -35,6 +35,12 @@ public class PhysicsCapsule : PhysicsBody
         m_Radius = radius;
     }
 
+    public void SetEnds(Transform a, Transform b)
+    {
+        m_A = a;
+        m_B = b;
+    }
+
     public override Vector2[] GetWorldPoints()
     {
         m_Points[0] = (m_A != null ? m_A : transform).position;

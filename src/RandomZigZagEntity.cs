@@ -111,9 +111,8 @@ public class RandomZigZagEntity : InteractableObject
 
 			if (m_Pow > 0.0001f)
 			{
-				Vector2[] ends = m_Body.GetWorldPoints();
-				Vector3 pa = ends[0];
-				Vector3 pb = ends[1];
+				Vector3 pa = m_Body.GetA().transform.position;
+				Vector3 pb = m_Body.GetB().transform.position;
 				float radius = m_Body.GetRadius();
 				Geometry.PointSegmentDistanceResult result = Geometry.PointDistanceToSegment(pa, pb, m_OPosition);
 				float distRate = result.Distance / radius;

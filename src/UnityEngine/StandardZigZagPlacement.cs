@@ -61,6 +61,7 @@ namespace UnityEngine
                 GetTransform().position = pos;
                 go.transform.position = pos;
                 col.SetRadius(0.4f);
+                col.SetEnds(go.transform, go.transform);
                 p.m_Area = col;
             }
 

@@ -145,7 +145,7 @@ public class CharactersTests : GameTestBase
   }
 
   // A trigger of the rig at the given path that takes mounts of the given types.
-  private static T Trigger<T>(Character c, string path, Vector3 position, params MountType[] types) where T : CharacterTrigger
+  private static T Trigger<T>(CharacterBase c, string path, Vector3 position, params MountType[] types) where T : CharacterTrigger
   {
     Transform parent = c.transform;
     foreach (string part in path.Split('/'))
@@ -262,8 +262,8 @@ public class CharactersTests : GameTestBase
     NoErrors();
   }
 
-  // Glasses sit on the eyes at the height of the open eyes; a pair of shoes goes one on each foot and, taken
-  // off, back together into the pair, which can be picked up again.
+  // Glasses sit on the eyes at the height of the open eyes, at their own size; a pair of shoes goes one on each
+  // foot and, taken off, back together into the pair, which can be picked up again.
   [Fact]
   public void GlassesGoOnTheEyesAndShoesOnBothFeet()
   {
@@ -279,6 +279,7 @@ public class CharactersTests : GameTestBase
     legs.m_RightLeg = Make("RightLeg3", new Vector3(0.3f, 0, 0), feet.transform).transform;
     princess.gameObject.SetActive(true);
     GlassesMount glasses = Wearable<GlassesMount>(new Vector3(-4, -2.5f, 0), "Glasses%01", MountType.Glasses);
+    glasses.Parameters().m_Scale = new Vector3(0.8f, 0.8f, 1);
     ShoeMount shoes = Wearable<ShoeMount>(new Vector3(4, -2.5f, 0), "Shoes%01", MountType.Shoes);
     shoes.gameObject.AddComponent<BoxCollider2D>();
     Transform left = Make("Left", new Vector3(-0.2f, 0, 0), shoes.transform).transform;
@@ -291,6 +292,7 @@ public class CharactersTests : GameTestBase
     EngineLoop.StepSeconds(1);
     Assert.Same(eyes, glasses.transform.parent);
     Assert.Equal(0.2f, glasses.transform.localPosition.y, 3);
+    Assert.Equal(0.8f, glasses.transform.localScale.x, 3);
     Assert.Same(shoes, feet.GetMounted());
     Assert.Same(shoes, legs.m_CurrentShoe);
     Assert.Same(legs.m_LeftLeg, left.parent);
@@ -304,6 +306,60 @@ public class CharactersTests : GameTestBase
     Assert.Same(shoes.transform, right.parent);
     Assert.True(shoes.GetComponent<BoxCollider2D>().enabled);
     Assert.Equal("IdleGround", Model(shoes));
+    NoErrors();
+  }
+
+  // A sword held in the right hand keeps its data's pose; in the left hand it is turned over: its turn and width
+  // mirrored and all of its offset from the hand the other way.
+  [Fact]
+  public void AMirroringMountIsTurnedOverInTheLeftHand()
+  {
+    Boot();
+    Character princess = Princess(new Vector3(0, -2.5f, 0));
+    CharacterTrigger left = Trigger<CharacterTrigger>(princess, "Scaler/Model/Body1/LeftHand", new Vector3(-1, 0, 0), MountType.BothHands);
+    CharacterTrigger right = Trigger<CharacterTrigger>(princess, "Scaler/Model/Body1/RightHand", new Vector3(1, 0, 0), MountType.BothHands);
+    princess.gameObject.SetActive(true);
+    AnimatingMirrorMount[] swords = new AnimatingMirrorMount[2];
+    for (int i = 0; i < 2; i++)
+    {
+      swords[i] = Wearable<AnimatingMirrorMount>(new Vector3(4 + 2 * i, -2.5f, 0), "Sword%0" + (i + 1), MountType.BothHands);
+      DataAnimatingMount data = ScriptableObject.CreateInstance<DataAnimatingMount>();
+      data.m_Type = MountType.BothHands;
+      data.m_Position = new Vector3(0.2f, 0.1f, 0.3f);
+      data.m_Rotation = new Vector3(0, 0, 30);
+      data.m_Scale = new Vector3(1, 2, 1);
+      swords[i].SetParameters(data);
+    }
+    EngineLoop.Step(2);
+
+    Drag(new Vector3(4, -2.5f, 0), left.transform.position);
+    Drag(new Vector3(6, -2.5f, 0), right.transform.position);
+    EngineLoop.StepSeconds(1);
+    Assert.Same(left.transform, swords[0].transform.parent);
+    Assert.Equal(new Vector3(-0.2f, -0.1f, -0.3f), swords[0].transform.localPosition);
+    Assert.Equal(new Vector3(-1, 2, 1), swords[0].transform.localScale);
+    Assert.Equal(330f, swords[0].transform.localEulerAngles.z, 2);
+    Assert.Same(right.transform, swords[1].transform.parent);
+    Assert.Equal(new Vector3(0.2f, -0.1f, -0.3f), swords[1].transform.localPosition);
+    Assert.Equal(new Vector3(1, 2, 1), swords[1].transform.localScale);
+    Assert.Equal(30f, swords[1].transform.localEulerAngles.z, 2);
+    NoErrors();
+  }
+
+  // A standing character's animator is given the dance that its data picks.
+  [Fact]
+  public void AStandingCharacterTakesTheDanceOfItsData()
+  {
+    Boot();
+    CharacterStanding kid = Kid<CharacterStanding>(Vector3.zero, "Kid%01");
+    DataCharacter data = ScriptableObject.CreateInstance<DataCharacter>();
+    data.m_DanceIndex = 2;
+    kid.SetParameters(data);
+    foreach (string path in new[] { "Spine1/Spine2/Spine3/RightArm1 1/RightArm2 1/RightArm3 1", "Spine1/Spine2/Spine3/LeftArm1 1/LeftArm2 1/LeftArm3 1", "LeftLeg1 1/LeftLeg2 1/LeftLeg3 1", "BodyTrigger" })
+      Trigger<CharacterTrigger>(kid, "Body1/" + path, Vector3.zero);
+    kid.gameObject.SetActive(true);
+    EngineLoop.Step(2);
+    Assert.Equal(2, ((Dictionary<string, int>)Field(kid.GetComponent<Animator>(), "m_Integers"))["DanceIndex"]);
     NoErrors();
   }
 

@@ -345,31 +345,51 @@ public class MachinesTests : GameTestBase
     NoErrors();
   }
 
-  [Fact]
-  public void ACatapultLoadedWithAStoneFiresItAlongAParabola()
+  // The world scene as it loads: a room on the ground with a catapult whose bucket takes stones, and a stone
+  // put in the room before or after the load (a first load without a save drops the world's dynamic objects).
+  private static CatapultSnapperHolder Catapult(bool before, out Animator animator, out DynamicObject stone)
   {
-    Boot();
-    GameObject catapult = Inactive("Catapult", new Vector3(4, 0, 0));
+    BootScene.Build();
+    Transform room = Room(true);
+    GameObject catapult = Inactive("Catapult%01", new Vector3(4, 3, -5), room);
     catapult.AddComponent<StaticObject>();
-    Animator animator = catapult.AddComponent<Animator>();
+    animator = catapult.AddComponent<Animator>();
     GameObject bucket = Make("Bucket", Vector3.zero, Make("Arm", Vector3.zero, catapult.transform).transform);
     CatapultSnapperHolder holder = Takes(bucket.AddComponent<CatapultSnapperHolder>(), "Stone", "Place", Vector3.zero);
     catapult.SetActive(true);
-
-    DynamicObject stone = MakeDynamic("Stone", new Vector3(0, 0, 0), PhysicsBodyType.Snapper, false);
+    if (!before)
+      EngineLoop.Step(10);
+    stone = MakeDynamic("Stone%01", new Vector3(0, 3, -5), PhysicsBodyType.Snapper, false);
+    stone.transform.SetParent(room, false);
     stone.gameObject.AddComponent<Snapper>().SetParameters(ScriptableObject.CreateInstance<DataSnapper>());
     stone.gameObject.AddComponent<BlazingStone>();
     stone.gameObject.AddComponent<BallisticMotion>().enabled = false;
     stone.gameObject.AddComponent<BoxCollider2D>();
     stone.gameObject.SetActive(true);
-    EngineLoop.Step(2);
+    EngineLoop.Step(10);
+    return holder;
+  }
 
+  // A stone that the player puts in the catapult is thrown a second later; one that a load puts back in the
+  // bucket stays there until the catapult fires.
+  [Fact]
+  public void ACatapultLoadedWithAStoneFiresItAlongAParabola()
+  {
+    Animator animator;
+    DynamicObject stone;
+    CatapultSnapperHolder holder = Catapult(false, out animator, out stone);
     Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0, 20);
     EngineLoop.StepSeconds(0.5f);
     Assert.Equal(holder.transform, stone.transform.parent.parent);
     Assert.False(animator.GetBool("Fire"));
     EngineLoop.StepSeconds(1f);
     Assert.True(animator.GetBool("Fire"));
+    Restart();
+
+    holder = Catapult(true, out animator, out stone);
+    Assert.Equal(holder.transform, stone.transform.parent.parent);
+    EngineLoop.StepSeconds(1.5f);
+    Assert.False(animator.GetBool("Fire"));
 
     // the fire state of the catapult's animator throws the stone a fifth into the swing
     animator.Play("Fire", 0, 0.3f);

@@ -57,6 +57,31 @@ public class SnapTests : GameTestBase
     NoErrors();
   }
 
+  // The fairy's hand holds a key aslant at its spot's offset, raised by the key's own offset above its bottom.
+  [Fact]
+  public void TheFairysHandHoldsAKeyAtItsSpotsOffset()
+  {
+    Boot();
+    FejaRaktoSH hand = Holder<FejaRaktoSH>(new Vector3(3, 0, 0));
+    hand.gameObject.AddComponent<BoxCollider2D>();
+    hand.Parameters().m_Offsets.Add(new Vector3(0.1f, 0.2f, 0));
+    hand.m_FejaBody = Make<SVGImporter.SVGRenderer>("Fairy", Vector3.zero, hand.transform);
+    hand.m_Fejos = new[] { ScriptableObject.CreateInstance<SVGImporter.SVGAsset>(), ScriptableObject.CreateInstance<SVGImporter.SVGAsset>() };
+    hand.m_FejosAkisL = hand.m_FejosAkisR = hand.m_FejosBurna = Make("Face", Vector3.zero, hand.transform).transform;
+    hand.gameObject.SetActive(true);
+    Snapper key = Ball(new Vector3(-2, 1, 0));
+    key.Parameters().m_Offset = new Vector3(0, 0.3f, 0);
+    Set(key.GetComponent<ObjectBottom>(), "m_Center", new Vector3(0, -0.4f, 0));
+    EngineLoop.Step(2);
+
+    Drag(new Vector3(-2, 1, 0), new Vector3(3, 0.2f, 0));
+    EngineLoop.StepSeconds(1);
+    Assert.Same(hand, key.GetSnapperHolder());
+    Assert.Equal(0, Vector3.Distance(new Vector3(0.1f, 0.9f, 0), key.transform.localPosition), 3);
+    Assert.Equal(315f, key.transform.localEulerAngles.z, 2);
+    NoErrors();
+  }
+
   [Fact]
   public void DroppedOnAHolderThatRefusesItTheObjectFallsAsUsual()
   {
