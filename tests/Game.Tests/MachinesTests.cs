@@ -349,7 +349,7 @@ public class MachinesTests : GameTestBase
   // put in the room before or after the load (a first load without a save drops the world's dynamic objects).
   private static CatapultSnapperHolder Catapult(bool before, out Animator animator, out DynamicObject stone)
   {
-    BootScene.Build();
+    BootScene.Build(app => app.Intro = false);
     Transform room = Room(true);
     GameObject catapult = Inactive("Catapult%01", new Vector3(4, 3, -5), room);
     catapult.AddComponent<StaticObject>();
