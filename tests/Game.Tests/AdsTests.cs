@@ -296,7 +296,6 @@ public class AdsTests : GameTestBase
     EngineLoop.Step(6);
   }
 
-
   static SideBanner SideBannerScene()
   {
     GameObject prefabs = new GameObject("Prefabs");
