@@ -152,6 +152,7 @@ public class AdsTests : GameTestBase
     Transform content = OpenMoreApps();
     Assert.Equal(0, m_Requests);
     Assert.Equal(2, content.childCount);
+    Assert.False(MoreAppsIcon.m_Instance.m_Button.gameObject.activeSelf);
 
     // A new version whose server is silent: still nothing, and no error.
     Restart();
@@ -162,17 +163,30 @@ public class AdsTests : GameTestBase
     Assert.True(MoreApps.Instance.transform.Find("UI/Panel/Preloader").gameObject.activeSelf);
     Assert.Empty(EngineLoop.Errors);
 
+    // Published with an icon: the icon shows on the intro and opens the screen.
     Restart();
     Serve();
-    content = OpenMoreApps();
+    FirebaseRemoteConfig.TestValues[InitRemoteConfigBase.MORE_APPS_ICON_VERSION] = 2;
+    StartIntro();
+    TapGui(MoreAppsIcon.m_Instance.m_Button.transform);
+    Assert.True(MoreApps.Instance.transform.Find("UI/Panel").gameObject.activeSelf);
+    EngineLoop.StepSeconds(8);
+    content = MoreApps.Instance.transform.Find("UI/Panel/Scroll View/Content");
     Assert.Equal("Castle", content.Find("MainBanner/Name").GetComponent<Text>().text);
     Transform farm = content.Find("Farm");
     Assert.Equal("Farm", farm.Find("AppName").GetComponent<Text>().text);
     Assert.False(MoreApps.Instance.transform.Find("UI/Panel/Preloader").gameObject.activeSelf);
-    farm.Find("Open").GetComponent<Button>().onClick.Invoke();
+    TapGui(farm.Find("Open"));
     LocksTests.Answer();
     Assert.Equal(new[] { "https://store.example/farm" }, EngineLoop.OpenedUrls);
     Assert.Contains("MoreApps_Click", FirebaseAnalytics.LoggedEvents);
+
+    // Once the gate has slid out, Back slides the screen out and brings the intro back.
+    EngineLoop.StepSeconds(1);
+    TapGui(MoreApps.Instance.transform.Find("UI/Panel/Back"));
+    EngineLoop.StepSeconds(1.5f);
+    Assert.False(MoreApps.Instance.transform.Find("UI/Panel").gameObject.activeSelf);
+    Assert.True(Intro.Instance.transform.Find("Intro").gameObject.activeSelf);
     Assert.Empty(EngineLoop.Errors);
   }
 
@@ -182,7 +196,7 @@ public class AdsTests : GameTestBase
     Transform button = OpenMoreApps().Find("Subscribe/ButtonSubscribe");
     EngineLoop.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
     button.parent.Find("InputSubscribe").GetComponent<InputField>().text = Guid.NewGuid().ToString("N") + "@mail.example";
-    button.GetComponent<Button>().onClick.Invoke();
+    TapGui(button);
     LocksTests.Answer();
     Assert.True(button.Find("TextDone").gameObject.activeSelf);
     Assert.False(button.Find("TextSending").gameObject.activeSelf);
@@ -203,21 +217,33 @@ public class AdsTests : GameTestBase
   {
     GrownUps grownUps = StartIntro();
 
-    grownUps.Open();
+    TapGui(GrownUpsIcon.Instance.transform);
     LocksTests.Press("Back");
     EngineLoop.StepSeconds(1.5f);
     Assert.False(grownUps.transform.Find("UI/Panel").gameObject.activeSelf);
 
-    grownUps.Open();
-    LocksTests.Answer();
-    EngineLoop.StepSeconds(1.5f);
-    Assert.True(grownUps.transform.Find("UI/Panel").gameObject.activeSelf);
+    OpenGrownUps(grownUps);
     Press(grownUps, "Facebook/ButtonFacebook");
     Press(grownUps, "Instagram/ButtonInstagram");
     Press(grownUps, "Footer/Footer");
     Assert.Equal(new[] { "http://links.example/facebook", "http://links.example/instagram", "https://www.kidsgames.example" }, EngineLoop.OpenedUrls);
     Assert.Equal(new[] { "Grown_ups_reading_opened", "Grown_ups_facebook_liked", "Grown_ups_instagram_pressed", "Grown_ups_web_page_opened" }, FirebaseAnalytics.LoggedEvents);
+
+    // Back slides the screen out and brings the intro back.
+    TapGui(grownUps.transform.Find("UI/Panel/Back"));
+    EngineLoop.StepSeconds(1.5f);
+    Assert.False(grownUps.transform.Find("UI/Panel").gameObject.activeSelf);
+    Assert.True(Intro.Instance.transform.Find("Intro").gameObject.activeSelf);
     Assert.Empty(EngineLoop.Errors);
+  }
+
+  // The grown-ups icon tapped and the gate answered: the screen slides in.
+  static void OpenGrownUps(GrownUps grownUps)
+  {
+    TapGui(GrownUpsIcon.Instance.transform);
+    LocksTests.Answer();
+    EngineLoop.StepSeconds(1.5f);
+    Assert.True(grownUps.transform.Find("UI/Panel").gameObject.activeSelf);
   }
 
   [Fact]
@@ -247,6 +273,7 @@ public class AdsTests : GameTestBase
   public void TheMailSubscriptionSendsAnAddressAndRefusesAnEmptyOne()
   {
     GrownUps grownUps = StartIntro();
+    OpenGrownUps(grownUps);
     Transform button = grownUps.transform.Find("UI/Panel/Scroll View/SlideContent/Subscribe/ButtonSubscribe");
     InputField input = grownUps.transform.Find("UI/Panel/Scroll View/SlideContent/Subscribe/InputSubscribe").GetComponent<InputField>();
 
@@ -275,7 +302,7 @@ public class AdsTests : GameTestBase
 
   static void Press(GrownUps grownUps, string path)
   {
-    grownUps.transform.Find("UI/Panel/Scroll View/SlideContent/" + path).GetComponent<Button>().onClick.Invoke();
+    TapGui(grownUps.transform.Find("UI/Panel/Scroll View/SlideContent/" + path));
   }
 
   // The game started with its intro, where the grown-ups screen is loaded.
@@ -328,6 +355,7 @@ public class AdsTests : GameTestBase
     string apps = "{\"MainBannerImageUrl\":\"https://img.example/castle/main.png\",\"MainBannerIconUrl\":\"https://img.example/castle/icon.png\"," +
       "\"MainBannerClickUrl\":\"https://store.example/castle\",\"MainBannerAppName\":\"Castle\"," +
       "\"AppList\":[{\"Name\":\"Farm\",\"IconUrl\":\"https://img.example/farm/icon.png\",\"ClickUrl\":\"https://store.example/farm\"}]}";
+    string icon = "{\"IconBinary\":\"" + Convert.ToBase64String(png) + "\"}";
     System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
     probe.Start();
     int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -346,7 +374,8 @@ public class AdsTests : GameTestBase
           HttpListenerContext c = server.GetContext();
           Interlocked.Increment(ref m_Requests);
           string path = c.Request.Url.AbsolutePath;
-          byte[] body = path == "/SideAdds" ? System.Text.Encoding.UTF8.GetBytes(list) : path == "/MoreAppsV2" ? System.Text.Encoding.UTF8.GetBytes(apps) : png;
+          byte[] body = path == "/SideAdds" ? System.Text.Encoding.UTF8.GetBytes(list) : path == "/MoreAppsV2" ? System.Text.Encoding.UTF8.GetBytes(apps) :
+            path == "/MoreApps" ? System.Text.Encoding.UTF8.GetBytes(icon) : png;
           c.Response.OutputStream.Write(body, 0, body.Length);
           c.Response.Close();
         }

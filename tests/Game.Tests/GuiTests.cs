@@ -57,10 +57,7 @@ public class GuiTests : GameTestBase
   // or that many pixels to its right, then the fades.
   private static void Click(Component root, string path, float beside = 0)
   {
-    Vector3 at = GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(root.transform.Find(path).position);
-    EngineLoop.TouchDown(0, at + beside * Vector3.right);
-    EngineLoop.Step();
-    EngineLoop.TouchUp(0);
+    TapGui(root.transform.Find(path), beside);
     EngineLoop.StepSeconds(3);
   }
 

@@ -54,10 +54,17 @@ public class LocksTests : GameTestBase
     Assert.True(KidLock.Instance.m_Opened);
     Assert.True(floor.IsLocked());
 
-    // Back closes it and the attempt ends unbought.
+    // A tap on the window beside the digits does nothing; Back, or a tap beside the window, closes it and the
+    // attempt ends unbought.
+    Press("Window", 300);
+    Assert.True(KidLock.Instance.m_Opened);
     Press("Back");
     Assert.False(KidLock.Instance.m_Opened);
     Assert.True(floor.IsLocked());
+    Assert.False(GlobalLocksManager.Instance.GetBusy());
+    floor.OnCommand("BuyLocal");
+    Press("Window", 600);
+    Assert.False(KidLock.Instance.m_Opened);
     Assert.False(GlobalLocksManager.Instance.GetBusy());
 
     // The right answer lets the purchase through.
@@ -137,9 +144,11 @@ public class LocksTests : GameTestBase
     EngineLoop.Step(2);
   }
 
-  internal static void Press(string button)
+  // A tap on a part of the grown-ups gate (or that many pixels to its right) once its panel has slid in.
+  internal static void Press(string button, float beside = 0)
   {
-    KidLock.Instance.transform.Find("Panel/" + button).GetComponent<Button>().onClick.Invoke();
+    EngineLoop.StepSeconds(1);
+    TapGui(KidLock.Instance.transform.Find("Panel/" + button), beside);
   }
 
   // The boot scene (the locks' managers, the grown-ups gate) and two floor locks loaded by their loaders, each

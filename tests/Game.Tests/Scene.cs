@@ -126,6 +126,16 @@ internal static class Scene
     EngineLoop.Step();
   }
 
+  // A tap at the place on the screen of a GUI element, or that many pixels to its right.
+  internal static void TapGui(Transform t, float beside = 0)
+  {
+    Vector3 at = GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(t.position);
+    EngineLoop.TouchDown(0, at + beside * Vector3.right);
+    EngineLoop.Step();
+    EngineLoop.TouchUp(0);
+    EngineLoop.Step();
+  }
+
   // A drag in even steps that holds still at the end (half a second unless told, so that the object is under
   // the finger when let go).
   internal static void Drag(Vector3 from, Vector3 to, float hold = 0.5f, int frames = 10)
