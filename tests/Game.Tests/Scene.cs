@@ -120,7 +120,12 @@ internal static class Scene
 
   internal static void Tap(Vector3 world)
   {
-    EngineLoop.TouchDown(0, Screen(world));
+    TapAt(Screen(world));
+  }
+
+  static void TapAt(Vector2 screen)
+  {
+    EngineLoop.TouchDown(0, screen);
     EngineLoop.Step();
     EngineLoop.TouchUp(0);
     EngineLoop.Step();
@@ -129,11 +134,7 @@ internal static class Scene
   // A tap at the place on the screen of a GUI element, or that many pixels to its right.
   internal static void TapGui(Transform t, float beside = 0)
   {
-    Vector3 at = GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(t.position);
-    EngineLoop.TouchDown(0, at + beside * Vector3.right);
-    EngineLoop.Step();
-    EngineLoop.TouchUp(0);
-    EngineLoop.Step();
+    TapAt(GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(t.position) + beside * Vector3.right);
   }
 
   // A drag in even steps that holds still at the end (half a second unless told, so that the object is under
