@@ -151,7 +151,7 @@ public class AdsTests : GameTestBase
     Serve();
     Transform content = OpenMoreApps();
     Assert.Equal(0, m_Requests);
-    Assert.Equal(2, content.childCount);
+    Assert.Equal(0, content.Find("Banners").childCount);
     Assert.False(MoreAppsIcon.m_Instance.m_Button.gameObject.activeSelf);
 
     // A new version whose server is silent: still nothing, and no error.
@@ -159,7 +159,7 @@ public class AdsTests : GameTestBase
     m_Server.Close();
     FirebaseRemoteConfig.TestValues[InitRemoteConfigBase.MORE_APPS_VERSION] = 1;
     content = OpenMoreApps();
-    Assert.Equal(2, content.childCount);
+    Assert.Equal(0, content.Find("Banners").childCount);
     Assert.True(MoreApps.Instance.transform.Find("UI/Panel/Preloader").gameObject.activeSelf);
     Assert.Empty(EngineLoop.Errors);
 
@@ -173,7 +173,7 @@ public class AdsTests : GameTestBase
     EngineLoop.StepSeconds(8);
     content = MoreApps.Instance.transform.Find("UI/Panel/Scroll View/Content");
     Assert.Equal("Castle", content.Find("MainBanner/Name").GetComponent<Text>().text);
-    Transform farm = content.Find("Farm");
+    Transform farm = content.Find("Banners/Farm");
     Assert.Equal("Farm", farm.Find("AppName").GetComponent<Text>().text);
     Assert.False(MoreApps.Instance.transform.Find("UI/Panel/Preloader").gameObject.activeSelf);
     TapGui(farm.Find("Open"));
@@ -201,6 +201,48 @@ public class AdsTests : GameTestBase
     Assert.True(button.Find("TextDone").gameObject.activeSelf);
     Assert.False(button.Find("TextSending").gameObject.activeSelf);
     Assert.Empty(EngineLoop.Errors);
+  }
+
+  [Fact]
+  public void EachAppOnTheMoreAppsScreenOpensItsOwnLinkAndADragReachesThoseBelowTheScreen()
+  {
+    Serve();
+    FirebaseRemoteConfig.TestValues[InitRemoteConfigBase.MORE_APPS_VERSION] = 1;
+    Transform content = OpenMoreApps();
+    foreach (string app in new[] { "Farm", "Zoo", "Bees", "Ships" })
+    {
+      Transform open = content.Find("Banners/" + app + "/Open");
+      if (Height(open) < 0)
+        DragUp(400);
+      Assert.InRange(Height(open), 80, 1000);
+      TapGui(open);
+      LocksTests.Answer();
+      EngineLoop.StepSeconds(1);
+    }
+    // The content stops at its end, with the footer on the screen.
+    DragUp(1000);
+    Assert.InRange(Height(content.Find("Footer/Rate")), 50, 1030);
+    TapGui(content.Find("Footer/Rate"));
+    LocksTests.Answer();
+    Assert.Equal(new[] { "https://store.example/farm", "https://store.example/zoo", "https://store.example/bees", "https://store.example/ships",
+      "https://store.example/rate" }, EngineLoop.OpenedUrls);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
+  static float Height(Transform t) => GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(t.position).y;
+
+  // A drag that many pixels up, from low on the more-apps screen.
+  static void DragUp(float pixels)
+  {
+    EngineLoop.TouchDown(0, new Vector2(960, 300));
+    EngineLoop.Step();
+    for (int i = 1; i <= 10; i++)
+    {
+      EngineLoop.TouchMove(0, new Vector2(960, 300 + pixels * i / 10));
+      EngineLoop.Step();
+    }
+    EngineLoop.TouchUp(0);
+    EngineLoop.Step();
   }
 
   static Transform OpenMoreApps()
@@ -354,7 +396,8 @@ public class AdsTests : GameTestBase
       "\"ImageURL\":[\"https://img.example/farm/0.png\",\"https://img.example/farm/1.png\"]}]";
     string apps = "{\"MainBannerImageUrl\":\"https://img.example/castle/main.png\",\"MainBannerIconUrl\":\"https://img.example/castle/icon.png\"," +
       "\"MainBannerClickUrl\":\"https://store.example/castle\",\"MainBannerAppName\":\"Castle\"," +
-      "\"AppList\":[{\"Name\":\"Farm\",\"IconUrl\":\"https://img.example/farm/icon.png\",\"ClickUrl\":\"https://store.example/farm\"}]}";
+      "\"RateUrl\":\"https://store.example/rate\",\"AppList\":[" + string.Join(",", Array.ConvertAll(new[] { "Farm", "Zoo", "Bees", "Ships" }, app =>
+      "{\"Name\":\"" + app + "\",\"IconUrl\":\"https://img.example/icon.png\",\"ClickUrl\":\"https://store.example/" + app.ToLower() + "\"}")) + "]}";
     string icon = "{\"IconBinary\":\"" + Convert.ToBase64String(png) + "\"}";
     System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
     probe.Start();

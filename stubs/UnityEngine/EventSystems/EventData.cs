@@ -13,5 +13,8 @@ namespace UnityEngine.EventSystems
     public PointerEventData(EventSystem eventSystem) : base(eventSystem)
     {
     }
+
+    // The screen point of the touch in this frame.
+    public Vector2 position { get; set; }
   }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's pointer event handler interfaces (UnityEngine.EventSystems): what the UI components answer to.
+// Stand-in for Unity's pointer and drag event handler interfaces (UnityEngine.EventSystems): what the UI components answer to.
 namespace UnityEngine.EventSystems
 {
   public interface IEventSystemHandler
@@ -28,5 +28,20 @@ namespace UnityEngine.EventSystems
   public interface IPointerClickHandler : IEventSystemHandler
   {
     void OnPointerClick(PointerEventData eventData);
+  }
+
+  public interface IBeginDragHandler : IEventSystemHandler
+  {
+    void OnBeginDrag(PointerEventData eventData);
+  }
+
+  public interface IDragHandler : IEventSystemHandler
+  {
+    void OnDrag(PointerEventData eventData);
+  }
+
+  public interface IEndDragHandler : IEventSystemHandler
+  {
+    void OnEndDrag(PointerEventData eventData);
   }
 }

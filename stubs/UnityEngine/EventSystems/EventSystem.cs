@@ -3,7 +3,9 @@
 // touch goes to the topmost active UI Graphic under it that takes raycasts (its RectTransform's rect as the camera
 // above it shows it; later siblings and deeper children are drawn over earlier ones): pointer enter and down when it
 // goes down, exit and enter as it moves from one element to another, then up, click (when it comes up over what it
-// went down on) and exit, each to the element or the nearest parent with a handler, as Unity does. A touch that no
+// went down on) and exit, each to the element or the nearest parent with a handler, as Unity does. A touch that moves
+// 10 pixels from where it went down begins a drag (begin, drag each frame, end) to the nearest parent with a drag
+// handler, which takes the press from the element: it gets its pointer up then and no click. A touch that no
 // UI element takes goes to the 2D collider under it through the camera that shows it (the camera above it, else the
 // main camera): OnMouseDown, then OnMouseUp and, when it comes up over the same collider, OnMouseUpAsButton.
 using System;
@@ -20,6 +22,9 @@ namespace UnityEngine.EventSystems
       public bool UI;
       public GameObject Enter;
       public GameObject Press;
+      public GameObject Drag;
+      public Vector2 PressPosition;
+      public bool Dragging;
       public Collider2D Collider;
     }
 
@@ -52,12 +57,15 @@ namespace UnityEngine.EventSystems
         {
           continue;
         }
+        p.Data.position = touch.position;
         GameObject over = current != null && (p.UI || touch.phase == TouchPhase.Began) ? RaycastUI(touch.position) : null;
         if (touch.phase == TouchPhase.Began && over != null)
         {
           p.UI = true;
           Hover(p, over);
           p.Press = ExecuteHierarchy<IPointerDownHandler>(over, h => h.OnPointerDown(p.Data)) ?? GetEventHandler<IPointerClickHandler>(over);
+          p.Drag = GetEventHandler<IDragHandler>(over);
+          p.PressPosition = touch.position;
         }
         else if (touch.phase == TouchPhase.Began)
         {
@@ -72,6 +80,20 @@ namespace UnityEngine.EventSystems
           if (p.UI && current != null)
           {
             Hover(p, over);
+            if (p.Drag != null && !p.Dragging && (touch.position - p.PressPosition).magnitude >= 10f)
+            {
+              p.Dragging = true;
+              Execute<IBeginDragHandler>(p.Drag, h => h.OnBeginDrag(p.Data));
+              if (p.Press != p.Drag)
+              {
+                Execute<IPointerUpHandler>(p.Press, h => h.OnPointerUp(p.Data));
+                p.Press = null;
+              }
+            }
+            if (p.Dragging)
+            {
+              Execute<IDragHandler>(p.Drag, h => h.OnDrag(p.Data));
+            }
           }
         }
         else if (p.UI && current != null)
@@ -80,6 +102,10 @@ namespace UnityEngine.EventSystems
           if (p.Press != null && p.Press == GetEventHandler<IPointerClickHandler>(over))
           {
             Execute<IPointerClickHandler>(p.Press, h => h.OnPointerClick(p.Data));
+          }
+          if (p.Dragging)
+          {
+            Execute<IEndDragHandler>(p.Drag, h => h.OnEndDrag(p.Data));
           }
           ExecuteHierarchy<IPointerExitHandler>(p.Enter, h => h.OnPointerExit(p.Data));
         }
