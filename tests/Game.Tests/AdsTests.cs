@@ -212,24 +212,22 @@ public class AdsTests : GameTestBase
     foreach (string app in new[] { "Farm", "Zoo", "Bees", "Ships" })
     {
       Transform open = content.Find("Banners/" + app + "/Open");
-      if (Height(open) < 0)
+      if (GuiScreen(open).y < 0)
         DragUp(400);
-      Assert.InRange(Height(open), 80, 1000);
+      Assert.InRange(GuiScreen(open).y, 80, 1000);
       TapGui(open);
       LocksTests.Answer();
       EngineLoop.StepSeconds(1);
     }
     // The content stops at its end, with the footer on the screen.
     DragUp(1000);
-    Assert.InRange(Height(content.Find("Footer/Rate")), 50, 1030);
+    Assert.InRange(GuiScreen(content.Find("Footer/Rate")).y, 50, 1030);
     TapGui(content.Find("Footer/Rate"));
     LocksTests.Answer();
     Assert.Equal(new[] { "https://store.example/farm", "https://store.example/zoo", "https://store.example/bees", "https://store.example/ships",
       "https://store.example/rate" }, EngineLoop.OpenedUrls);
     Assert.Empty(EngineLoop.Errors);
   }
-
-  static float Height(Transform t) => GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(t.position).y;
 
   // A drag that many pixels up, from low on the more-apps screen.
   static void DragUp(float pixels)

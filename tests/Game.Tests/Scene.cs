@@ -134,7 +134,13 @@ internal static class Scene
   // A tap at the place on the screen of a GUI element, or that many pixels to its right.
   internal static void TapGui(Transform t, float beside = 0)
   {
-    TapAt(GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(t.position) + beside * Vector3.right);
+    TapAt(GuiScreen(t) + new Vector2(beside, 0));
+  }
+
+  // The place on the screen of a GUI element.
+  internal static Vector2 GuiScreen(Transform t)
+  {
+    return GlobalDestinationManager.Instance.m_GuiCamera.WorldToScreenPoint(t.position);
   }
 
   // A drag in even steps that holds still at the end (half a second unless told, so that the object is under

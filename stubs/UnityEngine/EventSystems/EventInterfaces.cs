@@ -39,9 +39,4 @@ namespace UnityEngine.EventSystems
   {
     void OnDrag(PointerEventData eventData);
   }
-
-  public interface IEndDragHandler : IEventSystemHandler
-  {
-    void OnEndDrag(PointerEventData eventData);
-  }
 }

@@ -4,7 +4,7 @@
 // above it shows it; later siblings and deeper children are drawn over earlier ones): pointer enter and down when it
 // goes down, exit and enter as it moves from one element to another, then up, click (when it comes up over what it
 // went down on) and exit, each to the element or the nearest parent with a handler, as Unity does. A touch that moves
-// 10 pixels from where it went down begins a drag (begin, drag each frame, end) to the nearest parent with a drag
+// 10 pixels from where it went down begins a drag (begin, then drag each frame) to the nearest parent with a drag
 // handler, which takes the press from the element: it gets its pointer up then and no click. A touch that no
 // UI element takes goes to the 2D collider under it through the camera that shows it (the camera above it, else the
 // main camera): OnMouseDown, then OnMouseUp and, when it comes up over the same collider, OnMouseUpAsButton.
@@ -102,10 +102,6 @@ namespace UnityEngine.EventSystems
           if (p.Press != null && p.Press == GetEventHandler<IPointerClickHandler>(over))
           {
             Execute<IPointerClickHandler>(p.Press, h => h.OnPointerClick(p.Data));
-          }
-          if (p.Dragging)
-          {
-            Execute<IEndDragHandler>(p.Drag, h => h.OnEndDrag(p.Data));
           }
           ExecuteHierarchy<IPointerExitHandler>(p.Enter, h => h.OnPointerExit(p.Data));
         }

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-  public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+  public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
   {
     [SerializeField] private RectTransform m_Content;
 
@@ -32,10 +32,6 @@ namespace UnityEngine.UI
       float top = view.yMax - content.yMax;
       float y = Mathf.Clamp(m_ContentStart.y + LocalHeight(eventData) - m_PointerStart, top, Mathf.Max(top, view.yMin - content.yMin));
       m_Content.localPosition = new Vector3(m_ContentStart.x, y, m_ContentStart.z);
-    }
-
-    public void OnEndDrag(PointerEventData eventData)
-    {
     }
   }
 }
