@@ -67,11 +67,11 @@ public class AdsController : MonoBehaviour
 
     public string GetTimeleftString()
     {
-        // With 20 minutes allowed and a watch 5m30s ago, this gives "14:30". Only the minutes and
-        // seconds parts are shown.
+        // With 20 minutes allowed and a watch 5m30s ago, this gives "14:30". Whole hours are
+        // counted into the minutes.
         TimeSpan left = (new TimeSpan(0, m_UnlockedWithAdsTime, 0)) - (DateTime.Now - m_TimeWatched);
 
-        return left.Minutes.ToString("00") + ":" + left.Seconds.ToString("00");
+        return ((int)left.TotalMinutes).ToString("00") + ":" + left.Seconds.ToString("00");
     }
 
     void LoadTimer()
