@@ -131,7 +131,14 @@ public class AdsInitialize : AdvancedMonoBehaviour
         {
             m_AdIndex = 0;
             
-            AdsPriorityData fAdsPriorityData = JsonUtility.FromJson<AdsPriorityData>(fAdPriority);
+            AdsPriorityData fAdsPriorityData = null;
+            try
+            {
+                fAdsPriorityData = JsonUtility.FromJson<AdsPriorityData>(fAdPriority);
+            }
+            catch (Exception)
+            {
+            }
             if (fAdsPriorityData != null && fAdsPriorityData.m_Data != null)
             {
                 m_AdPriority = fAdPriority;
