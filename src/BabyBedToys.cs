@@ -42,12 +42,12 @@ public class BabyBedToys : InteractableObject
         {
             if (m_Dif > m_IdleSpeed)
             {
-                m_Dif *= 0.975f * Mathf.Clamp(Time.deltaTime * 60f, 0f, 1f);
+                m_Dif *= Mathf.Pow(0.975f, Time.deltaTime * 60f);
                 m_Dif = Mathf.Max(m_Dif, m_IdleSpeed);
             }
             else if (m_Dif < -m_IdleSpeed)
             {
-                m_Dif *= 0.95f * Mathf.Clamp(Time.deltaTime * 60f, 0f, 1f);
+                m_Dif *= Mathf.Pow(0.95f, Time.deltaTime * 60f);
                 m_Dif = Mathf.Min(m_Dif, -m_IdleSpeed);
             }
 
