@@ -53,10 +53,10 @@ public class BedContainer : InteractableObject
 		}
 		for (int i = 0; i < finalPoses.Length; i++)
 		{
-			var tween = gameObject.GetComponent<TweenLocalPosition>();
+			var tween = m_MoveTransforms[i].gameObject.GetComponent<TweenLocalPosition>();
 			if(tween != null)
 			{
-				Destroy(tween);
+				DestroyImmediate(tween);
 			}
 			if(indexesWithSnap.Count == 0)
 			{
