@@ -28,7 +28,7 @@ public class BodyLineRoughtificator : MonoBehaviour
 		position.x = position2.x;
 		m_Pre.position = position;
 		Vector3 localPosition = m_Pre.localPosition;
-		localPosition.x = Mathf.Clamp(localPosition.x - m_Position.x, m_PreLimitation.x, m_PreLimitation.y);
+		localPosition.x = m_Position.x + Mathf.Clamp(localPosition.x - m_Position.x, m_PreLimitation.x, m_PreLimitation.y);
 		localPosition.y = m_Position.y;
 		localPosition.z = m_Position.z;
 		m_Pre.localPosition = localPosition;
