@@ -38,6 +38,12 @@ public class CameraSetResolution : MonoBehaviour
     {
         m_Camera.transform.position = (m_CurRightTop + m_CurLeftBottom) / 2;
 
+        if (m_CurRightTop.y - m_CurLeftBottom.y <= 0f)
+        {
+            m_Camera.rect = new Rect();
+            return;
+        }
+
         m_Camera.aspect = (m_CurRightTop.x - m_CurLeftBottom.x) / (m_CurRightTop.y - m_CurLeftBottom.y); ;
         m_Camera.orthographicSize = (m_CurRightTop.y - m_CurLeftBottom.y) / 2;
 
