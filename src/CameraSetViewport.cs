@@ -68,7 +68,7 @@ public class CameraSetViewport : MonoBehaviour
         m_Camera.orthographicSize = m_Size * Mathf.Abs(sizeYMul);
 
         float screenDiffXMul = (1.0f - Mathf.Abs(sizeXMul)) * m_Aspect * Mathf.Sign(sizeXMul) * m_Mul;
-        float screenDiffYMul = (1.0f - Mathf.Abs(sizeYMul)) * m_Aspect * Mathf.Sign(sizeYMul) * m_Mul;
+        float screenDiffYMul = (1.0f - Mathf.Abs(sizeYMul)) * Mathf.Sign(sizeYMul) * m_Mul;
 
         transform.position = m_InitialPosition + new Vector3(screenDiffXMul, screenDiffYMul, 0.0f);
 
