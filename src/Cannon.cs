@@ -31,7 +31,7 @@ public class Cannon : InteractableObject
 		if(m_ProjectilesNames.Contains(name))
 		{
 			m_Bodies.Remove(p);
-			m_Animator.EntersProjectile(false);
+			Refresh();
 		}
     }
 	public void Refresh()
@@ -67,6 +67,12 @@ public class Cannon : InteractableObject
 		}
 		m_ClickOpen = null;
     }
+
+	void OnDisable()
+	{
+		m_ClickOpen = null;
+	}
+
 	public override void ResetState ()
 	{
 		m_Bodies.Clear();
