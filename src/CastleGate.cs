@@ -65,6 +65,11 @@ public class CastleGate : InteractableObject
     {
         base.ActionDown(mousePosition, index);
         m_PressedTime = Time.time;
+        if (m_Coroutine != null)
+        {
+            StopCoroutine(m_Coroutine);
+            m_Coroutine = null;
+        }
         StartAnimation();
     }
 
