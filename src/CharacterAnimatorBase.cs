@@ -28,7 +28,7 @@ public class CharacterAnimatorBase : InteractableObject
         Array values = Enum.GetValues(typeof(CharacterAnimatorLayer));
         for (int i = 1; i < values.Length; ++i)
         {
-            SetLayerWeight((CharacterAnimatorLayer) i, i == (int) layer ? 0 : weight, speed);
+            SetLayerWeight((CharacterAnimatorLayer) i, i == (int) layer ? weight : 0, speed);
         }
     }
 
