@@ -58,7 +58,7 @@ public class CharacterEmotionOnTrigger : InteractableObject
             }
             m_CurrentChar = null;
         }
-        if (m_OnlyHeadTrigger && LayerManager.GetLayer(other.gameObject) == LayerManager.Layers.MinoCharacterTrigger
+        else if (m_OnlyHeadTrigger && LayerManager.GetLayer(other.gameObject) == LayerManager.Layers.MinoCharacterTrigger
             && m_CurrentChar == other.GetComponent<CharacterBase>())
         {
             StopAllCoroutines();
