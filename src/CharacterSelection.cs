@@ -457,10 +457,12 @@ public class CharacterSelection : InteractableObject
             if (c == null)
             {
                 AnalyticsManager.LogException(new System.Exception("Saving selection state character == null"));
+                continue;
             }
             if (c.GetComponent<DynamicObject>() == null)
             {
                 AnalyticsManager.LogException(new System.Exception("Saving selection state has no dynamic object"), "Object name " + c.name);
+                continue;
             }
             msd.Characters.Add(c.GetComponent<DynamicObject>().GetId());
         }
