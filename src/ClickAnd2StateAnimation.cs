@@ -18,7 +18,7 @@ public class ClickAnd2StateAnimation: Simple2StateObjectWithActionDown
         base.SetOn(on, silent);
 
         m_Animation?.Play(on, silent);
-        m_Animation.SetAnimationEndMethod(OnFinish);
+        m_Animation?.SetAnimationEndMethod(OnFinish);
 
         // No sound plays if either sound is "P_Null", even when the other one is set.
         if(m_OnSound.m_SoundEnum != "P_Null" && m_OffSound.m_SoundEnum != "P_Null" && !silent)
