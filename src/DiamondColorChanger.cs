@@ -47,6 +47,7 @@ public class DiamondColorChanger : DiamondSnapperHolder
         m_CurrentFrontColor = m_FrontWater.material.color;
         m_CurrentBackColor = m_BackWater1.material.color;
 
+        m_InProcess = true;
         m_Animation.CrossFade(m_ChangeAnimation);
         m_Animation.CrossFadeQueued(m_IdleAnimation);
     }
@@ -56,6 +57,7 @@ public class DiamondColorChanger : DiamondSnapperHolder
     }
     public void Change()
     {
+        m_InProcess = false;
         if (CanChange())
         {
             ChangeDiamond();
@@ -89,6 +91,7 @@ public class DiamondColorChanger : DiamondSnapperHolder
             time += Time.deltaTime * 2;
             yield return new WaitForSeconds(Time.deltaTime);
         }
+        ChangeObjectsColor(m_ColorFront, m_ColorBack);
     }
     private void ChangeDiamond()
     {
@@ -156,7 +159,7 @@ public class DiamondColorChanger : DiamondSnapperHolder
         {
             StopAllCoroutines();
             ChangeObjectsColor(m_ColorFront, m_ColorBack);
-            ChangeDiamond();
+            Change();
             m_InProcess = false;
         }
     }
