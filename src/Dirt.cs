@@ -40,6 +40,7 @@ public class Dirt : InteractableObject
             if (Vector3.Magnitude(pos - m_LastPosition) < 0.1f)
             {
                 yield return null;
+                continue;
             }
 
             m_LastPosition = pos;

@@ -163,13 +163,17 @@ public class LiquidTests : GameTestBase
     sponge.gameObject.AddComponent<Sponge>();
     EngineLoop.Step(2);
 
+    // Held still on the dirt, the sponge doesn't wipe it; rubbed to and fro there, it does.
     Drag(new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.5f, 20);
-    Assert.InRange(sprite.color.a, 0.1f, 0.9f);
-    Assert.InRange(((FloatMicroSaveData)dirt.GetState()).ValueF, 0.1f, 0.9f);
+    Assert.True(sprite.color.a > 0.9f);
     EngineLoop.StepSeconds(2);
-    Assert.InRange(sprite.color.a, 0.1f, 0.9f);
+    Rub(sponge.transform.position, new Vector3(4, 0.6f, 0));
+    Assert.InRange(sprite.color.a, 0.001f, 0.1f);
+    Assert.InRange(((FloatMicroSaveData)dirt.GetState()).ValueF, 0.001f, 0.1f);
+    EngineLoop.StepSeconds(2);
+    Assert.InRange(sprite.color.a, 0.001f, 0.1f);
 
-    Drag(sponge.transform.position, new Vector3(4, 0, 0), 2, 20);
+    Rub(sponge.transform.position, new Vector3(4, 0.6f, 0));
     Assert.True(dirt == null);
     NoErrors();
   }
