@@ -41,6 +41,7 @@ public class Drawer : InteractableObject
         }
         else
         {
+            m_DrawerTween.onFinished = null;
             transform.Find("HoldParent").gameObject.SetActive(true);
         }
         m_DrawerTween.Reset();
