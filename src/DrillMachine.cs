@@ -70,6 +70,7 @@ public class DrillMachine : SnapperHolderAnimation
     public override void ActionUp(Vector3 mousePosition)
     {
         base.ActionUp(mousePosition);
+        RefreshDrill();
         // When released with an object still snapped, the drill keeps spinning and the engine loop
         // stays on.
         if (GetAnySnappedSnapper() != null)
@@ -81,7 +82,6 @@ public class DrillMachine : SnapperHolderAnimation
             m_Animation.CrossFade(m_DrillIdle, 1.0f);
             m_EngineAudio?.Pause(true);
         }
-        RefreshDrill();
     }
 
     public override void ActionStay(Vector3 mousePosition)
@@ -120,6 +120,6 @@ public class DrillMachine : SnapperHolderAnimation
     public override void ResetState()
     {
         base.ResetState();
-        m_Drilling = false;
+        SetDrill(false);
     }
 }
