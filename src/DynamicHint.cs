@@ -25,11 +25,12 @@ public class DynamicHint : InteractableObject
 		{
 			if (World.Instance.GetWorld () != m_DependantWorld)
 			{
+				Transform center = m_Center;
 				if (m_Center == null)
 				{
-					Transform center = GetParentObject().transform;
+					center = GetParentObject().transform;
 				}
-				m_Hint = HintsManager.Instance.StartHint(m_Destination, GetParentObject().transform, m_HintPrefab, m_HintKey, 0f, m_Scale);
+				m_Hint = HintsManager.Instance.StartHint(m_Destination, center, m_HintPrefab, m_HintKey, 0f, m_Scale);
 			}
 		}
 	}
