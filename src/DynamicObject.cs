@@ -29,7 +29,7 @@ public class DynamicSimulationEntity
 
 	public void Create(Vector2 mousePosition, DynamicObject parent)
 	{
-		m_SimulationZone = PhysicsBroadphase.Instance.AddSimulationZone(new PhysicsSimulationZone(mousePosition, 2f, m_Targets));
+		m_SimulationZone = PhysicsBroadphase.Instance.AddSimulationZone(new PhysicsSimulationZone(mousePosition, m_Range, m_Targets));
 
 		int count = 0;
 
