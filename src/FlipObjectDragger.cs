@@ -62,7 +62,7 @@ public class FlipObjectDragger : ObjectDragger
 
     public override void ResetState()
     {
-        m_Flip = false;
+        SetFlip(false);
         m_LastPosition = Vector2.zero;
         SetFlip(m_Flip);
     }
