@@ -79,7 +79,7 @@ public class GrindWheel : InteractableObject {
 
 	public override void ColliderExits(PhysicsBody p) {
 		var go = p.GetRoot();
-		if (go.CompareTag("SharpeningEdge") && go.transform.Find("Edge") == m_Target) {
+		if (go.CompareTag("SharpeningEdge") && m_Target != null && go.transform.Find("Edge") == m_Target) {
 			m_Particle.EnableEmission(false);
 			if (Time.time - m_TimeEntered > 1) {
 				var pos = m_Target.localPosition;
