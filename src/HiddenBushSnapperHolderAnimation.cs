@@ -37,6 +37,6 @@ public class HiddenBushSnapperHolderAnimation : SnapperHolderAnimation
     {
         base.SnapSilent(snapper);
 
-        SetStand(m_Stand, false);
+        SetStand(m_Stand, true);
     }
 }
