@@ -19,6 +19,7 @@ public class HideCandidates : InteractableObject
             {
                 switch (s)
                 {
+                    case HideState.Normal:
                     case HideState.NoInteraction:
                     case HideState.NoPhysics:
                         {
