@@ -44,7 +44,7 @@ public class HidingBat : InteractableObject
 			m_Collider [(k<m_Collider.Length)?k:0].SetRadius (m_ColliderSize);
 
 			yield return new WaitForSeconds (5.5f);
-			a.ResetTrigger ("StopBlink");
+			a.ResetTrigger ("StartBlink");
 			a.SetTrigger ("StopBlink");
 			m_Collider [(k<m_Collider.Length)?k:0].SetRadius (0f);
 
