@@ -29,6 +29,7 @@ public class InertableObject : GravityObject
     /// lets the object slide.
     /// </summary>
     public float m_InitialDragPower;
+    private float m_ReleaseDragPower;
     public bool m_CanSlide;
     public AudioSource m_Source;
 	// Use this for initialization
@@ -50,7 +51,7 @@ public class InertableObject : GravityObject
             {
                 // This fires only while the power still equals its release value, which is before
                 // the first decay step.
-                if(m_DragPower == m_InitialDragPower && m_StartRide != null)
+                if(m_DragPower == m_ReleaseDragPower && m_StartRide != null)
                 {
                     m_StartRide();
                     m_StartRide = null;
@@ -171,6 +172,7 @@ public class InertableObject : GravityObject
         m_InitialDragPower = m_DragPower;
         m_DragPower = GetAvarageDragPower(); //set drag from average
         m_DragPower = Mathf.Clamp(m_DragPower, -1, 1);
+        m_ReleaseDragPower = m_DragPower;
 
         base.ActionUp(mousePosition);
     }
