@@ -44,7 +44,7 @@ public class InputProcess : AdvancedMonoBehaviour
             {
                 Touch t = Input.GetTouch(i);
                 if (t.fingerId >= 10)
-                    return;
+                    continue;
                 if (t.phase == TouchPhase.Began)
                 {
                     m_Touch.Add(t.fingerId);
