@@ -105,7 +105,7 @@ public class InstantSvgPolygonToMeshOptimization : MonoBehaviour
 		}
 		Vector3 position = base.transform.position;
 		Quaternion rotation = base.transform.rotation;
-		Vector3 lossyScale = base.transform.lossyScale;
+		Vector3 lossyScale = base.transform.localScale;
 		base.transform.position = Vector3.zero;
 		base.transform.localScale = Vector3.one;
 		base.transform.rotation = Quaternion.identity;
@@ -135,7 +135,7 @@ public class InstantSvgPolygonToMeshOptimization : MonoBehaviour
 		}
 		t.AddRange(container.Triangles);
 		v.AddRange(container.Vectors);
-		if (container.Normals != null)
+		if (container.Normals != null && n != null)
 		{
 			n.AddRange(container.Normals);
 		}
