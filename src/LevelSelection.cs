@@ -79,6 +79,7 @@ public class LevelSelection : GUIComponent
 			SetUpButton(m_Buttons[i].Button);
 		}
 		Physics2D.Simulate(0.1f);
+		m_BackButton.onClick.RemoveListener(OnBack);
 		m_BackButton.onClick.AddListener(OnBack);
 		SetUpButton(m_BackButton);
 		StartCoroutine(AnimationRoutines());
