@@ -239,8 +239,9 @@ public class LiquidContainer : InteractableObject
 
     protected virtual void ColliderStays()
     {
-        int res = m_CurrentTarget.ChangeLiquidLevel((int)(1000 * Time.fixedDeltaTime), this, m_LiquidColor);
-        ChangeLiquidLevel(-res, m_CurrentTarget);
+        int taken = -ChangeLiquidLevel(-(int)(1000 * Time.fixedDeltaTime), m_CurrentTarget);
+        int res = m_CurrentTarget.ChangeLiquidLevel(taken, this, m_LiquidColor);
+        ChangeLiquidLevel(taken - res, m_CurrentTarget);
         RotateOrFlipContainer();
 
         if(m_CurrentTarget.GetLiquidFillRate() == 100 || GetLiquidFillRate() == 0)
