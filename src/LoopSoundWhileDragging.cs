@@ -5,6 +5,7 @@ public class LoopSoundWhileDragging : EnableAudioOnDown {
    
    public override void ActionDown(Vector3 mousePosition, int index) {
       base.ActionDown(mousePosition, index);
+      m_LastPosition = transform.position;
       m_Audio?.Pause(false);
    }
 
