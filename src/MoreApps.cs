@@ -278,7 +278,7 @@ public class MoreApps : MoreAppsBase
 			SoundManager.Instance.CreateAudio(PickSounds.Plastic, 0f, false, base.transform, false, null);
 			KidLock.Instance.SetAccessGrantedDelegate(delegate
 			{
-				FirebaseAnalytics.LogEvent("MoreApps_Click", new Parameter("ClickURL", name));
+				FirebaseAnalytics.LogEvent("MoreApps_Click", new Parameter("ClickURL", AppName));
 				Application.OpenURL(ClickUrl);
 			});
 			KidLock.Instance.InitLock();
