@@ -32,6 +32,7 @@ public class MoreAppsIOS : MoreApps
     public MoreAppsComponents m_Components = new MoreAppsComponents();
 
     private string m_JSONData;
+    private bool m_DownloadFailed;
     private MoreAppsInfo m_MoreAppsInfo;
 
     public GameObject m_ObjectToHide;
@@ -114,12 +115,16 @@ public class MoreAppsIOS : MoreApps
         SetupTextAndScrollRect();
 
         PlayerPrefs.SetString( m_PrefsKey, m_JSONData );
-        SetCachedVersion( FirebaseRemoteConfig.GetValue( "MoreAppsVersion" ).StringValue );
+        if( !m_DownloadFailed )
+        {
+            SetCachedVersion( FirebaseRemoteConfig.GetValue( "MoreAppsVersion" ).StringValue );
+        }
 
     }
 
     private IEnumerator DownloadBanner()
     {
+        m_DownloadFailed = false;
         yield return StartCoroutine( DownloadJSON( m_DataUrl ) );
 
         if( m_MoreAppsInfo != null)
@@ -176,7 +181,7 @@ public class MoreAppsIOS : MoreApps
         {
             // save the image
             SaveFile( Application.persistentDataPath + "/MoreApps/" + FirebaseRemoteConfig.GetValue( "MoreAppsVersion" ).StringValue + "/", www.bytes, imageName + ".png" );
-            Texture2D tex = new Texture2D( www.texture.width, www.texture.height, TextureFormat.RGB24, false );
+            Texture2D tex = new Texture2D( 2, 2, TextureFormat.RGB24, false );
             www.LoadImageIntoTexture( tex );
             byte[] imgBytes = tex.EncodeToPNG();
             tex.filterMode = FilterMode.Bilinear;
@@ -186,7 +191,9 @@ public class MoreAppsIOS : MoreApps
         }
         else
         {
+            m_DownloadFailed = true;
             Debug.Log( www.error );
+            action( null );
         }
     }
 
@@ -203,6 +210,10 @@ public class MoreAppsIOS : MoreApps
             tex.wrapMode = TextureWrapMode.Clamp;
             tex.Apply();
             action( tex );
+        }
+        else
+        {
+            action( null );
         }
     }
 
@@ -290,8 +301,9 @@ public class MoreAppsIOS : MoreApps
             return;
         }
 
-        int count = ( m_MoreAppsInfo.AppList.Length % 2 == 0 ? m_MoreAppsInfo.AppList.Length : m_MoreAppsInfo.AppList.Length + 1 );
-        m_Content.sizeDelta  = new Vector2( m_Content.sizeDelta.x, 430 + 170 + ( m_MoreAppsInfo.AppList.Length + 1 ) / 2 * 270 + 100 );
+        int apps = Mathf.Min( m_MoreAppsInfo.AppList.Length, 6 );
+        int count = ( apps % 2 == 0 ? apps : apps + 1 );
+        m_Content.sizeDelta  = new Vector2( m_Content.sizeDelta.x, 430 + 170 + ( apps + 1 ) / 2 * 270 + 100 );
     }
 
     private GameObject CreateButton( string ClickUrl, string name )
@@ -354,6 +366,10 @@ public class MoreAppsIOS : MoreApps
 
     private void SetupButton( int i )
     {
+        if( m_Components.m_Banners[i] == null )
+        {
+            return;
+        }
         Image button             = CreateButton( m_MoreAppsInfo.AppList[i].ClickUrl, m_MoreAppsInfo.AppList[i].Name ).GetComponent<Image> ();
         button.sprite            = Sprite.Create( m_Components.m_Banners[i], new Rect( 0.0f, 0.0f, m_Components.m_Banners[i].width, m_Components.m_Banners[i].height ), new Vector2( 0.5f, 0.5f ) );
         button.SetNativeSize();
