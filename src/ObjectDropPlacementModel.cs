@@ -92,6 +92,7 @@ public class ObjectDropPlacementModel : StandardDynamicPlacementModel
 
         if (m_Time >= m_MaxTime)
         {
+            SetProcessing(false);
             FallFinished();
         }
     }
