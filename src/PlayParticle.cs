@@ -7,6 +7,6 @@ public class PlayParticle : MonoBehaviour
 
 	public void PlayParticleEffect () 
 	{
-		ParticleManager.CreateEffect(ParticleType.SparksHit, m_Position.position, Vector3.one, null, 2f);
+		ParticleManager.CreateEffect(m_Type, m_Position.position, Vector3.one, null, 2f);
 	}	
 }
