@@ -42,7 +42,7 @@ public class PolygonLimitedVerletController : VerletController
         Vector3 offset = (Vector3)m_Polygon.offset;
         // The point is moved into the polygon's local space because the collider's points are
         // stored there.
-        p3 = m_Polygon.transform.worldToLocalMatrix.MultiplyPoint3x4(p3 - offset);
+        p3 = m_Polygon.transform.worldToLocalMatrix.MultiplyPoint3x4(p3) - offset;
         Vector2[] points = m_Polygon.points;
 
         for (int idx = 0; idx < m_Triangles.Length; idx += 3)
@@ -92,6 +92,6 @@ public class PolygonLimitedVerletController : VerletController
 
         closest += dir * mul;
 
-        return m_Polygon.transform.localToWorldMatrix.MultiplyPoint3x4(closest);
+        return m_Polygon.transform.localToWorldMatrix.MultiplyPoint3x4((Vector3)closest + offset);
     }
 }
