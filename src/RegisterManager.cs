@@ -3,7 +3,7 @@ using UnityEngine;
 public class RegisterManager : AdvancedMonoBehaviour {
   public static RegisterManager Instance;
 
-  public RegisterManager() {
+  void Awake() {
     InstanceStart(ref Instance);
   }
 
