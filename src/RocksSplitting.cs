@@ -107,7 +107,7 @@ public class RocksSplitting : InteractableObject {
         int n = test / 3;
         if(test < 0) { n = -1; }
 
-        for(int i = 0; i < m_Rocks.Length; i++) {
+        for(int i = 0; i < m_Crystals.Length; i++) {
             m_Crystals[i].SetActive(n < i);
         }
     }
