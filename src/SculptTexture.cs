@@ -19,7 +19,7 @@ public class SculptTexture : InteractableObject
             {
                 if (m_Materials[0] == null)
                 {
-                    m_Materials[0] = Instantiate(r.material);
+                    m_Materials[0] = Instantiate(r.sharedMaterial);
                     m_Materials[0].SetInt("_StencilRef", 1000 + m_MaterialRef);
                 }
 
@@ -32,7 +32,7 @@ public class SculptTexture : InteractableObject
             {
                 if (m_Materials[1] == null)
                 {
-                    m_Materials[1] = Instantiate(r.material);
+                    m_Materials[1] = Instantiate(r.sharedMaterial);
                     m_Materials[1].SetInt("_StencilRef", 1000 + m_MaterialRef);
                     m_Materials[1].mainTextureScale = GameObjectHelper.MulVector(m_Materials[1].mainTextureScale, layer.lossyScale);
                 }
