@@ -97,7 +97,7 @@ public class JsonRequest<T> : ServerRequest
         string json = GetCached();
         if (json != string.Empty)
         {
-            Data = Encoding.ASCII.GetBytes(json);
+            Data = Encoding.UTF8.GetBytes(json);
             State = ServerRequestState.Completed;
             Completed();
             return false;
@@ -112,7 +112,7 @@ public class JsonRequest<T> : ServerRequest
 
     public override void Completed()
     {
-        string txt = Encoding.ASCII.GetString(Data);
+        string txt = Encoding.UTF8.GetString(Data);
         m_T = JsonUtility.FromJson<T>(txt);
         m_Json = txt;
         SaveCache(txt);
