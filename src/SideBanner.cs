@@ -28,6 +28,7 @@ public class SideBanner : MonoBehaviour
     private Transform m_Layout { get { return transform.Find("Layout"); } }
 
     private BannerInfo[] m_BannerInfo;
+    private bool m_ImageFailed;
 
     /// <summary>
     /// Raw server response, kept so DownloadBanner can store it in PlayerPrefs after all images are
@@ -97,7 +98,8 @@ public class SideBanner : MonoBehaviour
             SaveJSON(m_JSONData);
             // The version is stored only after the JSON and all images are saved, so an
             // interrupted download is never treated as a valid cache.
-            SetCachedVersion(FirebaseRemoteConfig.GetValue("SideBanerVersion").StringValue);
+            if (!m_ImageFailed)
+                SetCachedVersion(FirebaseRemoteConfig.GetValue("SideBanerVersion").StringValue);
         }
 
     }
@@ -139,9 +141,9 @@ public class SideBanner : MonoBehaviour
             o.transform.localScale = Vector3.one;
             o.AddComponent<RectTransform>().sizeDelta = size;
             Image i1 = o.AddComponent<Image>();
-            // Every sprite uses the first screenshot's size, so Sprite.Create needs every
-            // screenshot to be at least that large.
-            i1.sprite = Sprite.Create(bc.m_ScreenShots[i], new Rect(0f, 0f, size.x, size.y), new Vector2(0.5f, 0.5f));
+            // Every sprite uses the first screenshot's size, clamped to each screenshot's own size
+            // so the rect stays inside the texture.
+            i1.sprite = Sprite.Create(bc.m_ScreenShots[i], new Rect(0f, 0f, Mathf.Min(size.x, bc.m_ScreenShots[i].width), Mathf.Min(size.y, bc.m_ScreenShots[i].height)), new Vector2(0.5f, 0.5f));
             i1.SetNativeSize();
             TweenAnchorPosition ta = o.AddComponent<TweenAnchorPosition>();
             ta.duration = 0.7f;
@@ -151,8 +153,11 @@ public class SideBanner : MonoBehaviour
 
         bc.m_Object.transform.Find("Outline/AppName").GetComponent<Text>().text = bc.m_AppName;
         Image icon = bc.m_Object.transform.Find("Outline/Icon").GetComponent<Image>();
-        icon.sprite = Sprite.Create(bc.m_Icon, new Rect(0f, 0f, bc.m_Icon.width, bc.m_Icon.height), new Vector2(0.5f, 0.5f));
-        icon.SetNativeSize();
+        if (bc.m_Icon != null)
+        {
+            icon.sprite = Sprite.Create(bc.m_Icon, new Rect(0f, 0f, bc.m_Icon.width, bc.m_Icon.height), new Vector2(0.5f, 0.5f));
+            icon.SetNativeSize();
+        }
 
         // The closure captures bc, so each button opens its own app's link.
         bc.m_Object.transform.Find("Outline/Button").GetComponent<Button>().onClick.AddListener(delegate { OpenStore(bc.m_AppName, bc.m_Applink); });
@@ -179,11 +184,15 @@ public class SideBanner : MonoBehaviour
         Debug.Log("change size to " + Mathf.Clamp(baseHeight * 1f * Screen.width / Screen.height, 0, 1920));
         for (int i = 0; i < m_Components.Count; i++)
         {
-            m_Components[i].m_Object.SetActive(true);
+            if (m_Components[i].m_Object != null)
+                m_Components[i].m_Object.SetActive(true);
         }
-        Vector2 size = new Vector2(m_Components[0].m_ScreenShots[0].width, m_Components[0].m_ScreenShots[0].height);
-        // Uses the same padding as the outline in CreateBanner so each grid cell fits one banner.
-        m_Layout.GetComponent<GridLayoutGroup>().cellSize = size + new Vector2(34f, 182f);
+        if (m_Components.Count > 0 && m_Components[0].m_ScreenShots.Count > 0)
+        {
+            Vector2 size = new Vector2(m_Components[0].m_ScreenShots[0].width, m_Components[0].m_ScreenShots[0].height);
+            // Uses the same padding as the outline in CreateBanner so each grid cell fits one banner.
+            m_Layout.GetComponent<GridLayoutGroup>().cellSize = size + new Vector2(34f, 182f);
+        }
     }
 
     IEnumerator TweenImages()
@@ -232,6 +241,7 @@ public class SideBanner : MonoBehaviour
             m_JSONData = www.text;
             m_BannerInfo = JsonHelper.getJsonArray<BannerInfo>(www.text);
         }
+        www.Dispose();
     }
 
     IEnumerator DownloadAndSaveImage(string url, BannerComponents bc, bool icon)
@@ -248,7 +258,9 @@ public class SideBanner : MonoBehaviour
             // path stays under the SideBanner root; the texture is still used either way.
             if (IsInsideFolder(Application.persistentDataPath + "/SideBanner/", folder + name + ".png"))
                 SaveFile(folder, www.bytes, name + ".png");
-            Texture2D texture = new Texture2D(www.texture.width, www.texture.height, www.texture.format, false);
+            Texture2D downloaded = www.texture;
+            Texture2D texture = new Texture2D(downloaded.width, downloaded.height, downloaded.format, false);
+            Destroy(downloaded);
             www.LoadImageIntoTexture(texture);
             byte[] data = texture.EncodeToPNG();
             texture.filterMode = FilterMode.Bilinear;
@@ -261,6 +273,12 @@ public class SideBanner : MonoBehaviour
                 bc.m_ScreenShots.Add(texture);
             
         }
+        else
+        {
+            Debug.Log(www.error);
+            m_ImageFailed = true;
+        }
+        www.Dispose();
     }
     private void LoadLocalImage(BannerComponents bc, bool icon)
     {
