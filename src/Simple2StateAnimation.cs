@@ -10,7 +10,7 @@ public class Simple2StateAnimation : Simple2StatesObject
 		base.SetOn(on, silent);
 
 		m_Animation?.Play(on, silent);
-		m_Animation.SetAnimationEndMethod(OnFinish);
+		m_Animation?.SetAnimationEndMethod(OnFinish);
 	}
 
     protected virtual void OnFinish(bool on)
