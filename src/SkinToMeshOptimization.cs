@@ -23,7 +23,7 @@ public class SkinToMeshOptimization : MonoBehaviour {
 		if (m_Sprite != null) {
 			m_LastSprite = m_Sprite;
 			SkinnedMeshRenderer renderer = GetComponent<SkinnedMeshRenderer> ();
-			if (renderer != null && renderer.sharedMesh != null) {
+			if (renderer != null && renderer.sharedMesh != null && renderer.sharedMesh != m_Mesh) {
 				m_Mesh = Instantiate(renderer.sharedMesh);
 
 				Vector2[] uv = m_Mesh.uv;
