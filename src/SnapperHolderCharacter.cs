@@ -9,7 +9,7 @@ public class SnapperHolderCharacter : SnapperHolder
 
     public override bool CanSnap(Snapper snapper)
     {
-        return base.CanSnap(snapper) && snapper.GetComponent<CharacterBase>() != null;
+        return base.CanSnap(snapper) && snapper.GetParentObject().GetComponent<CharacterBase>() != null;
     }
 
     protected override void SnapSilent(Snapper snapper)
