@@ -26,7 +26,7 @@ public class SpiderDragPlacementModel : StandardDraggingPlacementModel
        base.ProcessMovement(mousePosition, instant);
        
         Vector3 diference = mousePosition - m_PrevParent.position;
-        float mPositionZ = diference.z;
+        float mPositionZ = GetTransform().position.z;
         diference.z = 0;
         float magnitude = diference.magnitude;
         float distance = 2f;
