@@ -19,8 +19,8 @@ public class SpynaMiegamojo : SnapperHolder
 
     public override void Snap(Snapper snapper)
     {
-        // Turned off before the base snap so the object can't be grabbed mid-snap. PlayEffects
-        // turns it back on when the nudge ends.
+        // Turned off before the base snap so the object can't be grabbed mid-snap. OnDoorsOpened
+        // turns it back on when the door finishes opening.
         snapper.GetComponent<Collider2D>().enabled = false;
         base.Snap(snapper);
     }
@@ -59,7 +59,6 @@ public class SpynaMiegamojo : SnapperHolder
         TweenPosition.Begin(GetSnappedSnappers()[0].gameObject, 0.6f, dest, initPos, onFinished: () =>
         {
             ToggleDoor(true);
-            snapper.GetComponent<Collider2D>().enabled = true;
 
         }, UITweener.Method.EaseInOut);
     }
