@@ -54,6 +54,10 @@ public class Sulciaspaude : SnapperHolderDestroy
 
     public void PlayPouring(Color color)
     {
+        if (m_Coroutine != null)
+        {
+            FinalizeAction();
+        }
         SoundManager.Instance.CreateAudio(DropSounds.Tesla, 0.2f, parent: transform);
         m_Color = color;
 
@@ -160,6 +164,7 @@ public class Sulciaspaude : SnapperHolderDestroy
         var xData = (SulciaspaudeMicroSaveData)data;
 
         m_Color = ColorConverter.Convert(xData.Color);
+        m_First = xData.First;
         ShowContent(xData.First);
     }
 }
