@@ -35,6 +35,8 @@ public class TimedParticleEmiter : MonoBehaviour
 
         while (true)
         {
+            if (m_List.Count == 0)
+                yield return null;
             for (int i = 0; i < m_List.Count; i++)
             {
                 m_Particles.Emit(m_List[i].m_Count);
