@@ -39,12 +39,17 @@ public class UniversalServerAdverts<T> : UniversalServerNegotiator
 
                 if (localTexture.LoadImage(jpgData, true) == false)
                 {
+                    UnityEngine.Object.Destroy(localTexture);
                     throw new Exception("Cant load image " + path);
                 }
 
                 localTexture.filterMode = FilterMode.Bilinear;
                 localTexture.wrapMode = TextureWrapMode.Clamp;
                 spr = localTexture;
+            }
+            else
+            {
+                UnityEngine.Object.Destroy(localTexture);
             }
 
         }
