@@ -174,6 +174,11 @@ public class VerletSystem : AdvancedMonoBehaviour
     {
         VerletSaveData data = JsonUtility.FromJson<VerletSaveData>(state);
 
+        if (data == null || data.Data == null)
+        {
+            return;
+        }
+
         foreach (VerletSaveEntity e in data.Data)
         {
             // Entities whose path or index no longer matches a child are skipped.
