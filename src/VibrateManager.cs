@@ -31,6 +31,7 @@ public class VibrateManager : AdvancedMonoBehaviour
 	{
 		if(!App.Instance.Vibration)
 		{
+			m_Objects.Remove(o);
 			return;
 		}
 
