@@ -7,7 +7,7 @@ public class AdsManager : AdvancedMonoBehaviour
 
     protected bool m_Adsenabled;
 
-    public AdsManager() => this.InstanceStart<AdsManager>(ref Instance);
+    void Awake() => this.InstanceStart<AdsManager>(ref Instance);
     void OnDestroy() => this.InstanceStop<AdsManager>(ref Instance);
 
     public override void Start()

@@ -12,7 +12,7 @@ public class AnalyticsScreenZonesManager : AdvancedMonoBehaviour
     protected int m_Iterations;
     protected List<GamePlayZone> m_Zones = new List<GamePlayZone>();
 
-    public AnalyticsScreenZonesManager()
+    void Awake()
     {
         InstanceStart<AnalyticsScreenZonesManager>(ref Instance);
     }

@@ -5,7 +5,7 @@ public class DestinationManager : AdvancedMonoBehaviour
     #region Instance
     public static DestinationManager Instance;
 
-    public DestinationManager()
+    void Awake()
     {
         InstanceStart(ref Instance);
     }

@@ -16,7 +16,7 @@ public class HiddenObjects : AdvancedMonoBehaviour
     protected Transform m_Destination;
 
     protected Dictionary<Transform, HiddenTransformEntity> m_Entities = new Dictionary<Transform, HiddenTransformEntity>();
-    public HiddenObjects()
+    void Awake()
     {
         InstanceStart(ref Instance);
     }

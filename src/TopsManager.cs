@@ -8,7 +8,7 @@ public class TopsManager : AdvancedMonoBehaviour
 
     public static TopsManager Instance;
 
-    public TopsManager()
+    void Awake()
     {
         InstanceStart(ref Instance);
     }
