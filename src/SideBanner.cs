@@ -206,7 +206,7 @@ public class SideBanner : MonoBehaviour
                     // The visible screenshot slides from 0 to minus one width, moving out to the
                     // left.
                     m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].from = Vector3.zero;
-                    m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].to = new Vector3((float)-(m_Components[0].m_ScreenShots[0].width), 0, 0);
+                    m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].to = new Vector3((float)-(m_Components[i].m_ScreenShots[0].width), 0, 0);
                     m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Reset();
                     m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Play(true);
                     // Wraps around; with three screenshots the shown index goes 0, 1, 2, 0.
@@ -214,7 +214,7 @@ public class SideBanner : MonoBehaviour
 
                     // The next screenshot enters from plus one width to 0, so the two tweens move
                     // side by side.
-                    m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].from = new Vector3((float)m_Components[0].m_ScreenShots[0].width, 0, 0);
+                    m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].from = new Vector3((float)m_Components[i].m_ScreenShots[0].width, 0, 0);
                     m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].to = Vector3.zero;
                     m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Reset();
                     m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Play(true);
