@@ -213,6 +213,7 @@ public class MoreAppsIOS : MoreApps
         }
         else
         {
+            Destroy( tex );
             action( null );
         }
     }

@@ -300,6 +300,8 @@ public class SideBanner : MonoBehaviour
             else
                 bc.m_ScreenShots.Add(texture);
         }
+        else
+            Object.Destroy(texture);
     }
 
     private static bool IsInsideFolder(string baseFolder, string path)
