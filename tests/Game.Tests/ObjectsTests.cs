@@ -99,6 +99,13 @@ public class ObjectsTests : GameTestBase
     Assert.True(drawer.m_IsOpened && hold.activeSelf);
     Assert.Equal(new Vector3(-2, -1, 0), go.transform.localPosition);
 
+    // Tapped again while it slides in, it slides out again and its contents stay shown.
+    Tap(new Vector3(-2, -1, 0));
+    EngineLoop.StepSeconds(0.2f);
+    Tap(go.transform.position);
+    EngineLoop.StepSeconds(2);
+    Assert.True(drawer.m_IsOpened && hold.activeSelf);
+
     Tap(new Vector3(-2, -1, 0));
     EngineLoop.StepSeconds(2);
     Assert.False(drawer.m_IsOpened || hold.activeSelf);
