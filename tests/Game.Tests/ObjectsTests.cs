@@ -78,6 +78,30 @@ public class ObjectsTests : GameTestBase
     NoErrors();
   }
 
+  // What a door hides is put away out of sight, and shown again it is back where it was.
+  [Fact]
+  public void HiddenThingsGoBackToTheirPlaceWhenShownAgain()
+  {
+    Boot();
+    GameObject hidden = Inactive("HiddenObjects", Vector3.zero);
+    Set(hidden.AddComponent<HiddenObjects>(), "m_Destination", Make("Away", new Vector3(100, 0, 0)).transform);
+    hidden.SetActive(true);
+    GameObject shelf = Make("Shelf", new Vector3(3, 0, 0));
+    Transform jar = Make("Jar", Vector3.zero, shelf.transform).transform;
+    GameObject go = Inactive("Hide", Vector3.zero);
+    HideCandidates candidates = go.AddComponent<HideCandidates>();
+    Set(candidates, "Transforms", new List<Transform> { jar });
+    Set(candidates, "m_Colliders", new List<Collider2D>());
+    go.SetActive(true);
+    EngineLoop.Step(2);
+
+    candidates.SetState(HideState.NoVisual);
+    Assert.Equal("Away", jar.parent.name);
+    candidates.SetState(HideState.Normal);
+    Assert.Same(shelf.transform, jar.parent);
+    NoErrors();
+  }
+
   [Fact]
   public void DrawerSlidesOpenWithItsContentsAndClosesOnTheNextTap()
   {
