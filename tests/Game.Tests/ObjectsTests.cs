@@ -392,16 +392,20 @@ public class ObjectsTests : GameTestBase
     NoErrors();
   }
 
-  // While one finger holds an object a second finger cannot take it (it pans the camera, the object stays
-  // under the first finger); when the game turns input off the
-  // held object is let go at once and lies on the ground.
+  // A finger past the tenth is passed over without losing the fingers after it. While one finger holds an
+  // object a second finger cannot take it (it pans the camera, the object stays under the first finger); when
+  // the game turns input off the held object is let go at once and lies on the ground.
   [Fact]
   public void HeldObjectStaysWithItsFingerAndIsDroppedWhenInputIsTurnedOff()
   {
     Transform ground = Boot();
     StandardDynamicBehaviourModel ball = Ball(new Vector3(0, 1, 0));
     EngineLoop.Step(2);
+    EngineLoop.TouchDown(10, Screen(new Vector3(-3, 2, 0)));
     EngineLoop.TouchDown(0, Screen(new Vector3(0, 1, 0)));
+    EngineLoop.Step();
+    Assert.Equal("InputDown", ball.GetCurModelType());
+    EngineLoop.TouchUp(10);
     EngineLoop.Step();
     PlacementModelBase held = ball.GetCurModel();
 
