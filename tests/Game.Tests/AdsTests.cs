@@ -102,6 +102,21 @@ public class AdsTests : GameTestBase
     Assert.Null(LocksTests.BuildLocks(a => a.AllFree = true));
   }
 
+  [Fact]
+  public void AMalformedRemoteAdsRotationIsIgnoredAndAnAdRequestStillEnds()
+  {
+    FirebaseRemoteConfig.TestValues[InitRemoteConfigBase.ADS_PRIORITY] = "{bad";
+    BootScene.Build();
+    Fetch();
+
+    // The default rotation stays in use: with no network to show an ad, the request ends unwatched.
+    List<LockEffectType> results = new List<LockEffectType>();
+    AdsInitialize.Instance.WatchAd(r => results.Add(r));
+    EngineLoop.Step(3);
+    Assert.Equal(new[] { LockEffectType.UnlockUnsucc }, results);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
   // Whether every floor lock is open, showing the time left of the ads unlock.
   static void FloorsOpen(bool open)
   {
