@@ -160,6 +160,23 @@ public class RenderTests : GameTestBase
     Assert.Empty(EngineLoop.Errors);
   }
 
+  [Fact]
+  public void ATimedEmitterWithNoBurstsLetsTheGameRunOn()
+  {
+    ParticleSystem particles = null;
+    EngineLoop.BuildScene(() =>
+    {
+      GameObject go = new GameObject("Emitter");
+      particles = go.AddComponent<ParticleSystem>();
+      Set(go.AddComponent<TimedParticleEmiter>(), "m_Particles", particles);
+    });
+
+    // An empty list waits a frame each round instead of spinning within one.
+    EngineLoop.StepSeconds(1);
+    Assert.False(particles.isPlaying);
+    Assert.Empty(EngineLoop.Errors);
+  }
+
   static OptimizationManager Manager()
   {
     OptimizationManager manager = new GameObject("OptimizationManager").AddComponent<OptimizationManager>();
