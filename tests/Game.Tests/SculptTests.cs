@@ -137,7 +137,7 @@ public class SculptTests : GameTestBase
     }
     Assert.All(crystals, c => Assert.True(c.activeSelf));
 
-    // With the stones off, a blow splits off a small crystal that drops onto the ground by the fall place.
+    // With the stones off, a blow splits off a small crystal that drops onto the ground by the fall place and lies still.
     rock.Hit(new Vector3(0, 1, 0));
     Assert.Equal(5, ((IntMicroSaveData)rock.GetState()).ValueI);
     Diamond split = Array.Find(UnityEngine.Object.FindObjectsOfType<Diamond>(), d => d.name.StartsWith("Crystal%"));
@@ -145,6 +145,7 @@ public class SculptTests : GameTestBase
     EngineLoop.StepSeconds(3);
     Assert.Equal(-1.5f, split.transform.position.y, 2);
     Assert.InRange(split.transform.position.x, 2.4f, 3.6f);
+    Assert.IsNotType<ObjectDropPlacementModel>(split.GetComponent<StandardDynamicBehaviourModel>().GetCurModel());
 
     // Loaded after ten blows: the stones are gone and the first two crystals broken off.
     rock.ApplyState(new IntMicroSaveData { ValueI = 10 });
