@@ -292,10 +292,10 @@ public class SculptTests : GameTestBase
     bottle.ActionDown(Vector3.zero, 0);
     colourer.TweenColors();
     EngineLoop.StepSeconds(1);
-    // The tint stops one step short of the bottle's colour.
+    // The tint ends on the bottle's colours.
     MeshRenderer front = (MeshRenderer)Field(colourer, "m_FrontWater");
-    Assert.True(Near(new Color(1, 0, 0, 1), front.material.color));
-    Assert.True(Near(new Color(0.5f, 0, 0, 1), ((MeshRenderer)Field(colourer, "m_BackWater2")).material.color));
+    Assert.Equal(new Color(1, 0, 0, 1), front.material.color);
+    Assert.Equal(new Color(0.5f, 0, 0, 1), ((MeshRenderer)Field(colourer, "m_BackWater2")).material.color);
     colourer.Change();
     Assert.Equal(Diamond.DiamondColors.Red, diamond.GetColor());
     Assert.Equal(3, diamond.GetShape());
@@ -531,11 +531,6 @@ public class SculptTests : GameTestBase
     go.AddComponent<PhysicsSingleCircle>();
     Set(Child(go, "Contact", Vector3.zero).AddComponent<PhysicsSingleCircle>(), "m_Type", contact);
     return go;
-  }
-
-  static bool Near(Color a, Color b)
-  {
-    return Mathf.Abs(a.r - b.r) < 0.05f && Mathf.Abs(a.g - b.g) < 0.05f && Mathf.Abs(a.b - b.b) < 0.05f && Mathf.Abs(a.a - b.a) < 0.05f;
   }
 
   static Metal MetalObject(string name, Vector3 position)
