@@ -13,14 +13,12 @@ public class HintEntity : TrackingManagerEntityBase
     protected bool m_Right;
     protected Transform m_AnimationTransform;
     protected float m_Scale;
-    protected float m_HintDelay;
     public HintEntity(Transform root, Transform parent, Transform dO, string prefabName, string key, float delay, float scale)
     {
         m_Scale = scale;
         m_DynamicObject = dO;
         m_PrefabName = prefabName;
         m_Key = key;
-        m_HintDelay = delay;
         Construct(root, parent, delay, 1073741824f);
     }
     protected override void CreateObject()
@@ -92,7 +90,7 @@ public class HintEntity : TrackingManagerEntityBase
     {
         bool r = base.LateUpdate();
 
-        if (Time.time - m_Time - m_HintDelay - 0.4f > m_AnimationLength && !m_KeyRegistered)
+        if (Time.time - m_Time - m_InitialDelay - 0.4f > m_AnimationLength && !m_KeyRegistered)
         {
             m_KeyRegistered = true;
             HintsManager.Instance.Add(m_Key);

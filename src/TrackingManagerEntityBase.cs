@@ -10,7 +10,7 @@ public class TrackingManagerEntityBase
     protected float m_Delay ;
     protected bool m_Created = false ;
     protected float m_Length ;
-    private float m_Lifetime ;
+    protected float m_InitialDelay ;
 
     protected void Construct(Transform root, Transform parent, float delay, float length)
     {
@@ -20,7 +20,7 @@ public class TrackingManagerEntityBase
         m_Parent = parent;
         m_Delay = delay;
         m_Length = length ;
-        m_Lifetime = delay + length ;
+        m_InitialDelay = delay ;
         if ( m_Delay <= 0f ) StartEffectIfNeeded() ;
     }
 
@@ -73,7 +73,7 @@ public class TrackingManagerEntityBase
        }
 
         float t = Time.time - m_Time;
-        float f = m_Lifetime;
+        float f = m_InitialDelay + m_Length;
         return t < f;
     }
 
