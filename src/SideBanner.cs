@@ -258,9 +258,8 @@ public class SideBanner : MonoBehaviour
             // path stays under the SideBanner root; the texture is still used either way.
             if (IsInsideFolder(Application.persistentDataPath + "/SideBanner/", folder + name + ".png"))
                 SaveFile(folder, www.bytes, name + ".png");
-            Texture2D downloaded = www.texture;
-            Texture2D texture = new Texture2D(downloaded.width, downloaded.height, downloaded.format, false);
-            Destroy(downloaded);
+            // The 2x2 size is replaced by the image's real size when it loads.
+            Texture2D texture = new Texture2D(2, 2, TextureFormat.RGB24, false);
             www.LoadImageIntoTexture(texture);
             byte[] data = texture.EncodeToPNG();
             texture.filterMode = FilterMode.Bilinear;
