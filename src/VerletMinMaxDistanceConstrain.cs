@@ -23,8 +23,15 @@ public class VerletMinMaxDistanceConstrain : VerletDistanceConstrain
 
 			d *= dist * m_Tensile / distance;
 
-			m_A.Position -= d;
-			m_B.Position += d;
+			if (!m_A.Stable || (m_AcceptControllable && m_A.Controllable))
+			{
+				m_A.Position -= d;
+			}
+
+			if (!m_B.Stable || (m_AcceptControllable && m_B.Controllable))
+			{
+				m_B.Position += d;
+			}
 		}
 	}
 }

@@ -16,7 +16,7 @@ public class VerletTests : GameTestBase
       b = Atom(root, "B", new Vector3(1, 0, 0), false, 0);
       Link<VerletDistanceConstrain>(b, a, b, 0.5f);
       c = Atom(root, "C", new Vector3(0, 10, 0), true, 0);
-      d = Atom(root, "D", new Vector3(2, 10, 0), true, 0);
+      d = Atom(root, "D", new Vector3(2, 10, 0), false, 0);
       VerletMinMaxDistanceConstrain minMax = Link<VerletMinMaxDistanceConstrain>(d, c, d, 0.5f);
       Set(minMax, "m_Min", 0.5f);
       Set(minMax, "m_Max", 1.5f);
@@ -29,9 +29,9 @@ public class VerletTests : GameTestBase
     Assert.Equal(new Vector2(0, 0), a.Position);
     Assert.True(b.Position.y < -0.05f);
     Assert.Equal(1f, Vector2.Distance(a.Position, b.Position), 2);
-    // Pinned ends are still pulled by a min-max constraint, each by half the excess.
-    Assert.Equal(new Vector2(0.25f, 10), c.Position);
-    Assert.Equal(new Vector2(1.75f, 10), d.Position);
+    // A min-max constraint leaves a pinned end where it is and pulls the free end back within reach.
+    Assert.Equal(new Vector2(0, 10), c.Position);
+    Assert.Equal(1.5f, Vector2.Distance(c.Position, d.Position), 1);
     Assert.Empty(EngineLoop.Errors);
   }
 
