@@ -146,7 +146,7 @@ public class OrderedObject : MonoBehaviour {
         if (m_Collider == null)
             return pos;
 
-        var yOffset = m_Rigidbody.position.y - m_Collider.bounds.center.y;
+        var yOffset = (m_Rigidbody != null ? m_Rigidbody.position.y : transform.position.y) - m_Collider.bounds.center.y;
         pos.x = Mathf.Clamp(pos.x, vs[0].x + m_Collider.bounds.extents.x, vs[1].x - m_Collider.bounds.extents.x);
         pos.y = Mathf.Clamp(pos.y, vs[0].y + m_Collider.bounds.extents.y + yOffset, vs[1].y - m_Collider.bounds.extents.y + yOffset);
 
