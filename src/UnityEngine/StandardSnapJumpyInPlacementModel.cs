@@ -22,6 +22,7 @@ namespace UnityEngine
             
             TweenAdaptive.Begin(GetTransform()).
                 Stop().
+                LocalPosition(GameObjectHelper.SetZ(p.LocalPosition, GetTransform().localPosition.z), 0.3f).
                 LocalRotation(p.LocalRotation, 0.3f).
                 LocalScale(GameObjectHelper.MulVector(p.LocalScale, Vector3.one), 0.3f, true).
                 FinishMethod(AllTweensFinished).

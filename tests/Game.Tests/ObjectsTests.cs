@@ -423,4 +423,37 @@ public class ObjectsTests : GameTestBase
     Assert.True(Mathf.Abs(ball.transform.position.y + 2.5f) < 0.05f, ball.transform.position.ToString());
     NoErrors();
   }
+  [Fact]
+  public void AnObjectWithAColliderButNoRigidbodyIsOrderedInsideItsFloor()
+  {
+    Boot();
+    Rect floor = CameraControll.CallGetFloorRect(0);
+    GameObject box = Make("Box", new Vector3(floor.xMax - 0.1f, 1, 0));
+    box.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
+    box.AddComponent<ObjectBottom>();
+    box.AddComponent<OrderedObject>().m_CanOrder = true;
+    EngineLoop.Step();
+    // Pulled in by half its width from the floor's right edge; deeper the further right and lower it stands.
+    Assert.Equal(19.5f, box.transform.position.x, 3);
+    Assert.Equal(-13.875f, box.transform.position.z, 3);
+    NoErrors();
+  }
+
+  [Fact]
+  public void AJumpyInSnapCarriesTheObjectIntoItsSpot()
+  {
+    Boot();
+    StandardDynamicBehaviourModel ball = Ball(new Vector3(0, 1, 0));
+    Transform pot = Make("Pot", new Vector3(3, -1, 0)).transform;
+    EngineLoop.Step(2);
+    bool done = false;
+    ball.CreatePlacementModel("SnapJumpIn", string.Empty,
+      new StandardSnapJumpyInPlacementModelParams(pot, new Vector3(0, 0.5f, 0), Vector3.zero, Vector3.one, () => done = true, 1));
+    EngineLoop.StepSeconds(1);
+    Assert.True(done);
+    Assert.Same(pot, ball.transform.parent);
+    Assert.Equal(new Vector3(3, -0.5f, 0), ball.transform.position);
+    NoErrors();
+  }
+
 }
