@@ -423,6 +423,7 @@ public class ObjectsTests : GameTestBase
     Assert.True(Mathf.Abs(ball.transform.position.y + 2.5f) < 0.05f, ball.transform.position.ToString());
     NoErrors();
   }
+
   [Fact]
   public void AnObjectWithAColliderButNoRigidbodyIsOrderedInsideItsFloor()
   {
@@ -455,5 +456,4 @@ public class ObjectsTests : GameTestBase
     Assert.Equal(new Vector3(3, -0.5f, 0), ball.transform.position);
     NoErrors();
   }
-
 }
